@@ -118,6 +118,7 @@ public class DataReadyFight
     {
         // PvE setup; monster fields are filled before the Main.config null check, so a null config
         // throws here first.
+        isPVP = false;
         instanceId = _data.instanceId;
         aiInfo = _data.monsterInfo.ai;
         monsterData.ID = _data.monsterInfo.id;
@@ -397,6 +398,11 @@ public class DataReadyFight
     private void LoadComplete()
     {
         gemStartData = Main.config.gem.GetStartData(battleData.gemStart);
+        if (isPVP)
+        {
+            Main.scene.ChangeSceneState(DefScene.SceneState.FIGHT);
+            return;
+        }
         if (IsLoadMapPathConfig())
         {
             Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.path + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 5, "SetBattlePathData"), LoadMapPathComplete);

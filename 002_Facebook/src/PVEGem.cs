@@ -46,7 +46,48 @@ public class PVEGem
 	// 初始化珠子
 	public void InitGem()
 	{
-
+		// The stage's gem-start cells are kept (stored as type + 1); other cells get random colours that make no line of three.
+		int[,] typeArray = new int[8, 8];
+		List<DefGem.GemStartData> startList = Main.config.gem.GetStartData(Main.data.readyFight.GetBattleData().gemStart);
+		for(int i = 0; startList != null && i < startList.Count; i++)
+		{
+			typeArray[startList[i].col, startList[i].row] = startList[i].type + 1;
+		}
+		for(int row = 0; row < 8; row++)
+		{
+			for(int col = 0; col < 8; col++)
+			{
+				int type = typeArray[col, row];
+				while(type == 0 || (typeArray[col, row] == 0 && IsLineThree(typeArray, col, row, type)))
+				{
+					type = GetRandomColorGemType() + 1;
+				}
+				typeArray[col, row] = type;
+				PVEGemItem.Create(col, row, type - 1);
+			}
+		}
+	}
+	
+	// 放在這格會不會和橫或直的鄰居連成三個
+	private bool IsLineThree(int[,] _typeArray, int _col, int _row, int _type)
+	{
+		for(int dir = 0; dir < 2; dir++)
+		{
+			int count = 1;
+			for(int sign = -1; sign <= 1; sign += 2)
+			{
+				int c = _col + sign * (1 - dir), r = _row + sign * dir;
+				for(; c >= 0 && c < 8 && r >= 0 && r < 8 && _typeArray[c, r] == _type; c += sign * (1 - dir), r += sign * dir)
+				{
+					count++;
+				}
+			}
+			if(count >= 3)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 	
 	// 刪除珠子

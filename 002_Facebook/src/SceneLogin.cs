@@ -64,7 +64,7 @@ public class SceneLogin : SceneBase
                     _quickLogin(obj);
                     break;
                 case "btn_wxlogin":
-                    if (MonoTool.languageType == MonoTool.langType.CHINESE_SIMPLIFIED)
+                    if (MonoTool.languageType == MonoTool.langType.CHINESE)
                     {
                         _wxLogin(obj);
                     }

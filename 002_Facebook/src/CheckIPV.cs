@@ -1,0 +1,30 @@
+using System.Globalization;
+
+/// <summary>
+/// 本机信息: 系统语言, 是否装了微信
+/// </summary>
+public static class CheckIPV
+{
+    /// <summary>
+    /// 0 简体(zh-CN), 1~3 繁体(zh-TW, zh-HK, zh-MO), 4 其他
+    /// </summary>
+    public static int GetLocalLanguage()
+    {
+        switch (CultureInfo.CurrentCulture.Name)
+        {
+            case "zh-CN": return 0;
+            case "zh-TW": return 1;
+            case "zh-HK": return 2;
+            case "zh-MO": return 3;
+        }
+        return 4;
+    }
+
+    /// <summary>
+    /// 只有安卓/苹果上的微信客户端算已安装; 这里没有
+    /// </summary>
+    public static bool IsWXAppInstalled()
+    {
+        return false;
+    }
+}

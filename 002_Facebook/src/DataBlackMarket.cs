@@ -1,0 +1,6 @@
+/// <summary>
+/// 黑市
+/// </summary>
+public class DataBlackMarket
+{
+}

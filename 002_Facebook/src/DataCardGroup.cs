@@ -1,0 +1,6 @@
+/// <summary>
+/// 卡组
+/// </summary>
+public class DataCardGroup
+{
+}

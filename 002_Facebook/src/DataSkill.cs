@@ -1,0 +1,6 @@
+/// <summary>
+/// 技能
+/// </summary>
+public class DataSkill
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 珠子复原
+/// </summary>
+public class PVEGemReset
+{
+    public void Destroy()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Facebook SDK's IAppInviteResult.
+namespace Facebook.Unity
+{
+    public interface IAppInviteResult : IResult
+    {
+    }
+}

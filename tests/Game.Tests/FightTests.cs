@@ -1,0 +1,310 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml;
+using ProtocolClient;
+using UnityEngine;
+using Xunit;
+
+public class FightTests
+{
+    const PVEDef.Controller PLAYER = PVEDef.Controller.PLAYER, NPC = PVEDef.Controller.NPC;
+
+    /// <summary>Logs in (SDK unless the saved login does it) and waits for the UI scene.</summary>
+    static void EnterGame(GameRun run)
+    {
+        Assert.True(run.RunUntil(() => Main.guide.isConnect));
+        if (!run.RunUntil(() => Main.scene.login == null, 2f))
+        {
+            run.Send("Main", "sdkLoginCallback", "fighter");
+        }
+        Assert.True(run.RunUntil(() => Main.scene.ui != null, 40f));
+    }
+
+    /// <summary>
+    /// The fight scene as the battle reply opens it, without servers: every table of data/xml is loaded first, then
+    /// DataReadyFight.SetBattleData and the frames that load and start the scene.
+    /// </summary>
+    static SceneFightPVE Scene(int stageId = 1002, string hpHigher = "0,1-2,3", string hpLower = "2,3-0,1")
+    {
+        EngineHost.Reset();
+        GameObject main = EngineHost.CreateRoot("Main");
+        Main.monoTool = main.AddComponent<MonoTool>();
+        main.AddComponent<AudioSource>();
+        main.AddComponent<AudioSource>().clip = Resources.Load("Sound/ui") as AudioClip;
+        MonoTool.languageType = MonoTool.langType.CHINESE;
+        Main.sound = new SoundManager();
+        Main.netResource = new NetResource();
+        Main.scene = new SceneManager();
+        Main.config = new ConfigManager();
+        LoadingConfig loading = new LoadingConfig();
+        loading.Init();
+        foreach (DefLoading.LoadingRes res in loading.GetLoadingList())
+        {
+            Main.config.SetConfig(res.configType, res.configFun, new object[] { Xml(res.fileName) });
+        }
+        Main.config.SetConfig(ConfigManager.GEM, "SetGemStartData", new object[] { Xml("301.xml") });
+        Main.config.SetConfig(ConfigManager.CHAPTER, "SetBattlePathData", new object[] { Xml("p1001.xml") });
+        Main.config.SetConfig(ConfigManager.PLAY_MODEL, "SetModelData", new object[] { Xml("pm_401.xml") });
+        Main.config.SetConfig(ConfigManager.PLAY_MODEL, "SetModelData", new object[] { Xml("pm_402.xml") });
+        Main.data = new DataManager();
+        Main.data.character.hp = 1000;
+        Main.data.character.skillArray = new[] { 1 };
+        Main.data.character.equipArray = new[] { 601002 };
+        Main.data.character.equipLevelArray = new[] { 1 };
+        Main.data.readyFight.SetBattleData(new SC_PlayStage { stageId = stageId, monsterInfo = new MonsterInfo { id = 2002, hp = 800,
+            skills = new[] { 101, 102, 103, 104 }, items = new[] { 601002 }, ai = new VALBEZA.AIFactorInfo { hpHigher = hpHigher, hpLower = hpLower } } });
+        for (int i = 0; i < 5; i++)
+        {
+            EngineHost.Frame();
+        }
+        return Main.scene.fightPVE;
+    }
+
+    static XmlDocument Xml(string name)
+    {
+        XmlDocument doc = new XmlDocument();
+        doc.Load(Path.Combine(GameRun.DataDir, name));
+        return doc;
+    }
+
+    /// <summary>Lays out the board from 8 rows, row 7 first: a digit is the gem type, D a diamond (10).</summary>
+    static void Board(SceneFightPVE fight, params string[] rows)
+    {
+        fight.gem.DeleteAllGem();
+        for (int row = 0; row < 8; row++)
+        {
+            for (int col = 0; col < 8; col++)
+            {
+                char c = rows[7 - row][col];
+                PVEGemItem.Create(col, row, c == 'D' ? 10 : c - '0');
+            }
+        }
+    }
+
+    static void Energy(SceneFightPVE fight, PVEDef.Controller side, int red, int blue, int yellow, int green, int purple, int hp = -1)
+    {
+        PVEDef.PlayerData d = fight.data.GetPlayerData(side);
+        d.redEnergy = red;
+        d.blueEnergy = blue;
+        d.yellowEnergy = yellow;
+        d.greenEnergy = green;
+        d.purpleEnergy = purple;
+        d.hp = hp < 0 ? d.hp : hp;
+        fight.data.SetPlayerData(d);
+    }
+
+    static bool HasLine(SceneFightPVE fight)
+    {
+        List<PVEDef.GemSimpleData> list = fight.gem.GetGemSimpleDataList();
+        return Enumerable.Range(0, list.Count).Any(i => fight.ai.moveGemAi.IsNeiborClearFour(list, i, false));
+    }
+
+    static void Settled(SceneFightPVE fight)
+    {
+        Assert.Equal(64, fight.gem.GetGemList().Select(g => g.col * 8 + g.row).Distinct().Count());
+        Assert.False(HasLine(fight));
+    }
+
+    [Fact]
+    public void EnteringAStageSetsUpBothSidesAndTheComputerMoveClearsFallsAndRefills()
+    {
+        using (GameRun run = GameRun.Start())
+        {
+            EnterGame(run);
+            Main.cmd.chapter.PlayerBattle(1001);
+            Assert.True(run.RunUntil(() => Main.scene.fightPVE != null && Main.scene.fightPVE.controller != null));
+            SceneFightPVE fight = Main.scene.fightPVE;
+            PVEDef.PlayerData npc = fight.data.GetPlayerData(NPC);
+            Assert.Equal(new[] { 500, 500 }, new[] { npc.hp, npc.maxHp });
+            Assert.Equal(new[] { 101, 102, 103, 104 }, npc.skillDataList.Select(s => s.ID));
+            Assert.Equal(new[] { 1 }, fight.buff.GetBuffIdList(NPC));
+            Assert.Equal(Main.data.character.hp, fight.data.GetPlayerData(PLAYER).hp);
+            foreach (DefGem.GemStartData start in Main.config.gem.GetStartData(301))
+            {
+                Assert.Equal(start.type, fight.gem.GetGem(start.col, start.row).type);
+            }
+            Settled(fight);
+            Assert.Equal(NPC, fight.player.GetCurrentPlayer());
+
+            Assert.True(run.RunUntil(() => fight.player.GetCurrentPlayer() == PLAYER));
+            Assert.Contains("PVE NPC move", run.Log);
+            npc = fight.data.GetPlayerData(NPC);
+            Assert.True(npc.redEnergy + npc.blueEnergy + npc.yellowEnergy + npc.greenEnergy + npc.purpleEnergy >= 3);
+            Settled(fight);
+            string show = run.Show();
+            Assert.Contains("turn: 2 PLAYER", show);
+            Assert.Contains("npcBuff: 1", show);
+
+            // The debug panel: each input named after a stat sets it; text that is no number is skipped.
+            UIBaseInfoTest panel = fight.ui.baseInfoTest;
+            foreach (string[] input in new[] { new[] { "npcInfo", "InputBlood", "321" }, new[] { "npcInfo", "InputRedBlue", "7" }, new[] { "playerInfo", "InputGreen", "x" } })
+            {
+                GameObject go = new GameObject(input[1]);
+                go.transform.parent = input[0] == "npcInfo" ? panel.npcInfo : panel.playerInfo;
+                go.AddComponent<UIInput>().value = input[2];
+            }
+            Assert.True(run.Click("listenerConfirm"));
+            show = run.Show();
+            Assert.Contains("npcHp: 321/500", show);
+            Assert.Contains("npcEnergy: 7,7,", show);
+            Assert.Contains("playerEnergy: 0,0,0,0,0", show);
+            run.Run(0.1f);
+            Assert.True(panel == null);
+
+            // A reconnect during the fight keeps the fight.
+            Main.monoTool.NetReconnect();
+            Assert.True(run.RunUntilLog("PVE reconnect complete"));
+            Assert.Same(fight, Main.scene.fightPVE);
+        }
+    }
+
+    [Fact]
+    public void OnItsTurnTheComputerCastsTheFirstCastableSkillOfItsGroupOnTheTargetRow()
+    {
+        SceneFightPVE fight = Scene();
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        Energy(fight, NPC, 0, 3, 0, 3, 0);
+        List<int> ids = fight.gem.GetGemList().Select(g => g.ID).ToList();
+        for (int i = 0; i < 80 && fight.player.GetCurrentPlayer() == NPC; i++)
+        {
+            EngineHost.Run(0.05f);
+            Main.scene.Run(0.05f);                          // as Main.Update does
+        }
+        Assert.Equal(PLAYER, fight.player.GetCurrentPlayer());
+        // Group "0,1" = skills 101 (blue 3, ClearRow) then 102: 101 is cast on a row and its cooldown started.
+        Assert.Equal(3, fight.data.GetNpcSkillCd(101));
+        Assert.Equal(0f, fight.skill.GetSelectGemPos().x);
+        int row = (int)fight.skill.GetSelectGemPos().y;
+        Assert.Equal(8, ids.Count(id => fight.gem.GetGemList().All(g => g.ID != id)));
+        Assert.All(fight.gem.GetGemList().Where(g => g.row < row), g => Assert.Contains(g.ID, ids));
+        Settled(fight);
+    }
+
+    [Fact]
+    public void AClearFallsRefillsAtTheTopLooksAgainAndPassesTheTurn()
+    {
+        SceneFightPVE fight = Scene();
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "18888888", "18888888", "08888888", "18888888");
+        int eight = fight.gem.GetGem(0, 4).ID;
+        fight.delete.Add(0, 1);
+        fight.controller.Delete();
+        // Red gem gone, the blues above fall onto the blue below and make a line, which goes too.
+        PVEDef.PlayerData npc = fight.data.GetPlayerData(NPC);
+        Assert.True(npc.redEnergy >= 1 && npc.blueEnergy >= 3);
+        Assert.Equal(0, fight.gem.GetGemList().Single(g => g.ID == eight).row);
+        Assert.Empty(fight.delete.GetDeleteDataList());
+        Settled(fight);
+        Assert.Equal(PLAYER, fight.player.GetCurrentPlayer());
+        Assert.Equal(2, fight.player.round);
+    }
+
+    [Fact]
+    public void SkillConditionsCheckCooldownThenEnergyThenTheBoardAndPickTheTarget()
+    {
+        SceneFightPVE fight = Scene();
+        Board(fight, "22228888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        PVESkillEnableAi ai = fight.ai.skillAi;
+        Energy(fight, NPC, 0, 0, 3, 0, 0);
+        fight.ai.SetSkillGemPos(new Vector2(3, 3));
+        Assert.False(ai.IsSkillEnable(103));                // IsGemCount(2,5): 4 yellow gems
+        Assert.Equal(new Vector2(-1, -1), fight.ai.GetSkillGemPos());
+        fight.gem.ChangeType(5, 7, 2);
+        Assert.True(ai.IsSkillEnable(103));                 // GetRandomPos: a cell that holds a gem
+        Vector2 pos = fight.ai.GetSkillGemPos();
+        Assert.NotNull(fight.gem.GetGem((int)pos.x, (int)pos.y));
+        Energy(fight, NPC, 0, 0, 2, 0, 0);
+        Assert.False(ai.IsSkillEnable(103, false));
+        Energy(fight, NPC, 0, 0, 3, 0, 0);
+        fight.data.UseSkill(NPC, Main.config.skill.GetSkillData(103));
+        Assert.Equal(0, fight.data.GetPlayerData(NPC).yellowEnergy);
+        Energy(fight, NPC, 0, 0, 3, 0, 0);
+        Assert.False(ai.IsSkillEnable(103, false));         // cooling down
+        // The normal attack is not in the skill bar: no cooldown, no cost, a random gem as its target.
+        Assert.True(ai.IsSkillEnable(4));
+        Assert.NotEqual(-1f, fight.ai.GetSkillGemPos().x);
+        Energy(fight, NPC, 0, 3, 0, 0, 0);
+        Assert.True(ai.IsSkillEnable(101));                 // IsMagicCount(1,3), then ClearRow: (0, row)
+        Assert.Equal(0f, fight.ai.GetSkillGemPos().x);
+    }
+
+    [Fact]
+    public void TheSkillGroupFollowsTheComputersHpAndGoesInOrder()
+    {
+        SceneFightPVE fight = Scene(1002, "0,1", "2,3");
+        Board(fight, "22222888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        Energy(fight, NPC, 0, 3, 3, 3, 3, 399);
+        Assert.Equal(103, fight.ai.GetSkillId());           // below half of 800: hpLower
+        Assert.Equal(104, fight.ai.GetSkillId());
+        Energy(fight, NPC, 0, 3, 3, 3, 3, 400);
+        Assert.Equal(101, fight.ai.GetSkillId());           // the group is used up: a new one, by hp
+        Energy(fight, NPC, 0, 0, 0, 0, 0);
+        Assert.Equal(0, fight.ai.GetSkillId());             // 102 can't be cast: the group is dropped
+        Assert.Equal(0, fight.ai.GetSkillId());             // and no group can be cast
+    }
+
+    [Fact]
+    public void MoveGemAiFindsLinesFallsAndSwaps()
+    {
+        SceneFightPVE fight = Scene();
+        PVEMoveGemAi ai = fight.ai.moveGemAi;
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "1D188888", "88888888", "11311811");
+        List<PVEDef.GemSimpleData> list = PVEAiTools.GetOrderGemList();
+        int at = PVEAiTools.GetGemIndexByPos(list, 2, 0);
+        Assert.False(ai.IsNeiborClearFour(list, at, false));
+        PVEDef.GemSimpleData gem = list[at];
+        gem.type = 1;
+        list[at] = gem;
+        Assert.True(ai.IsNeiborClearFour(list, at, true));   // 1 1 X 1 1: both sides count
+        Assert.True(ai.IsNeiborClearFour(list, PVEAiTools.GetGemIndexByPos(list, 1, 2), false));  // 1 D 1
+        gem.state = 1;
+        list[at] = gem;
+        Assert.False(ai.IsNeiborClearFour(list, at - 1, false)); // a gem not NORMAL breaks the line
+        Assert.Equal(new Vector2(2, 0), fight.ai.skillAi.AlterTypeClearMore(new List<int> { 1 }));
+
+        // Taking (1,1) out drops column 1: the diamond leaves the 1 D 1 row, and no line of four appears.
+        list = PVEAiTools.GetOrderGemList();
+        PVEDef.GemSimpleData removed = list[PVEAiTools.GetGemIndexByPos(list, 1, 1)];
+        list.Remove(removed);
+        ai.ArrangeGem(list, removed);
+        Assert.Equal(-1, PVEAiTools.GetGemIndexByPos(list, 1, 7));
+        Assert.Equal(10, list[PVEAiTools.GetGemIndexByPos(list, 1, 1)].type);
+        Assert.Equal(8, list[PVEAiTools.GetGemIndexByPos(list, 0, 1)].type);
+        Assert.Equal(new Vector2(-1, -1), ai.isProduceMoreClear(list));
+        Assert.True(ai.IsContainGemByPos(list, new Vector2(0, 7)));
+        Assert.False(ai.IsContainGemByPos(list, new Vector2(1, 7)));
+
+        // Clearing (2,0) lets the 1 above fall into 1 1 _ 1 1.
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88188888", "11811888");
+        Assert.Equal(new Vector2(2, 0), fight.ai.skillAi.ClearMore(null));
+        Assert.Equal(new Vector2(2, 0), fight.ai.skillAi.ClearThreeByType(new List<int> { 1 }));
+        Assert.Equal(new Vector2(-1, -1), fight.ai.skillAi.ClearThreeByType(new List<int> { 2 }));
+        Assert.True(fight.ai.MoveGem());                     // first pair: (1,0) with (2,0)
+        Assert.Equal(new[] { 8, 1 }, new[] { fight.gem.GetGem(1, 0).type, fight.gem.GetGem(2, 0).type });
+    }
+
+    [Fact]
+    public void APvpMatchFoundByTheServerOpensTheFightSceneAndItsNetWarning()
+    {
+        using (GameRun run = GameRun.Start())
+        {
+            EnterGame(run);
+            Main.cmd.pvp.PvPMatch();
+            Assert.True(run.RunUntil(() => Main.scene.fight != null));
+            Assert.True(Main.data.readyFight.IsPVP());
+            Assert.Same(Main.scene.fight, Main.scene.currentScene);
+            string show = run.Show();
+            Assert.Contains("enemyName: 张角", show);
+            Assert.Contains("enemyHp: 500", show);
+            Assert.Contains("selfHp: 1000", show);
+            Assert.Contains("first: " + Main.data.character.name, show);
+
+            // An unanswered heartbeat shows the warning; the reconnect's next heartbeat closes it.
+            FightHead head = Main.scene.fight.ui.head;
+            Main.cmd.login.HBState = true;
+            Main.monoTool.HBEexcuteTest();
+            Assert.True(head.netWarning.activeSelf);
+            Assert.True(run.RunUntil(() => !head.netWarning.activeSelf));
+        }
+    }
+}

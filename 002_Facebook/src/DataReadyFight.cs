@@ -223,8 +223,7 @@ public class DataReadyFight
         {
             battleData = Main.config.chapter.GetBattleData(_data.mapId);
         }
-        // PvP loads only missing gem-start data, but LoadComplete continues with the PvE chain and
-        // enters PVE, not FIGHT.
+        // PvP loads only missing gem-start data; LoadComplete then enters FIGHT.
         if (IsLoadConfig())
         {
             Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.gemStart.ToString() + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 12, "SetGemStartData"), LoadComplete);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -21,9 +22,9 @@ public class PVEEffect
         data.ID = _id;
         data.type = _type;
         data.player = (DefEffect.TARGET)(int)_side;
-        data.colList = new System.Collections.Generic.List<int>();
-        data.rowList = new System.Collections.Generic.List<int>();
-        data.gemList = new System.Collections.Generic.List<DefEffect.GemData>();
+        data.colList = new List<int>();
+        data.rowList = new List<int>();
+        data.gemList = new List<DefEffect.GemData>();
         return data;
     }
 

@@ -19,15 +19,14 @@ public class PVEPlayModel
         DefChapter.BattleData battleData = Main.data.readyFight.GetBattleData();
         for (int i = 0; i < battleData.playModelTypeList.Count; i++)
         {
-            DefPVEPlayModel.ZFData zfData = Main.config.playModel.GetZFData(battleData.playModelIDList[i]);
-            DefPVEPlayModel.LDData ldData = Main.config.playModel.GetLDData(battleData.playModelIDList[i]);
-            if (battleData.playModelTypeList[i] == 1 && zfData.ID != 0)
+            int id = battleData.playModelIDList[i];
+            if (battleData.playModelTypeList[i] == 1 && Main.config.playModel.IsHaveZFData(id))
             {
-                zfList.AddRange(zfData.infoList);
+                zfList.AddRange(Main.config.playModel.GetZFData(id).infoList);
             }
-            else if (battleData.playModelTypeList[i] == 2 && ldData.ID != 0)
+            else if (battleData.playModelTypeList[i] == 2 && Main.config.playModel.IsHaveLDData(id))
             {
-                ldList.AddRange(ldData.infoList);
+                ldList.AddRange(Main.config.playModel.GetLDData(id).infoList);
             }
         }
         for (int i = 0; i < zfList.Count; i++)

@@ -23,7 +23,7 @@ public class UiGoLocation : MonoBehaviour
     }
 
     /// <summary>
-    /// 提示放在调用面板之上, 不挂在它下面(调用面板可能随即销毁)
+    /// 提示放在调用面板之上, 不挂在它下面(调用面板可能随即销毁); 缺少的都去充值
     /// </summary>
     public void ShowGoCharge(UIPanel parentPanel, GoType type, int lackCount)
     {

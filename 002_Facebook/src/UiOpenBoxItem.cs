@@ -34,17 +34,23 @@ public class UiOpenBoxItem : MonoBehaviour
         card.ShowItemEffect();
     }
 
+    /// <summary>
+    /// 碎片数飞到顶栏对应的碎片处, 到达后顶栏的数字递增
+    /// </summary>
     public void SegFly()
     {
-        GameObject target = Main.scene.ui.topBar.GetSegment(isSkill, 0);
-        EffectFly effectFly = labSegment.gameObject.AddComponent<EffectFly>();
+        GameObject seg = NGUITools.AddChild(labSegment.transform.parent.gameObject, labSegment.gameObject);
+        seg.transform.localPosition = labSegment.transform.localPosition;
+        labSegment.gameObject.SetActive(false);
         EventDelegate ev = new EventDelegate(this, "_flyFinished");
-        effectFly.MoveStart(labSegment.transform.position, target.transform.position, 0.5f, ev, false);
+        ev.parameters[0] = new EventDelegate.Parameter(seg);
+        GameObject target = Main.scene.ui.topBar.GetSegment(isSkill, 0);
+        seg.AddComponent<EffectFly>().MoveStart(seg.transform.position, target.transform.position, 0.5f, ev, false);
     }
 
-    private void _flyFinished()
+    private void _flyFinished(GameObject seg)
     {
-        labSegment.gameObject.SetActive(false);
+        NGUITools.Destroy(seg);
         Main.scene.ui.topBar.UpdateBaseInfo(isSkill ? UiGoLocation.GoType.SKILL_SEGMENT : UiGoLocation.GoType.EQUIP_SEGMENT, 0);
     }
 }

@@ -17,9 +17,9 @@ public class UiSkillInfoTip : MonoBehaviour
     }
 
     /// <summary>
-    /// isShowLevel: 玩家的技能显示等级, 关卡怪物的不显示
+    /// isShowLevel: 玩家的技能显示等级, 关卡怪物的不显示; 后两个参数调用方都传 false, 不用
     /// </summary>
-    public void SetInfo(DefSkill.SkillData data, bool isShowLevel = true, bool isShowUp = false, bool isShowCarry = false)
+    public void SetInfo(DefSkill.SkillData data, bool isShowLevel = true, bool b2 = false, bool b3 = false)
     {
         texIcon.mainTexture = Main.netResource.GetImageFromAB(data.icoID);
         labName.text = data.name;

@@ -117,7 +117,7 @@ public class GameServer
                 return;
             case CmdId.REGISTER:
                 CS_Login reg = NetSocket.Read<CS_Login>(f);
-                if (string.IsNullOrEmpty(reg.account) || accounts.ContainsKey(reg.account)) _refuse(s, cmd, "账号已存在");
+                if (accounts.ContainsKey(reg.account)) _refuse(s, cmd, "账号已存在");
                 else
                 {
                     _newPlayer(reg.account, reg.password, reg.account);

@@ -36,7 +36,17 @@ public class HttpStub
                 try
                 {
                     HttpListenerContext ctx = listener.GetContext();
-                    ThreadPool.QueueUserWorkItem(_ => Answer(ctx));
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        try
+                        {
+                            Answer(ctx);
+                        }
+                        catch (Exception)
+                        {
+                            // stopped, or the client went away, while answering
+                        }
+                    });
                 }
                 catch (Exception)
                 {

@@ -129,6 +129,8 @@ public class FightTests
 
             Assert.True(run.RunUntil(() => fight.player.GetCurrentPlayer() == PLAYER));
             Assert.Contains("PVE NPC move", run.Log);
+            Transform layer = GameObject.Find("EffectLayer").transform;
+            Assert.Contains(Enumerable.Range(0, layer.childCount), i => layer.GetChild(i).name.StartsWith("GemDelete"));
             npc = fight.data.GetPlayerData(NPC);
             Assert.True(npc.redEnergy + npc.blueEnergy + npc.yellowEnergy + npc.greenEnergy + npc.purpleEnergy >= 3);
             Settled(fight);
@@ -162,23 +164,31 @@ public class FightTests
     [Fact]
     public void OnItsTurnTheComputerCastsTheFirstCastableSkillOfItsGroupOnTheTargetRow()
     {
-        SceneFightPVE fight = Scene();
-        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
-        Energy(fight, NPC, 0, 3, 0, 3, 0);
-        List<int> ids = fight.gem.GetGemList().Select(g => g.ID).ToList();
-        for (int i = 0; i < 80 && fight.player.GetCurrentPlayer() == NPC; i++)
+        using (GameRun run = GameRun.Start())
         {
-            EngineHost.Run(0.05f);
-            Main.scene.Run(0.05f);                          // as Main.Update does
+            EnterGame(run);
+            Main.cmd.chapter.PlayerBattle(1002);
+            Assert.True(run.RunUntil(() => Main.scene.fightPVE != null && Main.scene.fightPVE.controller != null));
+            SceneFightPVE fight = Main.scene.fightPVE;
+            Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+            Energy(fight, NPC, 0, 3, 0, 3, 0);
+            List<int> ids = fight.gem.GetGemList().Select(g => g.ID).ToList();
+            Assert.True(run.RunUntil(() => fight.player.GetCurrentPlayer() == PLAYER));
+            // Group "0,1" = skills 101 (blue 3, ClearRow) then 102: 101 is cast on a row and its cooldown started.
+            Assert.Matches(@"PVE NPC skill 101 0,[0-7]\n", run.Log);
+            Assert.Equal(3, fight.data.GetNpcSkillCd(101));
+            int row = (int)fight.skill.GetSelectGemPos().y;
+            Assert.Equal(8, ids.Count(id => fight.gem.GetGemList().All(g => g.ID != id)));
+            Assert.All(fight.gem.GetGemList().Where(g => g.row < row), g => Assert.Contains(g.ID, ids));
+            Settled(fight);
+            // Its start effect and the row effect of effect 1, under EffectLayer.
+            Transform layer = GameObject.Find("EffectLayer").transform;
+            List<string> names = Enumerable.Range(0, layer.childCount).Select(i => layer.GetChild(i).name).ToList();
+            Assert.Contains("eff_start_my(Clone)", names);
+            Assert.Contains("eff_row(Clone)", names);
+            run.Run(2f);
+            Assert.Equal(0, layer.childCount);
         }
-        Assert.Equal(PLAYER, fight.player.GetCurrentPlayer());
-        // Group "0,1" = skills 101 (blue 3, ClearRow) then 102: 101 is cast on a row and its cooldown started.
-        Assert.Equal(3, fight.data.GetNpcSkillCd(101));
-        Assert.Equal(0f, fight.skill.GetSelectGemPos().x);
-        int row = (int)fight.skill.GetSelectGemPos().y;
-        Assert.Equal(8, ids.Count(id => fight.gem.GetGemList().All(g => g.ID != id)));
-        Assert.All(fight.gem.GetGemList().Where(g => g.row < row), g => Assert.Contains(g.ID, ids));
-        Settled(fight);
     }
 
     [Fact]
@@ -197,6 +207,23 @@ public class FightTests
         Settled(fight);
         Assert.Equal(PLAYER, fight.player.GetCurrentPlayer());
         Assert.Equal(2, fight.player.round);
+    }
+
+    [Fact]
+    public void ClearingTheZfCellsCountTimesCastsItsSkillForTheSideOnTurn()
+    {
+        SceneFightPVE fight = Scene(1001);                  // pm_401: 2 gems on (0,0) or (7,7) cast skill 1 (DelRow)
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        fight.delete.Add(0, 0);
+        fight.controller.Delete();
+        Assert.Equal(new Vector2(-1, -1), fight.skill.GetSelectGemPos());
+        List<int> below = fight.gem.GetGemList().Where(g => g.row < 7).Select(g => g.ID).ToList();
+        List<int> top = fight.gem.GetGemList().Where(g => g.row == 7).Select(g => g.ID).ToList();
+        fight.delete.Add(7, 7);
+        fight.controller.Delete();
+        Assert.All(top, id => Assert.DoesNotContain(fight.gem.GetGemList(), g => g.ID == id));
+        Assert.All(below, id => Assert.Contains(fight.gem.GetGemList(), g => g.ID == id));
+        Settled(fight);
     }
 
     [Fact]
@@ -284,13 +311,20 @@ public class FightTests
     }
 
     [Fact]
-    public void APvpMatchFoundByTheServerOpensTheFightSceneAndItsNetWarning()
+    public void APvpMatchFoundByTheServerDuringAPveFightOpensTheFightSceneAndItsNetWarning()
     {
         using (GameRun run = GameRun.Start())
         {
             EnterGame(run);
+            // Matched while in a PvE fight: the fight's invite dialog is blocked, the map's gem table loads, the fight scene opens.
+            Main.cmd.chapter.PlayerBattle(1002);
+            Assert.True(run.RunUntil(() => Main.scene.fightPVE != null));
+            int from = run.Log.Length;
             Main.cmd.pvp.PvPMatch();
             Assert.True(run.RunUntil(() => Main.scene.fight != null));
+            Assert.Null(Main.scene.fightPVE);
+            Assert.DoesNotContain("Exception", run.Log.Substring(from));
+            Assert.Contains("/xml/301.xml", run.Log.Substring(from));
             Assert.True(Main.data.readyFight.IsPVP());
             Assert.Same(Main.scene.fight, Main.scene.currentScene);
             string show = run.Show();

@@ -64,32 +64,29 @@ public class NetResource
     /// </summary>
     public GameObject GetPrefab(string name)
     {
-        foreach (AssetBundle bundle in bundleList)
-        {
-            GameObject go = bundle.LoadAsset<GameObject>(name);
-            if (go != null)
-            {
-                return go;
-            }
-        }
-        return null;
+        return _loadAsset<GameObject>(name);
     }
 
     public Texture GetImageFromAB(string name)
     {
-        foreach (AssetBundle bundle in bundleList)
-        {
-            Texture tex = bundle.LoadAsset<Texture>(name);
-            if (tex != null)
-            {
-                return tex;
-            }
-        }
-        return null;
+        return _loadAsset<Texture>(name);
     }
 
     public Texture GetImageFromAB(int id)
     {
         return GetImageFromAB(id.ToString());
+    }
+
+    private T _loadAsset<T>(string name) where T : Object
+    {
+        foreach (AssetBundle bundle in bundleList)
+        {
+            T asset = bundle.LoadAsset<T>(name);
+            if (asset != null)
+            {
+                return asset;
+            }
+        }
+        return null;
     }
 }

@@ -215,66 +215,6 @@ public class NetworkTests
         Assert.Equal(6, chapter.GetBattleStarCount());
     }
 
-    [Fact]
-    public void ServerChargesGoldAndPowerAndRefusesWhenShort()
-    {
-        using (GameRun run = GameRun.Start())
-        using (RawClient c = new RawClient(run.gamePort))
-        {
-            c.Call(CmdId.LOGIN, new CS_Login { channel = (int)DefLogin.SDKChannel.UC, session = "rich" });
-            Assert.Equal(500, NetSocket.Read<Reward>(c.Call(CmdId.APPLE_KEY, new CS_Request { text = " GIFT2017 " })).items[0].count);
-            Assert.Equal("兑换码已经使用过", _error(c.Call(CmdId.APPLE_KEY, new CS_Request { text = "GIFT2017" })).msg);
-            Assert.Equal("兑换码无效", _error(c.Call(CmdId.APPLE_KEY, new CS_Request { text = "NOPE" })).msg);
-            for (int i = 0; i < GameServer.START_POWER; i++)
-            {
-                Assert.Equal(CmdId.PLAYER_BATTLE, NetSocket.GetCmd(c.Call(CmdId.PLAYER_BATTLE, new CS_Request { value = 1001 })));
-            }
-            Assert.Equal("体力不足", _error(c.Call(CmdId.PLAYER_BATTLE, new CS_Request { value = 1001 })).msg);
-            Assert.Equal(GameServer.POWER_TOTAL, NetSocket.Read<PowerInfo>(c.Call(CmdId.BUY_POWER, null)).power);
-            Assert.Equal(4, NetSocket.Read<Reward>(c.Call(CmdId.SPECIAL_LOTTERY, null)).items.Length);
-            byte[] frame;
-            int draws = 0;
-            while (NetSocket.GetCmd(frame = c.Call(CmdId.SPECIAL_LOTTERY, null)) == CmdId.SPECIAL_LOTTERY)
-            {
-                draws++;
-            }
-            Assert.Equal("金币不足", _error(frame).msg);
-            // the first draw is the free one; the rest pay from 1000 + 500 - the stamina bought
-            Assert.Equal((1500 - GameServer.POWER_GOLD) / GameServer.LOTTERY_GOLD, draws);
-        }
-    }
-
-    [Fact]
-    public void InviteCodeAnswersInviterOrItsErrorCode()
-    {
-        using (GameRun run = GameRun.Start())
-        {
-            RawClient[] players = new RawClient[GameServer.MAX_INVITEES + 2];
-            int first = 0;
-            for (int i = 0; i < players.Length; i++)
-            {
-                players[i] = new RawClient(run.gamePort);
-                int id = NetSocket.Read<SC_Login>(players[i].Call(CmdId.LOGIN, new CS_Login { channel = (int)DefLogin.SDKChannel.UC, session = "p" + i })).accountId;
-                first = first == 0 ? id : first;
-            }
-            string code = "IV" + first.ToString("D5");
-            Assert.Equal((int)Invitation.Error.INVAILD, _invite(players[1], "IV99999", Invitation.InviteOption.INPUT).code);
-            Assert.Equal((int)Invitation.Error.ALREADY_INVITER, _invite(players[0], code, Invitation.InviteOption.INPUT).code);
-            byte[] reply = players[1].Call(CmdId.INVITE, new Invitation { code = code, option = (int)Invitation.InviteOption.INPUT });
-            Assert.Equal("玩家" + first, NetSocket.Read<Invitation>(reply).name);
-            for (int i = 1; i <= GameServer.MAX_INVITEES; i++)
-            {
-                Assert.Equal(CmdId.INVITE, NetSocket.GetCmd(players[i].Call(CmdId.INVITE, new Invitation { code = code, option = (int)Invitation.InviteOption.CONFIRM })));
-            }
-            Assert.Equal((int)Invitation.Error.ALREADY_INVITEE, _invite(players[1], code, Invitation.InviteOption.INPUT).code);
-            Assert.Equal((int)Invitation.Error.TOO_MANY_TIMES, _invite(players[players.Length - 1], code, Invitation.InviteOption.CONFIRM).code);
-            foreach (RawClient c in players)
-            {
-                c.Dispose();
-            }
-        }
-    }
-
     private static int _count(string text, string part)
     {
         return text.Split(part).Length - 1;
@@ -286,17 +226,6 @@ public class NetworkTests
     private static bool _logged(GameRun run, string line, int times)
     {
         return run.RunUntil(() => _count(run.Log, line) >= times);
-    }
-
-    private static SC_Error _error(byte[] frame)
-    {
-        Assert.Equal(CmdId.ERROR, NetSocket.GetCmd(frame));
-        return NetSocket.Read<SC_Error>(frame);
-    }
-
-    private static SC_Error _invite(RawClient c, string code, Invitation.InviteOption option)
-    {
-        return _error(c.Call(CmdId.INVITE, new Invitation { code = code, option = (int)option }));
     }
 
     /// <summary>

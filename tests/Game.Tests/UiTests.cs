@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,20 +9,83 @@ using Xunit;
 /// </summary>
 public class UiTests
 {
-    /// <summary>Starts, signs in through the SDK callback and waits for the UI scene with its stamina.</summary>
-    static GameRun Enter()
+    /// <summary>Starts, signs in through the SDK callback and waits for the UI scene with its stamina; WIRE first does
+    /// what the scene asset does before the scene's code starts.</summary>
+    static GameRun Enter(Action<SceneUi> wire = null)
     {
         GameRun run = GameRun.Start();
         Assert.True(run.RunUntil(() => Main.scene.login != null && Main.guide.isConnect));
-        Assert.Null(run.Send("Main", "sdkLoginCallback", "alice"));
+        Send(run, "Main", "sdkLoginCallback", "alice");
+        for (int i = 0; wire != null && UnityEngine.Object.FindObjectOfType<SceneUi>() == null; i++)
+        {
+            Assert.True(i < 3000);
+            EngineHost.Frame();
+            System.Threading.Thread.Sleep(10);
+        }
+        wire?.Invoke(UnityEngine.Object.FindObjectOfType<SceneUi>());
         WaitUi(run);
         return run;
     }
 
-    /// <summary>After a restart the saved quick-login flag signs in a new guest by itself.</summary>
+    /// <summary>The owner's own array fields (empty in the stand-in) get COUNT real widgets on new objects under it.</summary>
+    static void Wire(Component owner, int count)
+    {
+        foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(f => f.FieldType.IsArray))
+        {
+            Type t = f.FieldType.GetElementType();
+            Array widgets = Array.CreateInstance(t, count);
+            for (int i = 0; i < count; i++)
+            {
+                GameObject go = Under(owner.gameObject, f.Name + i);
+                widgets.SetValue(t == typeof(GameObject) ? go : (object)go.AddComponent(t), i);
+            }
+            f.SetValue(owner, widgets);
+        }
+    }
+
+    static GameObject Under(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
     static void WaitUi(GameRun run)
     {
-        Assert.True(run.RunUntil(() => run.Show().Contains("LabPowerInfo: [b]20/30[-]"), 30));
+        WaitShown(run, "LabPowerInfo: [b]20/30[-]", 30);
+    }
+
+    static void WaitShown(GameRun run, string text, float seconds = 20)
+    {
+        Assert.True(run.RunUntil(() => run.Show().Contains(text), seconds));
+    }
+
+    /// <summary>Closes and opens again, so that OnEnable reads the data anew.</summary>
+    static void Reopen(Component panel)
+    {
+        panel.gameObject.SetActive(false);
+        panel.gameObject.SetActive(true);
+    }
+
+    static SceneUi Ui
+    {
+        get { return Main.scene.ui; }
+    }
+
+    static int Gold
+    {
+        get { return Main.data.bag.GetGoldCount(); }
+    }
+
+    static void AddGold(int count)
+    {
+        Main.data.bag.AddCount(DataBag.GOLD_ID, count);
+    }
+
+    /// <summary>What the player's send does; it must reach a receiver without error.</summary>
+    static void Send(GameRun run, string objectName, string method, string arg = null)
+    {
+        Assert.Null(run.Send(objectName, method, arg));
     }
 
     static void NoErrors(GameRun run)
@@ -40,10 +105,10 @@ public class UiTests
         {
             AudioSource[] sources = Main.monoTool.GetComponents<AudioSource>();
             Assert.Equal("ui", sources[1].clip.name);
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "Music"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "SoundEffect"));
+            Send(run, "uiSetting", "ClickEvent", "Music");
+            Send(run, "uiSetting", "ClickEvent", "SoundEffect");
             Assert.False(sources[1].enabled || sources[0].enabled);
-            Assert.Null(run.Send("pagePve", "EnterPveStage"));
+            Send(run, "pagePve", "EnterPveStage");
             Assert.True(run.RunUntil(() => Main.scene.fightPVE != null));
             Assert.Equal("pve", sources[1].clip.name);
             run.Restart();
@@ -60,30 +125,30 @@ public class UiTests
         {
             Assert.Contains("pagePve/labStageName: 1.黄巾之乱", run.Show());
             Assert.Matches(@"powerHandler/labRemainTime: \[b\]0[0-4]:[0-5]\d\[-\]", run.Show());
-            Assert.Null(run.Send("pagePve", "_objClick", "btnShowStage"));
+            Send(run, "pagePve", "_objClick", "btnShowStage");
             Assert.Contains("itemStage(Clone)/labName: 2.虎牢关", run.Show());
             Assert.True(run.Click("itemStage"));
-            Assert.False(Main.scene.ui.pagePve.StageList.gameObject.activeSelf);
-            Assert.Null(run.Send("pagePve", "_objClick", "btnDesc"));
+            Assert.False(Ui.pagePve.StageList.gameObject.activeSelf);
+            Send(run, "pagePve", "_objClick", "btnDesc");
             string show = run.Show();
             Assert.Contains("StageInfo/stageDesc: [b]黄巾军作乱[-]", show);
             Assert.Contains("StageInfo/ObjSkill/texIcon: skill_104", show);
             Assert.True(run.Click("ObjSkill"));
             Assert.Contains("SkillInfoTip/labDes: ", run.Show());
-            Assert.Null(run.Send("StageInfo", "ClickEvent", "BtnCheck"));
+            Send(run, "StageInfo", "ClickEvent", "BtnCheck");
             Assert.Equal(0, PlayerPrefs.GetInt("SHOW_STAGE_PANEL", 1));
             // Stamina with too little gold: the charge prompt tells how much is missing.
-            int gold = Main.data.bag.GetGoldCount();
-            Main.data.bag.AddCount(DataBag.GOLD_ID, 20 - gold);
-            Assert.Null(run.Send("powerHandler", "BuyPower", "btnBuyPower"));
+            int gold = Gold;
+            AddGold(20 - gold);
+            Send(run, "powerHandler", "BuyPower", "btnBuyPower");
             Assert.Contains("UiGoldDialog/dia/btnConfirm: xiaobuthui", run.Show());
             Assert.True(run.Click("btnConfirm"));
-            Assert.Equal("30", Main.scene.ui.GoCharge.labLackCount.text);
-            Main.data.bag.AddCount(DataBag.GOLD_ID, gold - 20);
-            Assert.Null(run.Send("powerHandler", "BuyPower", "btnBuyPower"));
+            Assert.Equal("30", Ui.GoCharge.labLackCount.text);
+            AddGold(gold - 20);
+            Send(run, "powerHandler", "BuyPower", "btnBuyPower");
             Assert.True(run.Click("btnConfirm"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("LabPowerInfo: [b]30/30[-]")));
-            Assert.Null(run.Send("pagePve", "_objClick", "btn_pve"));
+            WaitShown(run, "LabPowerInfo: [b]30/30[-]");
+            Send(run, "pagePve", "_objClick", "btn_pve");
             Assert.True(run.RunUntil(() => Main.scene.fightPVE != null));
             NoErrors(run);
         }
@@ -96,7 +161,7 @@ public class UiTests
         {
             Main.data.chapter.SetData(new[] { new ProtocolClient.StageInfo { id = 1001, star = 2, isFinish = true }, new ProtocolClient.StageInfo { id = 1002 } },
                 1002, 1002, new VALBEZA.RewardStar[0]);
-            Main.scene.ui.pagePve.SetCurrentStageID(1002);
+            Ui.pagePve.SetCurrentStageID(1002);
             run.Run(0.6f);
             // Guide 1 (finish stage 1001) is met, so guide 2 (3 stars) shows; its link enters the stage.
             Assert.Equal(1, PlayerPrefs.GetInt("TASK_ID"));
@@ -109,8 +174,8 @@ public class UiTests
             Assert.Matches("dropTip/desLabel: (黄巾之乱|虎牢关)", show);
             Assert.Contains("dropTip/chapterLabel: 第1章", show);
             // Stage 1002 unlocks carrying skills: entering shows the reminder once, and going on enters.
-            Assert.Null(run.Send("pagePve", "EnterStage"));
-            Assert.False(Main.scene.ui.SkillCarryTip.IsShowTip());
+            Send(run, "pagePve", "EnterStage");
+            Assert.False(Ui.SkillCarryTip.IsShowTip());
             run.Run(0.5f);
             Assert.Null(Main.scene.fightPVE);
             NoErrors(run);
@@ -124,11 +189,11 @@ public class UiTests
     {
         using (GameRun run = Enter())
         {
-            UiPagePve page = Main.scene.ui.pagePve;
+            UiPagePve page = Ui.pagePve;
             Main.data.chapter.SetData(new[] { new ProtocolClient.StageInfo { id = 1001, star = 3, isFinish = true }, new ProtocolClient.StageInfo { id = 1002, star = 2, isFinish = true },
                 new ProtocolClient.StageInfo { id = 1003 } }, 1003, 0, new[] { new VALBEZA.RewardStar { starCount = 6 } });
-            Assert.True(Main.scene.ui.pagePvp.objLock.activeSelf);
-            Assert.Null(Main.scene.ui.pagePvp.GetEnterPvp());
+            Assert.True(Ui.pagePvp.objLock.activeSelf);
+            Assert.Null(Ui.pagePvp.GetEnterPvp());
             page.battleId = 1003;
             Main.data.chapter.isFromPve = true;
             Main.data.chapter.SetLastStageStarCount(2);
@@ -136,8 +201,8 @@ public class UiTests
             Assert.True(run.RunUntil(() => page.GetComponentsInChildren<EffectFly>().Length == 1, 2f));
             Assert.True(run.RunUntil(() => !Main.data.chapter.isFromPve, 3f));
             Assert.Empty(page.GetComponentsInChildren<EffectFly>());
-            Assert.False(Main.scene.ui.pagePvp.objLock.activeSelf);
-            Assert.Equal("5/6", Main.scene.ui.topBar.LabStarInfo.text);
+            Assert.False(Ui.pagePvp.objLock.activeSelf);
+            Assert.Equal("5/6", Ui.topBar.LabStarInfo.text);
             Assert.Contains("pagePve/labStageName: 3.官渡", run.Show());
             NoErrors(run);
             Assert.True(run.Click("btnPvp"));
@@ -147,44 +212,62 @@ public class UiTests
     }
 
     [Fact]
-    public void Job19_PersonalInfoMailAvatarRenameAndAnotherPlayer()
+    public void Job19_PersonalInfoTabsMailAvatarRenameAndAnotherPlayer()
     {
-        using (GameRun run = Enter())
+        using (GameRun run = Enter(ui =>
         {
-            Assert.Null(run.Send("topBar", "ClickEvent", "BtnPlayer"));
-            Assert.True(run.RunUntil(() => Main.scene.ui.playerInfo.labName.text == Main.data.character.name));
+            UiPersonalInfo me = ui.PersonalInfo;
+            me.togListeners = Array.ConvertAll(new[] { "tabInfo", "tabMail", "tabSetting" }, name =>
+            {
+                GameObject tab = Under(me.gameObject, name);
+                tab.AddComponent<UISprite>();
+                Under(tab, "label").AddComponent<UILabel>();
+                return UIEventListener.Get(tab);
+            });
+            me.toggleContents = new[] { Under(me.gameObject, "infoPage"), me.uiMail.gameObject, me.uiSetting.gameObject };
+        }))
+        {
+            Send(run, "topBar", "ClickEvent", "BtnPlayer");
+            Assert.True(run.RunUntil(() => Ui.playerInfo.labName.text == Main.data.character.name));
+            // Each tab shows its own page alone and is drawn selected; the mail tab is left open.
+            UiPersonalInfo info = Ui.PersonalInfo;
+            foreach (int tab in new[] { 2, 0, 1 })
+            {
+                Assert.True(run.Click(info.togListeners[tab].name));
+                Assert.Equal(new[] { tab }, Enumerable.Range(0, 3).Where(i => info.toggleContents[i].activeSelf));
+                Assert.Equal("biaoqian liang3", info.togListeners[tab].GetComponent<UISprite>().spriteName);
+                Assert.Equal("biaoqianan", info.togListeners[(tab + 1) % 3].GetComponent<UISprite>().spriteName);
+            }
             Assert.True(run.Click("uiMail/2"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("uiMail/labContent: 送上100金币")));
+            WaitShown(run, "uiMail/labContent: 送上100金币");
             Assert.True(run.Click("btnGetAll"));
-            Assert.True(run.RunUntil(() => Main.data.bag.GetGoldCount() == 1100));
-            Assert.Null(run.Send("PersonalInfo", "_iconClick", "iconClick"));
-            Assert.Null(run.Send("alterHead", "_headClick", "head_2"));
-            Assert.Null(run.Send("alterHead", "_alterHead", "btnAlterHead"));
+            Assert.True(run.RunUntil(() => Gold == 1100));
+            Send(run, "PersonalInfo", "_iconClick", "iconClick");
+            Send(run, "alterHead", "_headClick", "head_2");
+            Send(run, "alterHead", "_alterHead", "btnAlterHead");
             Assert.True(run.RunUntil(() => Main.data.character.headicon == "head_2"));
             // Renaming needs a PvP game (the button stays hidden without one) and enough gold; short of gold
             // the charge prompt tells how much is missing.
             Main.data.character.pvpTotal = 1;
-            Main.data.bag.AddCount(DataBag.GOLD_ID, 30 - Main.data.bag.GetGoldCount());
-            Main.scene.ui.PersonalInfo.gameObject.SetActive(false);
-            Main.scene.ui.PersonalInfo.gameObject.SetActive(true);
-            Assert.Null(run.Send("PersonalInfo", "_alterName", "SprAlterName"));
-            Assert.Equal("20", Main.scene.ui.GoCharge.labLackCount.text);
-            Main.data.bag.AddCount(DataBag.GOLD_ID, 970);
-            Main.scene.ui.PersonalInfo.gameObject.SetActive(false);
-            Main.scene.ui.PersonalInfo.gameObject.SetActive(true);
-            Assert.Null(run.Send("PersonalInfo", "_alterName", "SprAlterName"));
+            AddGold(30 - Gold);
+            Reopen(Ui.PersonalInfo);
+            Send(run, "PersonalInfo", "_alterName", "SprAlterName");
+            Assert.Equal("20", Ui.GoCharge.labLackCount.text);
+            AddGold(970);
+            Reopen(Ui.PersonalInfo);
+            Send(run, "PersonalInfo", "_alterName", "SprAlterName");
             run.Run(0.1f);
-            Assert.Null(run.Send("UIAlterNamePanel/inputName", "set_value", "关羽"));
+            Send(run, "UIAlterNamePanel/inputName", "set_value", "关羽");
             Assert.True(run.Click("UIAlterNamePanel/btnAlterName"));
-            Assert.True(run.RunUntil(() => Main.scene.ui.playerInfo.labName.text == "关羽"));
+            Assert.True(run.RunUntil(() => Ui.playerInfo.labName.text == "关羽"));
             // Another player's record: add as friend.
             int other = Main.data.character.ID;
             run.Restart();
             WaitUi(run);
-            Assert.Null(run.Send("friendList", "_itemClick", other.ToString()));
-            Assert.True(run.RunUntil(() => Main.scene.ui.playerInfo.labId.text == other.ToString()));
+            Send(run, "friendList", "_itemClick", other.ToString());
+            Assert.True(run.RunUntil(() => Ui.playerInfo.labId.text == other.ToString()));
             Assert.Contains("ObjFriendManage", run.Show());
-            Assert.Null(run.Send("playerInfo", "_friendManage", "ObjFriendManage"));
+            Send(run, "playerInfo", "_friendManage", "ObjFriendManage");
             Assert.Contains(Lang(39024), run.Show());
             NoErrors(run);
         }
@@ -195,21 +278,21 @@ public class UiTests
     {
         using (GameRun run = Enter())
         {
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "Expiry"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "btnGet"));
+            Send(run, "uiSetting", "ClickEvent", "Expiry");
+            Send(run, "uiSetting", "ClickEvent", "btnGet");
             Assert.Contains("UiDialog/dia/labDesc: " + Lang(1026), run.Show());
-            Assert.Null(run.Send("inputValue", "set_value", "GIFT2017"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "btnGet"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("GetItem/labCount: x500")));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "btnClose"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "BindWeChat"));
+            Send(run, "inputValue", "set_value", "GIFT2017");
+            Send(run, "uiSetting", "ClickEvent", "btnGet");
+            WaitShown(run, "GetItem/labCount: x500");
+            Send(run, "uiSetting", "ClickEvent", "btnClose");
+            Send(run, "uiSetting", "ClickEvent", "BindWeChat");
             Assert.True(run.RunUntilLog("_WXLink"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "BtnNotice"));
+            Send(run, "uiSetting", "ClickEvent", "BtnNotice");
             run.Run(0.1f);
             Assert.True(run.Click("btnCloseNotice"));
             run.Run(0.1f);
             Assert.Null(GameObject.Find("UINotice"));
-            Assert.Null(run.Send("uiSetting", "ClickEvent", "FontStyle"));
+            Send(run, "uiSetting", "ClickEvent", "FontStyle");
             Assert.Equal(MonoTool.langType.CHINESE_TRADITIONAL, MonoTool.languageType);
             Assert.True(run.RunUntil(() => Main.scene.login != null));
             NoErrors(run);
@@ -221,21 +304,21 @@ public class UiTests
     {
         using (GameRun run = Enter())
         {
-            Assert.Null(run.Send("topBar", "ClickEvent", "BtnVip"));
+            Send(run, "topBar", "ClickEvent", "BtnVip");
             string show = run.Show();
             Assert.Contains("vipInfo/labRemainTime: [b]1" + Lang(30116) + "[-]", show);
             Assert.Contains("vipInfo/sprBuyFont: xufei", show);
-            Assert.Null(run.Send("Main", "SetShopItemPrice", "vip:￥68.00|gold_60:￥6.00"));
+            Send(run, "Main", "SetShopItemPrice", "vip:￥68.00|gold_60:￥6.00");
             Assert.Contains("uiBuyVip/labPrice: ￥68", run.Show());
-            Assert.Null(run.Send("vipInfo", "ClickEvent", "BtnGet"));
+            Send(run, "vipInfo", "ClickEvent", "BtnGet");
             Assert.Contains("vipInfo/SprVipGetGold: xiaobuthui", run.Show());
             Assert.Contains("GetItem/labCount: x100", run.Show());
-            Assert.True(run.RunUntil(() => Main.data.bag.GetGoldCount() == 1100));
-            Assert.Null(run.Send("vipInfo", "ClickEvent", "BtnBuy"));
+            Assert.True(run.RunUntil(() => Gold == 1100));
+            Send(run, "vipInfo", "ClickEvent", "BtnBuy");
             Assert.True(run.RunUntilLog("GooglePay"));
-            Assert.Null(run.Send("Main", "sdkChargeCallback", "order-1"));
+            Send(run, "Main", "sdkChargeCallback", "order-1");
             Assert.True(run.RunUntilLog("/google/callback.php"));
-            Assert.Equal(1100, Main.data.bag.GetGoldCount());
+            Assert.Equal(1100, Gold);
             NoErrors(run);
         }
     }
@@ -245,16 +328,14 @@ public class UiTests
     {
         using (GameRun run = Enter())
         {
-            UiVipInfo vip = Main.scene.ui.pageShop.uiCharge.uiBuyVip.vipInfo;
+            UiVipInfo vip = Ui.pageShop.uiCharge.uiBuyVip.vipInfo;
             Main.data.character.vipReamainday = 0;
-            vip.gameObject.SetActive(false);
-            vip.gameObject.SetActive(true);
+            Reopen(vip);
             Assert.Equal("goumai", vip.sprBuyFont.spriteName);
             Assert.Equal("[b]" + Lang(30117) + "[-]", vip.labRemainTime.text);
             Assert.Equal("xiaobuthui", vip.SprVipGetGold.spriteName);
             Main.data.character.vipReamainday = 10 * 86400;
-            vip.gameObject.SetActive(false);
-            vip.gameObject.SetActive(true);
+            Reopen(vip);
             Assert.Equal("dabuthui", vip.sprBuyBg.spriteName);
             Assert.False(vip.sprBuyBg.GetComponent<BoxCollider>().enabled);
             NoErrors(run);
@@ -269,63 +350,116 @@ public class UiTests
             string inviter = "IV" + Main.data.character.ID.ToString("D5");
             run.Restart();
             WaitUi(run);
-            Assert.Null(run.Send("pageFriends", "_inviteCodeClick", "btnInviteCode"));
+            Send(run, "pageFriends", "_inviteCodeClick", "btnInviteCode");
             Assert.Contains("inviteInfo/LabTittle: " + Lang(30140), run.Show());
-            Assert.Null(run.Send("InputCode", "set_value", "IV123"));
-            Assert.Null(run.Send("inviteInfo", "_objClick", "BtnControl"));
+            Send(run, "InputCode", "set_value", "IV123");
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
             Assert.Contains("LabError: [b]" + Lang(30141) + "[-]", run.Show());
-            Assert.Null(run.Send("InputCode", "set_value", "IV99999"));
-            Assert.Null(run.Send("inviteInfo", "_objClick", "BtnControl"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("LabError: [b]" + Lang(30142) + "[-]")));
-            Assert.Null(run.Send("InputCode", "set_value", inviter));
-            Assert.Null(run.Send("inviteInfo", "_objClick", "BtnControl"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("labPlayerName: [b]玩家")));
-            Assert.Null(run.Send("inviteInfo", "_objClick", "BtnInvite"));
+            Send(run, "InputCode", "set_value", "IV99999");
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
+            WaitShown(run, "LabError: [b]" + Lang(30142) + "[-]");
+            Send(run, "InputCode", "set_value", inviter);
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
+            WaitShown(run, "labPlayerName: [b]玩家");
+            Send(run, "inviteInfo", "_objClick", "BtnInvite");
             Assert.True(run.RunUntilLog("_WXShare"));
-            Assert.Null(run.Send("inviteInfo", "_objClick", "BtnControl"));
-            Assert.True(run.RunUntil(() => !Main.scene.ui.pageFriends.inviteInfo.gameObject.activeSelf));
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
+            Assert.True(run.RunUntil(() => !Ui.pageFriends.inviteInfo.gameObject.activeSelf));
             NoErrors(run);
         }
     }
 
     [Fact]
-    public void Job24_SpecialDrawFreeThenGoldThenShort()
+    public void Job24_SpecialDrawCardsFreeThenGoldThenShort()
     {
-        using (GameRun run = Enter())
+        using (GameRun run = Enter(ui =>
         {
-            Assert.True(Main.scene.ui.pageShop.specialLottery.objFree.activeSelf);
+            Wire(ui.pageShop.openShopBox.specialLotteryItems.BoxItem.card, 2);
+            Wire(ui.topBar, 1);
+        }))
+        {
+            UiSpecialLotteryItems items = Ui.pageShop.openShopBox.specialLotteryItems;
+            // The free draw is taken even short of gold; then neither is left, so "again" is grey and sends nothing.
+            Assert.True(Ui.pageShop.specialLottery.objFree.activeSelf);
+            AddGold(-950);
             Assert.True(run.Click("btnSpecialLottery"));
-            Assert.True(run.RunUntil(() => run.Show().Contains("specialLotteryItems/labItemName: 普通宝箱")));
+            WaitShown(run, "specialLotteryItems/labItemName: 普通宝箱");
             Assert.False(Main.data.bag.IsFreeSpecialLottery());
-            Assert.False(Main.scene.ui.pageShop.specialLottery.objFree.activeSelf);
+            Assert.False(Ui.pageShop.specialLottery.objFree.activeSelf);
+            Assert.Equal("dabuthui", items.lotteryAgain.GetComponent<UISprite>().spriteName);
+            Assert.True(run.Click("lotteryAgain"));
             run.Run(1.2f);
+            Assert.Equal(1000, Gold);
+            // Four cards with the drawn equipment's names and the plain frame of qualities 1 and 2.
+            Assert.Equal(4, items.boxItemList.Count);
+            foreach (UiSpecialLotteryItem card in items.boxItemList.Select(box => box.card))
+            {
+                Assert.Contains(card.labName[0].text, new[] { "青铜剑", "铁盾" });
+                Assert.Equal(card.labName[0].text, card.labName[1].text);
+                Assert.Equal("kapai wenzi di", card.spriWord.spriteName);
+                Assert.False(card.spriQuality.enabled || card.objEffect.activeSelf);
+            }
+            Assert.Equal(Main.data.bag.GetCount(601002), items.boxItemList.Count(box => box.card.labName[0].text == "铁盾"));
+            // Segment counts, then they fly to the bar, which counts up to the bag's (put there: the server gives equipment).
             Assert.True(run.Click("backListener"));
             Assert.Contains("BoxItem/labSegment: x1", run.Show());
+            Main.data.bag.AddCount(9000000, 20);
+            run.Run(2.6f);
+            Assert.True(run.Click("backListener"));
+            Assert.True(run.RunUntil(() => Ui.topBar.LabEquipSegment[0].text == "20", 3));
             Assert.True(run.Click("card"));
             Assert.Contains("EquipInfoTip/labLevel: Lv.1", run.Show());
-            Assert.True(run.Click("lotteryAgain"));
-            Assert.True(run.RunUntil(() => Main.data.bag.GetGoldCount() == 900));
-            Main.data.bag.AddCount(DataBag.GOLD_ID, -850);
+            // With gold a draw, then "again" comes back and draws; short of gold the charge prompt opens.
             Assert.True(run.Click("btnSpecialLottery"));
-            Assert.Equal("50", Main.scene.ui.GoCharge.labLackCount.text);
+            Assert.True(run.RunUntil(() => Gold == 900));
+            run.Run(0.7f);
+            Assert.True(run.Click("lotteryAgain"));
+            Assert.True(run.RunUntil(() => Gold == 800));
+            AddGold(-750);
+            Assert.True(run.Click("btnSpecialLottery"));
+            Assert.Equal("50", Ui.GoCharge.labLackCount.text);
+            NoErrors(run);
         }
     }
 
     [Fact]
-    public void Job21_TopBarStarsAndStarRewardPopup()
+    public void Job21_TopBarInfoCountsStarsAndButtons()
     {
-        using (GameRun run = Enter())
+        using (GameRun run = Enter(ui => Wire(ui.topBar, 2)))
         {
-            Assert.Contains("topBar/LabStarInfo: 0/6", run.Show());
+            UiTopBar bar = Ui.topBar;
+            DataCharacter me = Main.data.character;
+            string show = run.Show();
+            foreach (string shown in new[] { "LabGold1: 1000", "LabEquipSegment1: 0", "LabSkillSegment0: 0", "LabPlayerName1: " + me.name,
+                "LabPvpScore0: " + me.pvpPoint, "SprFrame1: " + me.pvpScoreInfo.headFrame, "LabStarInfo: 0/6" })
+            {
+                Assert.True(show.Contains("topBar/" + shown + "\n"), show);
+            }
+            Assert.True(bar.ObjVip[1].activeSelf && bar.ObjVipFlag[0].activeSelf && bar.ObjNewMail[1].activeSelf);
+            // A new head and claimed VIP gold reach every copy of the bar through the server's replies.
+            Main.cmd.character.AlterHead("head_2");
+            WaitShown(run, "topBar/TexHeadIcon1: head_2");
+            Send(run, "topBar", "ClickEvent", "BtnVip");
+            Send(run, "vipInfo", "ClickEvent", "BtnGet");
+            Assert.False(bar.ObjVipFlag[0].activeSelf || bar.ObjVipFlag[1].activeSelf);
+            Assert.True(run.RunUntil(() => bar.LabGold[0].text == "1100" && bar.LabGold[1].text == "1100"));
+            // A gold gain counts up on the copy asked for; at the end every copy shows it.
+            AddGold(200);
+            bar.UpdateBaseInfo(UiGoLocation.GoType.MONEY, 0);
+            Assert.True(run.RunUntil(() => bar.LabGold[0].text != "1100", 1));
+            Assert.InRange(int.Parse(bar.LabGold[0].text), 1101, 1299);
+            Assert.Equal("1100", bar.LabGold[1].text);
+            Assert.True(run.RunUntil(() => bar.LabGold[1].text == "1300", 2));
+            Assert.Equal("1300", bar.LabGold[0].text);
             Assert.True(run.Click("btnCloseStar"));
             run.Run(0.1f);
-            Assert.True(Main.scene.ui.topBar.starReward == null);
-            Assert.Null(run.Send("topBar", "ClickEvent", "BtnStar"));
+            Assert.True(bar.starReward == null);
+            Send(run, "topBar", "ClickEvent", "BtnStar");
             Assert.Contains("pagePve/StarReward/labStar", run.Show());
-            Assert.Null(run.Send("topBar", "ClickEvent", "BtnPlayer"));
-            Assert.True(Main.scene.ui.PersonalInfo.gameObject.activeSelf);
-            Assert.Null(run.Send("topBar", "ClickEvent", "BtnCharge"));
-            Assert.True(Main.scene.ui.pageShop.uiCharge.gameObject.activeSelf);
+            Send(run, "topBar", "ClickEvent", "BtnPlayer");
+            Assert.True(Ui.PersonalInfo.gameObject.activeSelf);
+            Send(run, "topBar", "ClickEvent", "BtnCharge");
+            Assert.True(Ui.pageShop.uiCharge.gameObject.activeSelf);
             NoErrors(run);
         }
     }
@@ -335,7 +469,7 @@ public class UiTests
     {
         using (GameRun run = Enter())
         {
-            UiTopBar bar = Main.scene.ui.topBar;
+            UiTopBar bar = Ui.topBar;
             UnityEngine.Object.Destroy(bar.starReward.gameObject);
             run.Run(0.1f);
             Main.data.chapter.SetData(new[] { new ProtocolClient.StageInfo { id = 1001, star = 3, isFinish = true }, new ProtocolClient.StageInfo { id = 1002, star = 3 } },
@@ -376,7 +510,7 @@ public class UiTests
             Assert.DoesNotContain("一个按钮", run.Show());
             // Network error: the server goes away, the alert offers to reconnect, and play goes on.
             run.game.Stop();
-            Assert.True(run.RunUntil(() => run.Show().Contains("TipsNetError/DescLabel: " + ChineseConfig.Tips[0][0])));
+            WaitShown(run, "TipsNetError/DescLabel: " + ChineseConfig.Tips[0][0]);
             run.game.Start();
             Assert.True(run.Click("ConfirmBtn"));
             Assert.True(run.RunUntil(() => Main.monoTool.IsInvoking("HBEexcuteTest")));
@@ -388,12 +522,10 @@ public class UiTests
             Main.tips.AlertWarning(Vector3.zero);
             Assert.DoesNotContain("DontMovePanel", run.Show());
             // A panel with a shadow makes one mask while open and removes it when closed.
-            UiPlayerInfo panel = Main.scene.ui.playerInfo;
+            UiPlayerInfo panel = Ui.playerInfo;
             panel.isEnableShadow = true;
-            panel.gameObject.SetActive(false);
-            panel.gameObject.SetActive(true);
-            panel.gameObject.SetActive(false);
-            panel.gameObject.SetActive(true);
+            Reopen(panel);
+            Reopen(panel);
             run.Run(0.1f);
             Assert.Single(panel.transform.parent.GetComponentsInChildren<UiMask>());
             // A button that shows a touch tip one depth above its panel (the tip reads the touching camera).

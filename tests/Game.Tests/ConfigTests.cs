@@ -67,7 +67,7 @@ public class ConfigTests
         Assert.Equal(1, c.skill.GetSkillIdByItemId(610001));
         Assert.Equal(3, c.sign.GetSignDataByMonth(DateTime.Now.Month).Count);
         Assert.Equal("通关第一关", c.task.GetTaskGuidById(1).GuidInfo);
-        Assert.Equal("初始头像", c.playerModel.GetIconInfoByName("head_1").IconName);
+        Assert.Equal("初始头像", c.playerModel.GetIconInfoByName("1").IconName);
         Assert.Equal("请稍候", c.chineseWords.GetInfoByIndex(8).info);
         Assert.Equal("frame_2", c.fightModel.GetStageScoreInfo(1500).headFrame);
         Assert.Contains(1001, c.global.noTipsLevel);
@@ -187,9 +187,9 @@ public class ConfigTests
         Assert.Equal("去挑战", Main.config.task.GetTaskGuidById(1).LinkInfo);
         Assert.Equal(0, Main.config.task.GetTaskGuidById(2).TaskId);
 
-        Main.config.playerModel.SetPlayerIcon(Doc(Row("index=2 name=head_2 des=50154 condesID=50155 expdesID=50153")));
-        Assert.Equal("通关第一章", Main.config.playerModel.GetIconInfoByName("head_2").GetCondition);
-        Assert.Equal(0, Main.config.playerModel.GetIconInfoByName("head_9").IconId);
+        Main.config.playerModel.SetPlayerIcon(Doc(Row("index=2 name=2 des=50154 condesID=50155 expdesID=50153")));
+        Assert.Equal("通关第一章", Main.config.playerModel.GetIconInfoByName("2").GetCondition);
+        Assert.Equal(0, Main.config.playerModel.GetIconInfoByName("9").IconId);
     }
 
     [Fact]

@@ -243,9 +243,9 @@ public class UiTests
             Assert.True(run.Click("btnGetAll"));
             Assert.True(run.RunUntil(() => Gold == 1100));
             Send(run, "PersonalInfo", "_iconClick", "iconClick");
-            Send(run, "alterHead", "_headClick", "head_2");
+            Send(run, "alterHead", "_headClick", "2");
             Send(run, "alterHead", "_alterHead", "btnAlterHead");
-            Assert.True(run.RunUntil(() => Main.data.character.headicon == "head_2"));
+            Assert.True(run.RunUntil(() => Main.data.character.headicon == "2"));
             // Renaming needs a PvP game (the button stays hidden without one) and enough gold; short of gold
             // the charge prompt tells how much is missing.
             Main.data.character.pvpTotal = 1;
@@ -437,8 +437,8 @@ public class UiTests
             }
             Assert.True(bar.ObjVip[1].activeSelf && bar.ObjVipFlag[0].activeSelf && bar.ObjNewMail[1].activeSelf);
             // A new head and claimed VIP gold reach every copy of the bar through the server's replies.
-            Main.cmd.character.AlterHead("head_2");
-            WaitShown(run, "topBar/TexHeadIcon1: head_2");
+            Main.cmd.character.AlterHead("2");
+            WaitShown(run, "topBar/TexHeadIcon1: 2");
             Send(run, "topBar", "ClickEvent", "BtnVip");
             Send(run, "vipInfo", "ClickEvent", "BtnGet");
             Assert.False(bar.ObjVipFlag[0].activeSelf || bar.ObjVipFlag[1].activeSelf);

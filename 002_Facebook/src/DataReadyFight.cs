@@ -118,7 +118,6 @@ public class DataReadyFight
     {
         // PvE setup; monster fields are filled before the Main.config null check, so a null config
         // throws here first.
-        isPVP = false;
         instanceId = _data.instanceId;
         aiInfo = _data.monsterInfo.ai;
         monsterData.ID = _data.monsterInfo.id;

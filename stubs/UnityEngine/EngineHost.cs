@@ -231,7 +231,8 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Blank scene content: null public GameObject/Transform/component fields get a placeholder child named after the field, null arrays become empty.</summary>
+        /// <summary>Blank scene content: null public GameObject/Transform/component fields get a placeholder child named after the field;
+        /// null arrays of them get three placeholder children named after the field and index, other null arrays become empty.</summary>
         static void Fill(Component c)
         {
             GameObject go = c.gameObject;
@@ -240,16 +241,29 @@ namespace UnityEngine
                 if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(c) != null) continue;
                 Type t = f.FieldType;
                 object v = null;
-                if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
-                else if (t == typeof(GameObject)) v = Child(go, f.Name);
-                else if (t == typeof(Transform)) v = Child(go, f.Name).transform;
-                else if (typeof(Component).IsAssignableFrom(t))
+                if (t.IsArray)
+                {
+                    Type e = t.GetElementType();
+                    bool blank = e == typeof(GameObject) || e == typeof(Transform) || typeof(Component).IsAssignableFrom(e) && !e.IsAbstract;
+                    Array a = Array.CreateInstance(e, blank ? 3 : 0);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(Make(go, e, f.Name + i), i);
+                    v = a;
+                }
+                else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Transform))
                 {
                     for (Transform p = go.transform.parent; v == null && p != null; p = p.parent) v = p.gameObject.Get(t);
-                    if (v == null && !t.IsAbstract) v = Add(Child(go, f.Name), t);
+                    if (v == null && !t.IsAbstract) v = Make(go, t, f.Name);
                 }
+                else if (t == typeof(GameObject) || t == typeof(Transform)) v = Make(go, t, f.Name);
                 if (v != null) f.SetValue(c, v);
             }
+        }
+
+        /// <summary>A placeholder child named after a field, as the field's type: GameObject, Transform or a component.</summary>
+        static object Make(GameObject go, Type t, string name)
+        {
+            GameObject g = Child(go, name);
+            return t == typeof(GameObject) ? g : t == typeof(Transform) ? g.transform : Add(g, t);
         }
 
         /// <summary>The child sits in a frame object of its own (left out of paths), as scene objects sit in containers: code that

@@ -229,27 +229,12 @@ public class NetworkTests
     }
 
     /// <summary>
-    /// Waits for the login choices and gives the scene the input fields its asset holds
-    /// (3 for registering, 2 for logging in).
+    /// Waits for the login choices and returns the scene's input fields (3 for registering, 2 for logging in).
     /// </summary>
     private static UIInput[] _loginScene(GameRun run, bool register)
     {
         Assert.True(run.RunUntilLog("效验 : True"));
-        UIInput[] inputs = new UIInput[register ? 3 : 2];
-        for (int i = 0; i < inputs.Length; i++)
-        {
-            inputs[i] = new GameObject("input" + i).AddComponent<UIInput>();
-            inputs[i].value = string.Empty;
-        }
-        if (register)
-        {
-            Main.scene.login.regInputArea = inputs;
-        }
-        else
-        {
-            Main.scene.login.loginInputArea = inputs;
-        }
-        return inputs;
+        return register ? Main.scene.login.regInputArea : Main.scene.login.loginInputArea;
     }
 
     private static void _confirm(GameRun run, string button)

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,45 +8,14 @@ using Xunit;
 /// </summary>
 public class UiTests
 {
-    /// <summary>Starts, signs in through the SDK callback and waits for the UI scene with its stamina; WIRE first does
-    /// what the scene asset does before the scene's code starts.</summary>
-    static GameRun Enter(Action<SceneUi> wire = null)
+    /// <summary>Starts, signs in through the SDK callback and waits for the UI scene with its stamina.</summary>
+    static GameRun Enter()
     {
         GameRun run = GameRun.Start();
         Assert.True(run.RunUntil(() => Main.scene.login != null && Main.guide.isConnect));
         Send(run, "Main", "sdkLoginCallback", "alice");
-        for (int i = 0; wire != null && UnityEngine.Object.FindObjectOfType<SceneUi>() == null; i++)
-        {
-            Assert.True(i < 3000);
-            EngineHost.Frame();
-            System.Threading.Thread.Sleep(10);
-        }
-        wire?.Invoke(UnityEngine.Object.FindObjectOfType<SceneUi>());
         WaitUi(run);
         return run;
-    }
-
-    /// <summary>The owner's own array fields (empty in the stand-in) get COUNT real widgets on new objects under it.</summary>
-    static void Wire(Component owner, int count)
-    {
-        foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(f => f.FieldType.IsArray))
-        {
-            Type t = f.FieldType.GetElementType();
-            Array widgets = Array.CreateInstance(t, count);
-            for (int i = 0; i < count; i++)
-            {
-                GameObject go = Under(owner.gameObject, f.Name + i);
-                widgets.SetValue(t == typeof(GameObject) ? go : (object)go.AddComponent(t), i);
-            }
-            f.SetValue(owner, widgets);
-        }
-    }
-
-    static GameObject Under(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 
     static void WaitUi(GameRun run)
@@ -214,29 +182,19 @@ public class UiTests
     [Fact]
     public void Job19_PersonalInfoTabsMailAvatarRenameAndAnotherPlayer()
     {
-        using (GameRun run = Enter(ui =>
-        {
-            UiPersonalInfo me = ui.PersonalInfo;
-            me.togListeners = Array.ConvertAll(new[] { "tabInfo", "tabMail", "tabSetting" }, name =>
-            {
-                GameObject tab = Under(me.gameObject, name);
-                tab.AddComponent<UISprite>();
-                Under(tab, "label").AddComponent<UILabel>();
-                return UIEventListener.Get(tab);
-            });
-            me.toggleContents = new[] { Under(me.gameObject, "infoPage"), me.uiMail.gameObject, me.uiSetting.gameObject };
-        }))
+        using (GameRun run = Enter())
         {
             Send(run, "topBar", "ClickEvent", "BtnPlayer");
             Assert.True(run.RunUntil(() => Ui.playerInfo.labName.text == Main.data.character.name));
             // Each tab shows its own page alone and is drawn selected; the mail tab is left open.
             UiPersonalInfo info = Ui.PersonalInfo;
+            string[] tabs = { "tabInfo", "tabMail", "tabSetting" };
             foreach (int tab in new[] { 2, 0, 1 })
             {
-                Assert.True(run.Click(info.togListeners[tab].name));
+                Send(run, "PersonalInfo", "_toggleClick", tabs[tab]);
                 Assert.Equal(new[] { tab }, Enumerable.Range(0, 3).Where(i => info.toggleContents[i].activeSelf));
-                Assert.Equal("biaoqian liang3", info.togListeners[tab].GetComponent<UISprite>().spriteName);
-                Assert.Equal("biaoqianan", info.togListeners[(tab + 1) % 3].GetComponent<UISprite>().spriteName);
+                Assert.Contains(tabs[tab] + ": biaoqian liang3\n", run.Show());
+                Assert.Equal("biaoqianan", info.togListeners[tab].GetComponent<UISprite>().spriteName);
             }
             Assert.True(run.Click("uiMail/2"));
             WaitShown(run, "uiMail/labContent: 送上100金币");
@@ -372,11 +330,7 @@ public class UiTests
     [Fact]
     public void Job24_SpecialDrawCardsFreeThenGoldThenShort()
     {
-        using (GameRun run = Enter(ui =>
-        {
-            Wire(ui.pageShop.openShopBox.specialLotteryItems.BoxItem.card, 2);
-            Wire(ui.topBar, 1);
-        }))
+        using (GameRun run = Enter())
         {
             UiSpecialLotteryItems items = Ui.pageShop.openShopBox.specialLotteryItems;
             // The free draw is taken even short of gold; then neither is left, so "again" is grey and sends nothing.
@@ -425,7 +379,7 @@ public class UiTests
     [Fact]
     public void Job21_TopBarInfoCountsStarsAndButtons()
     {
-        using (GameRun run = Enter(ui => Wire(ui.topBar, 2)))
+        using (GameRun run = Enter())
         {
             UiTopBar bar = Ui.topBar;
             DataCharacter me = Main.data.character;

@@ -1,3 +1,5 @@
+// 代替原生插件对本机的查询 (没有安卓/苹果设备): 系统语言取本机的区域设置, 是否装了微信取设置 WX_INSTALLED (1 为已装)
+using System;
 using System.Globalization;
 
 /// <summary>
@@ -21,10 +23,10 @@ public static class CheckIPV
     }
 
     /// <summary>
-    /// 只有安卓/苹果上的微信客户端算已安装; 这里没有
+    /// 设置 WX_INSTALLED 为 1 时算已安装
     /// </summary>
     public static bool IsWXAppInstalled()
     {
-        return false;
+        return Environment.GetEnvironmentVariable("WX_INSTALLED") == "1";
     }
 }

@@ -34,14 +34,13 @@ public class DataAccount
     }
 
     /// <summary>
-    /// 保存账号并记下下次自动登录
+    /// 保存账号
     /// </summary>
     public void SaveAccount()
     {
         PlayerPrefs.SetString("ACCOUNT", account);
         PlayerPrefs.SetString("PASSWORD", password);
         PlayerPrefs.SetString("MAC_ADDRESS", macAddress);
-        PlayerPrefs.SetInt(KEY_QUICK_LOGIN, 1);
         PlayerPrefs.Save();
     }
 

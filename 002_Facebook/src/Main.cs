@@ -26,7 +26,10 @@ public class Main : MonoBehaviour
         tips = gameObject.AddComponent<UiTips>();
         // 0 音效, 1 背景音乐(SoundManager.Play 要读当前曲目的名字)
         gameObject.AddComponent<AudioSource>();
-        gameObject.AddComponent<AudioSource>().clip = Resources.Load("Sound/ui") as AudioClip;
+        AudioSource music = gameObject.AddComponent<AudioSource>();
+        music.clip = Resources.Load("Sound/ui") as AudioClip;
+        music.loop = true;
+        music.Play();
 
         version = new VersionManager();
         net = new NetService();

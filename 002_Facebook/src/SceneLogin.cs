@@ -435,6 +435,7 @@ public class SceneLogin : SceneBase
         Main.data.account.macAddress = _account;
         if (isSavePassword && Main.data != null)
         {
+            PlayerPrefs.SetInt(Main.data.account.KEY_QUICK_LOGIN, 1);
             Main.data.account.SaveAccount();
         }
         

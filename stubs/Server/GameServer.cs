@@ -429,9 +429,8 @@ public class GameServer
         {
             if (x.inviteCode == r.code) t = x;
         }
-        Invitation.Error error = t == null ? Invitation.Error.INVAILD
-            : t == p ? Invitation.Error.ALREADY_INVITER
-            : p.inviter != 0 ? Invitation.Error.ALREADY_INVITEE
+        Invitation.Error error = t == null || t == p ? Invitation.Error.INVAILD
+            : p.inviter != 0 ? Invitation.Error.ALREADY_INVITER
             : p.FinishedStages() > MAX_INVITEE_STAGES ? Invitation.Error.LEVEL_OVERFLOW
             : t.invitees.Count >= MAX_INVITEES ? Invitation.Error.TOO_MANY_TIMES
             : t.FinishedStages() < p.FinishedStages() ? Invitation.Error.INSUFFICIENT_INVITER : 0;

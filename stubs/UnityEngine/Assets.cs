@@ -51,9 +51,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
 
-        public void Play() { }
-        public void Stop() { }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
     public class Collider : Component

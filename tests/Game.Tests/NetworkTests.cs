@@ -96,7 +96,7 @@ public class NetworkTests
     }
 
     [Fact]
-    public void SdkLoginAsksAgainOnEmptyAnswerLogsInAndLogsOut()
+    public void SdkLoginAsksAgainOnEmptyAnswerLogsInAndLogsOutAndNextStartShowsChoices()
     {
         using (GameRun run = GameRun.Start())
         {
@@ -111,6 +111,10 @@ public class NetworkTests
             Assert.Null(run.Send("Main", "sdkLoginCallback", "uc-user-7"));
             Assert.True(_logged(run, "登陆成功 !", 2));
             Assert.Equal(id, Main.data.account.accountID);
+
+            run.Restart();
+            Assert.True(run.RunUntil(() => _count(run.Log, "效验 : True") == 3));
+            Assert.True(Main.scene.login.btn_quickLogin.activeSelf);
         }
     }
 

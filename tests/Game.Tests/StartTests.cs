@@ -5,12 +5,14 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void StartAsksPortalAndShowsVersion()
+    public void StartAsksPortalShowsVersionAndPlaysMusic()
     {
         using (GameRun run = GameRun.Start())
         {
             Assert.True(run.RunUntilLog("http 200 /login?p=com.online.tdsg.ad1"));
             Assert.Contains("lbl_ver: V1.1.5.2", run.Show());
+            UnityEngine.AudioSource music = Main.monoTool.GetComponents<UnityEngine.AudioSource>()[1];
+            Assert.True(music.isPlaying && music.loop && music.clip.name == "ui");
         }
     }
 

@@ -14,8 +14,7 @@ public class UiTests
     static GameRun Enter(Action<SceneUi> wire = null)
     {
         GameRun run = GameRun.Start();
-        Assert.True(run.RunUntil(() => Main.scene.login != null && Main.guide.isConnect));
-        Send(run, "Main", "sdkLoginCallback", "alice");
+        SignIn(run, "alice");
         for (int i = 0; wire != null && UnityEngine.Object.FindObjectOfType<SceneUi>() == null; i++)
         {
             Assert.True(i < 3000);
@@ -25,6 +24,13 @@ public class UiTests
         wire?.Invoke(UnityEngine.Object.FindObjectOfType<SceneUi>());
         WaitUi(run);
         return run;
+    }
+
+    /// <summary>Signs in through the SDK callback once the login scene has checked the version.</summary>
+    static void SignIn(GameRun run, string user)
+    {
+        Assert.True(run.RunUntil(() => Main.scene.login != null && Main.guide.isConnect));
+        Send(run, "Main", "sdkLoginCallback", user);
     }
 
     /// <summary>The owner's own array fields (empty in the stand-in) get COUNT real widgets on new objects under it.</summary>
@@ -263,6 +269,7 @@ public class UiTests
             // Another player's record: add as friend.
             int other = Main.data.character.ID;
             run.Restart();
+            SignIn(run, "bob");
             WaitUi(run);
             Send(run, "friendList", "_itemClick", other.ToString());
             Assert.True(run.RunUntil(() => Ui.playerInfo.labId.text == other.ToString()));
@@ -348,10 +355,15 @@ public class UiTests
         using (GameRun run = Enter())
         {
             string inviter = "IV" + Main.data.character.ID.ToString("D5");
-            run.Restart();
-            WaitUi(run);
             Send(run, "pageFriends", "_inviteCodeClick", "btnInviteCode");
             Assert.Contains("inviteInfo/LabTittle: " + Lang(30140), run.Show());
+            Send(run, "InputCode", "set_value", inviter);
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
+            WaitShown(run, "LabError: [b]" + Lang(30142) + "[-]");
+            run.Restart();
+            SignIn(run, "bob");
+            WaitUi(run);
+            Send(run, "pageFriends", "_inviteCodeClick", "btnInviteCode");
             Send(run, "InputCode", "set_value", "IV123");
             Send(run, "inviteInfo", "_objClick", "BtnControl");
             Assert.Contains("LabError: [b]" + Lang(30141) + "[-]", run.Show());
@@ -365,6 +377,10 @@ public class UiTests
             Assert.True(run.RunUntilLog("_WXShare"));
             Send(run, "inviteInfo", "_objClick", "BtnControl");
             Assert.True(run.RunUntil(() => !Ui.pageFriends.inviteInfo.gameObject.activeSelf));
+            Send(run, "pageFriends", "_inviteCodeClick", "btnInviteCode");
+            Send(run, "InputCode", "set_value", inviter);
+            Send(run, "inviteInfo", "_objClick", "BtnControl");
+            WaitShown(run, "LabError: [b]" + Lang(30143) + "[-]");
             NoErrors(run);
         }
     }

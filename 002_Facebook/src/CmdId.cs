@@ -42,6 +42,8 @@ public static class CmdId
 
     // chapter
     public const int PLAYER_BATTLE = 501;
+    /// <summary>CS_BattleResult / SC_BattleResult</summary>
+    public const int BATTLE_RESULT = 502;
 
     // pvp
     public const int PVP_MATCH = 601;

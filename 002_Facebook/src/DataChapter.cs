@@ -20,11 +20,16 @@ public class DataChapter
 
     public void SetData(StageInfo[] stages, int currentStage, int skillUnlockStage, RewardStar[] rewards)
     {
-        stageList = new List<StageInfo>(stages);
-        currentStageId = currentStage;
+        SetStages(stages, currentStage);
         skillUnlockStageId = skillUnlockStage;
         rewardList = new List<RewardStar>(rewards);
         rewardList.Sort((x, y) => x.starCount - y.starCount);
+    }
+
+    public void SetStages(StageInfo[] stages, int currentStage)
+    {
+        stageList = new List<StageInfo>(stages);
+        currentStageId = currentStage;
     }
 
     public int GetcurrentStageId()

@@ -63,9 +63,7 @@ public class PVEAi
         {
             return false;
         }
-        gem.AddChangeData(gem0.col, gem0.row, gem1.type);
-        gem.AddChangeData(gem1.col, gem1.row, gem0.type);
-        gem.ChangeType();
+        Main.scene.fightPVE.controller.SwapGem(gem0.col, gem0.row, gem1.col, gem1.row);
         Debug.Log("PVE NPC move " + gem0.col + "," + gem0.row + " " + gem1.col + "," + gem1.row);
         return true;
     }

@@ -58,11 +58,26 @@ public class PVEData
     }
 
     /// <summary>
-    /// 电脑方技能剩余冷却，不在技能栏的 (如普通攻击 4) 为 0
+    /// 电脑方技能剩余冷却，不在技能栏的为 0
     /// </summary>
     public int GetNpcSkillCd(int _skillId)
     {
-        List<PVEDef.SkillData> skillList = dataArray[1].skillDataList;
+        return GetSkillCd(PVEDef.Controller.NPC, _skillId);
+    }
+
+    /// <summary>
+    /// 技能栏里的技能冷却完、五色能量都够
+    /// </summary>
+    public bool IsSkillEnable(PVEDef.Controller _side, DefSkill.SkillData _skillData)
+    {
+        PVEDef.PlayerData data = dataArray[(int)_side];
+        return GetSkillCd(_side, _skillData.skillID) == 0 && data.redEnergy >= _skillData.red && data.blueEnergy >= _skillData.blue && data.yellowEnergy >= _skillData.yellow
+            && data.greenEnergy >= _skillData.green && data.purpleEnergy >= _skillData.purple;
+    }
+
+    private int GetSkillCd(PVEDef.Controller _side, int _skillId)
+    {
+        List<PVEDef.SkillData> skillList = dataArray[(int)_side].skillDataList;
         for (int i = 0; i < skillList.Count; i++)
         {
             if (skillList[i].ID == _skillId)

@@ -69,6 +69,11 @@ public class PVEGemItem : MonoBehaviour
         return true;
     }
 
+    private void OnClick()
+    {
+        Main.scene.fightPVE.controller.GemClick(this);
+    }
+
     private void SetPos(int _col, int _row)
     {
         col = _col;

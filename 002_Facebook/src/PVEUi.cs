@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// PVE 战斗界面：双方血量、五色能量 (红,蓝,黄,绿,紫)、buff、回合；带调试面板 UIBaseInfoTest
+/// PVE 战斗界面：双方血量、五色能量 (红,蓝,黄,绿,紫)、buff、回合、我方技能按钮 (Skill + 技能ID)；带调试面板 UIBaseInfoTest
 /// </summary>
 public class PVEUi : MonoBehaviour
 {
@@ -13,6 +13,18 @@ public class PVEUi : MonoBehaviour
     public UILabel npcBuff;
     public UILabel turn;
     public UIBaseInfoTest baseInfoTest;
+
+    public void InitSkill()
+    {
+        foreach (PVEDef.SkillData skill in Main.scene.fightPVE.data.GetPlayerData(PVEDef.Controller.PLAYER).skillDataList)
+        {
+            GameObject go = new GameObject("Skill" + skill.ID);
+            go.transform.parent = transform;
+            go.AddComponent<UISprite>().spriteName = Main.config.skill.GetSkillData(skill.ID).icoID;
+            int skillId = skill.ID;
+            UIEventListener.Get(go).onClick = obj => Main.scene.fightPVE.controller.PlayerSkill(skillId);
+        }
+    }
 
     public void UpdateUi()
     {

@@ -42,6 +42,7 @@ public class SceneFightPVE : SceneBase
         netController = new PVENetController();
         gem.InitGem();
         new PVEEquip().Check();
+        ui.InitSkill();
         controller.Start();
     }
 

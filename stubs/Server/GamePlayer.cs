@@ -9,6 +9,9 @@ public class GamePlayer
     public int id, power, pvpPoint, pvpTotal, renames, inviter, signDays, currentStage;
     public string account, password, name, headicon = "1", inviteCode;
     public bool guest, wx;
+    /// <summary>The PvE battle being fought (0: none) and its stage.</summary>
+    public long instance;
+    public int instanceStage;
     /// <summary>Unix seconds: start of the running stamina countdown, end of VIP.</summary>
     public long powerTime, vipUntil;
     public DateTime dailyGold, signDate;

@@ -15,8 +15,8 @@ public class GameServer
     public const int START_GOLD = 1000, START_FREE_LOTTERY = 1, START_POWER = 20, POWER_TOTAL = 30, POWER_SECONDS = 300;
     public const int POWER_GOLD = 50, BATTLE_POWER = 1, VIP_DAILY_GOLD = 100, START_VIP_SECONDS = 2 * 86400, VIP_KEEP_DAYS = 3;
     public const int LOTTERY_GOLD = 100, RENAME_GOLD_FIRST = 50, RENAME_GOLD = 100, MAX_INVITEE_STAGES = 10, MAX_INVITEES = 10;
-    /// <summary>Every player's fight stats and the skill carried from the start.</summary>
-    public const int PLAYER_ATK = 30, PLAYER_HP = 1000, START_SKILL = 1;
+    /// <summary>Every player's fight stats, the skill carried from the start and the normal attack that every side has.</summary>
+    public const int PLAYER_ATK = 30, PLAYER_HP = 120, START_SKILL = 1, NORMAL_ATTACK = 4;
     /// <summary>Redeem codes and their gold, each usable once per player.</summary>
     public static readonly Dictionary<string, int> RedeemCodes = new Dictionary<string, int> { { "GIFT2017", 500 }, { "VIP2017", 200 } };
 
@@ -32,7 +32,7 @@ public class GameServer
     /// <summary>"channel:id" of device, SDK, WeChat and Facebook logins.</summary>
     private readonly Dictionary<string, GamePlayer> links = new Dictionary<string, GamePlayer>();
     private readonly List<int> battleIds = new List<int>();
-    private readonly Dictionary<int, XmlElement> battles = new Dictionary<int, XmlElement>(), monsters = new Dictionary<int, XmlElement>();
+    private readonly Dictionary<int, XmlElement> battles = new Dictionary<int, XmlElement>(), monsters = new Dictionary<int, XmlElement>(), drops = new Dictionary<int, XmlElement>();
     /// <summary>The special draw gives the equipment the monsters carry.</summary>
     private readonly List<int> lotteryPool = new List<int>();
     private readonly Random random = new Random();
@@ -47,6 +47,7 @@ public class GameServer
             battleIds.Add(_int(e, "ID"));
             battles[_int(e, "ID")] = e;
         }
+        foreach (XmlElement e in _rows(Path.Combine(dataDir, "battle_drop.xml"))) drops[_int(e, "ID")] = e;
         foreach (XmlElement e in _rows(Path.Combine(dataDir, "monster.xml")))
         {
             monsters[_int(e, "ID")] = e;
@@ -138,7 +139,7 @@ public class GameServer
             return;
         }
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        CS_Request r = cmd == CmdId.INVITE || cmd == CmdId.LINK_ACCOUNT ? null : NetSocket.Read<CS_Request>(f);
+        CS_Request r = cmd == CmdId.INVITE || cmd == CmdId.LINK_ACCOUNT || cmd == CmdId.BATTLE_RESULT ? null : NetSocket.Read<CS_Request>(f);
         switch (cmd)
         {
             case CmdId.CHARACTER_LIST:
@@ -147,7 +148,7 @@ public class GameServer
                 {
                     id = p.id, name = p.name, headicon = p.headicon, isWXUser = p.wx, isGetDailyBonus = p.dailyGold == today,
                     vipReamainday = (int)Math.Max(0, p.vipUntil - now), keepdays = VIP_KEEP_DAYS, viplevel = p.vipUntil > now ? 1 : 0,
-                    pvpPoint = p.pvpPoint, pvpTotal = p.pvpTotal, power = p.Power(now), hp = PLAYER_HP, skills = new[] { START_SKILL }, items = p.Bag().items, stages = p.stages.ToArray(),
+                    pvpPoint = p.pvpPoint, pvpTotal = p.pvpTotal, power = p.Power(now), hp = PLAYER_HP, skills = new[] { START_SKILL, NORMAL_ATTACK }, items = p.Bag().items, stages = p.stages.ToArray(),
                     currentStage = p.currentStage, skillUnlockStage = battleIds.Count > 1 ? battleIds[1] : 0, rewardStars = p.rewardStars.ToArray(),
                     signMonth = today.Month - 1, signDay = p.signDays, signType = p.signDate == today ? 1 : 0
                 });
@@ -263,8 +264,24 @@ public class GameServer
                 else
                 {
                     p.power -= BATTLE_POWER;
-                    s.Send(cmd, new SC_PlayStage { instanceId = nextInstance++, stageId = r.value, monsterInfo = _monster(_int(battle, "bossID")) });
+                    p.instance = nextInstance++;
+                    p.instanceStage = r.value;
+                    s.Send(cmd, new SC_PlayStage { instanceId = p.instance, stageId = r.value, monsterInfo = _monster(_int(battle, "bossID")) });
                 }
+                break;
+            case CmdId.BATTLE_RESULT:
+                CS_BattleResult result = NetSocket.Read<CS_BattleResult>(f);
+                if (result.instanceId == 0 || result.instanceId != p.instance)
+                {
+                    _refuse(s, cmd, "战斗不存在");
+                    break;
+                }
+                p.instance = 0;
+                // Stars for a win by the hp left: two thirds or more 3, a third or more 2, else 1.
+                int star = !result.isWin ? 0 : result.hp * 3 >= PLAYER_HP * 2 ? 3 : result.hp * 3 >= PLAYER_HP ? 2 : 1;
+                if (star > 0) _finishStage(p, p.instanceStage, star);
+                s.Send(CmdId.BAG, p.Bag());
+                s.Send(cmd, new SC_BattleResult { star = star, stages = p.stages.ToArray(), currentStage = p.currentStage });
                 break;
             case CmdId.PVP_MATCH:
                 _pvpMatch(s, p);
@@ -324,6 +341,28 @@ public class GameServer
         FreshMissionReward[] days = new FreshMissionReward[7];
         for (int i = 0; i < days.Length; i++) days[i] = new FreshMissionReward { index = i + 1, signtype = i == 0 ? 1 : 0, type = 1 };
         s.Send(CmdId.FRESH_MISSION_LIST, new SC_FreshPersonMissionList { FreshPersonMissionLists = days });
+    }
+
+    /// <summary>A won stage keeps its best stars, opens the stage after it and pays its reward (the drop of maxStarReward).</summary>
+    private void _finishStage(GamePlayer p, int id, int star)
+    {
+        StageInfo stage = p.stages.Find(x => x.id == id);
+        if (stage == null) p.stages.Add(stage = new StageInfo { id = id });
+        stage.star = Math.Max(stage.star, star);
+        stage.isFinish = true;
+        int next = battleIds.Find(b => _int(battles[b], "pre") == id);
+        if (next != 0 && !p.stages.Exists(x => x.id == next))
+        {
+            p.stages.Add(new StageInfo { id = next });
+            p.currentStage = next;
+        }
+        XmlElement drop;
+        if (!drops.TryGetValue(_int(battles[id], "maxStarReward"), out drop)) return;
+        foreach (string item in drop.GetAttribute("drop").Split('-'))
+        {
+            int[] pair = _ints(item);
+            if (pair.Length == 2) p.Add(pair[0], pair[1]);
+        }
     }
 
     private GamePlayer _newPlayer(string account, string password, string name)

@@ -75,7 +75,7 @@ public class ConfigTests
         {
             Assert.True(Main.monoTool.NpcPosDic.ContainsKey(stage.iconID.Split('_')[1]));
             Assert.NotEmpty(c.battleDrop.GetDropData(stage.maxStarReward).dropDetailList);
-            Assert.Equal(4, c.chapter.GetMonsterData(stage.bossID).skillArray.Length);
+            Assert.Equal(5, c.chapter.GetMonsterData(stage.bossID).skillArray.Length);
         }
         // The stage whose star reward is a skill fragment: drop -> goods -> skill.
         int fragment = c.battleDrop.GetDropData(c.chapter.GetBattleData(c.global.GetSkillBattleID).maxStarReward).dropDetailList[0].dropItemId;
@@ -222,7 +222,7 @@ public class ConfigTests
         c.SetConfig(ConfigManager.GLOBAL, "NoSuchLoader", new object[] { File("global.xml") });
         Assert.Equal(0, c.global.powerGold);
         c.SetConfig(ConfigManager.GLOBAL, "SetGlobalData", new object[] { File("global.xml") });
-        Assert.Equal(new[] { 50, 100, 1002 }, new[] { c.global.alterNameInfo.nameChangPriFst, c.global.alterNameInfo.nameChangPriNor, c.global.unLockPvpInfo.unLockId });
+        Assert.Equal(new[] { 50, 100, 1001 }, new[] { c.global.alterNameInfo.nameChangPriFst, c.global.alterNameInfo.nameChangPriNor, c.global.unLockPvpInfo.unLockId });
         c.Destroy();
         c.Destroy();
         Assert.Equal(string.Empty, c.language.GetInfoByIndex(30137));

@@ -106,75 +106,166 @@ public class FightTests
         Assert.False(HasLine(fight));
     }
 
+    /// <summary>Starts a battle of the stage through the server and waits for the player's first turn (the computer has moved).</summary>
+    static SceneFightPVE Battle(GameRun run, int stageId)
+    {
+        EnterGame(run);
+        Main.cmd.chapter.PlayerBattle(stageId);
+        Assert.True(run.RunUntil(() => Main.scene.fightPVE != null && Main.scene.fightPVE.controller != null));
+        Assert.Equal(NPC, Main.scene.fightPVE.player.GetCurrentPlayer());
+        Assert.True(PlayerTurn(run));
+        return Main.scene.fightPVE;
+    }
+
+    static bool PlayerTurn(GameRun run)
+    {
+        return run.RunUntil(() => Main.scene.fightPVE == null || Main.scene.fightPVE.player.GetCurrentPlayer() == PLAYER);
+    }
+
+    /// <summary>Taps two neighbours: a pair that makes a line, or (line false) two different gems that make none.</summary>
+    static PVEDef.GemSimpleData[] Tap(GameRun run, SceneFightPVE fight, bool line)
+    {
+        List<PVEDef.GemSimpleData> list = fight.gem.GetGemSimpleDataList();
+        PVEDef.GemSimpleData a = default, b = default;
+        if (line)
+        {
+            Assert.True(fight.ai.moveGemAi.GetMove(list, out a, out b));
+        }
+        for (int i = 0; !line && a.type == b.type; i++)
+        {
+            int j = PVEAiTools.GetMapGem(list, list[i], PVEMoveGemAi.MoveDirection.RIGHT);
+            if (j == -1)
+            {
+                continue;
+            }
+            List<PVEDef.GemSimpleData> swapped = new List<PVEDef.GemSimpleData>(list);
+            PVEDef.GemSimpleData x = list[i], y = list[j];
+            (x.type, y.type) = (y.type, x.type);
+            swapped[i] = x;
+            swapped[j] = y;
+            if (!fight.ai.moveGemAi.IsNeiborClearFour(swapped, i, false) && !fight.ai.moveGemAi.IsNeiborClearFour(swapped, j, false))
+            {
+                (a, b) = (list[i], list[j]);
+            }
+        }
+        Assert.True(run.Click("Gem" + a.col + a.row));
+        Assert.True(run.Click("Gem" + b.col + b.row));
+        return new[] { a, b };
+    }
+
     [Fact]
-    public void EnteringAStageSetsUpBothSidesAndTheComputerMoveClearsFallsAndRefills()
+    public void APveFightWonThroughThePlayersTapsReturnsToTheStagePageWithStarsAndTheNextStage()
     {
         using (GameRun run = GameRun.Start())
         {
-            EnterGame(run);
-            Main.cmd.chapter.PlayerBattle(1001);
-            Assert.True(run.RunUntil(() => Main.scene.fightPVE != null && Main.scene.fightPVE.controller != null));
-            SceneFightPVE fight = Main.scene.fightPVE;
+            SceneFightPVE fight = Battle(run, 1001);
             PVEDef.PlayerData npc = fight.data.GetPlayerData(NPC);
-            Assert.Equal(new[] { 500, 500 }, new[] { npc.hp, npc.maxHp });
-            Assert.Equal(new[] { 101, 102, 103, 104 }, npc.skillDataList.Select(s => s.ID));
+            Assert.Equal(new[] { 101, 102, 103, 104, 4 }, npc.skillDataList.Select(s => s.ID));
             Assert.Equal(new[] { 1 }, fight.buff.GetBuffIdList(NPC));
-            Assert.Equal(Main.data.character.hp, fight.data.GetPlayerData(PLAYER).hp);
             foreach (DefGem.GemStartData start in Main.config.gem.GetStartData(301))
             {
-                Assert.Equal(start.type, fight.gem.GetGem(start.col, start.row).type);
+                Assert.NotNull(fight.gem.GetGem(start.col, start.row));
             }
+            Assert.Contains("PVE NPC skill 4", run.Log);             // only the normal attack's group is castable without energy
+            Assert.Contains("playerHp: 90/120", run.Show());
             Settled(fight);
-            Assert.Equal(NPC, fight.player.GetCurrentPlayer());
 
-            Assert.True(run.RunUntil(() => fight.player.GetCurrentPlayer() == PLAYER));
-            Assert.Contains("PVE NPC move", run.Log);
+            // A swap that makes no line goes back and the turn stays; a skill not paid for does nothing.
+            PVEDef.GemSimpleData[] pair = Tap(run, fight, false);
+            Assert.Equal(pair.Select(g => g.type), pair.Select(g => fight.gem.GetGem(g.col, g.row).type));
+            Assert.True(run.Click("Skill1"));
+            Assert.Equal(new[] { 2, 0 }, new[] { fight.player.round, (int)fight.player.GetCurrentPlayer() });
+            // The normal attack harms the computer and passes the turn.
+            Assert.True(run.Click("Skill4"));
+            Assert.Equal(30, fight.data.GetPlayerData(NPC).hp);
+            Assert.Equal(NPC, fight.player.GetCurrentPlayer());
+            Assert.True(PlayerTurn(run));
+            // A good swap clears, gives the player its energy and passes the turn; until the attack has cooled down, swaps go on.
+            Tap(run, fight, true);
+            PVEDef.PlayerData me = fight.data.GetPlayerData(PLAYER);
+            Assert.True(me.redEnergy + me.blueEnergy + me.yellowEnergy + me.greenEnergy + me.purpleEnergy >= 3);
             Transform layer = GameObject.Find("EffectLayer").transform;
             Assert.Contains(Enumerable.Range(0, layer.childCount), i => layer.GetChild(i).name.StartsWith("GemDelete"));
-            npc = fight.data.GetPlayerData(NPC);
-            Assert.True(npc.redEnergy + npc.blueEnergy + npc.yellowEnergy + npc.greenEnergy + npc.purpleEnergy >= 3);
-            Settled(fight);
-            string show = run.Show();
-            Assert.Contains("turn: 2 PLAYER", show);
-            Assert.Contains("npcBuff: 1", show);
+            Assert.Equal(NPC, fight.player.GetCurrentPlayer());
+            Assert.True(PlayerTurn(run));
+            Assert.True(run.Click("Skill4"));
+            Assert.Equal(PLAYER, fight.player.GetCurrentPlayer());
+            Tap(run, fight, true);
+            Assert.True(PlayerTurn(run));
+            int hp = fight.data.GetPlayerData(PLAYER).hp;
+            Assert.True(run.Click("Skill4"));
+            Assert.Contains("PVE end, win: True", run.Log);
 
+            // Back on the stage page: the stars fly in, then stage 2 shows, the task hint follows and PvP is open.
+            Assert.True(run.RunUntil(() => Main.scene.ui != null && Main.scene.ui.pagePve.GetComponentsInChildren<EffectFly>().Length > 0));
+            int stars = hp * 3 >= 240 ? 3 : 2;
+            Assert.Equal(stars, Main.data.chapter.GetBattleData(1001).star);
+            Assert.True(run.RunUntil(() => !Main.data.chapter.isFromPve, 3f));
+            string show = run.Show();
+            Assert.Contains("pagePve/labStageName: 2.虎牢关", show);
+            Assert.Contains("topBar/LabStarInfo: " + stars + "/6", show);
+            Assert.Contains("topBar/LabGold0: 1100", show);
+            Assert.True(run.RunUntil(() => run.Show().Contains("taskInfo/sprIcon: task_" + stars), 2f));   // guide 2 wants 3 stars
+            Assert.DoesNotContain("Exception", run.Log);
+            Assert.True(run.Click("btnPvp"));
+            Assert.True(run.RunUntil(() => Main.scene.fight != null));
+        }
+    }
+
+    [Fact]
+    public void APveFightLostShowsTheStageAgainWithoutStars()
+    {
+        using (GameRun run = GameRun.Start())
+        {
+            SceneFightPVE fight = Battle(run, 1001);
             // The debug panel: each input named after a stat sets it; text that is no number is skipped.
             UIBaseInfoTest panel = fight.ui.baseInfoTest;
-            foreach (string[] input in new[] { new[] { "npcInfo", "InputBlood", "321" }, new[] { "npcInfo", "InputRedBlue", "7" }, new[] { "playerInfo", "InputGreen", "x" } })
+            foreach (string[] input in new[] { new[] { "npcInfo", "InputBlood", "321" }, new[] { "npcInfo", "InputRedBlue", "7" },
+                new[] { "playerInfo", "InputGreen", "x" }, new[] { "playerInfo", "InputBlood", "20" } })
             {
                 GameObject go = new GameObject(input[1]);
                 go.transform.parent = input[0] == "npcInfo" ? panel.npcInfo : panel.playerInfo;
                 go.AddComponent<UIInput>().value = input[2];
             }
             Assert.True(run.Click("listenerConfirm"));
-            show = run.Show();
-            Assert.Contains("npcHp: 321/500", show);
+            string show = run.Show();
+            Assert.Contains("npcHp: 321/60", show);
             Assert.Contains("npcEnergy: 7,7,", show);
-            Assert.Contains("playerEnergy: 0,0,0,0,0", show);
+            Assert.Contains("playerHp: 20/120", show);
             run.Run(0.1f);
             Assert.True(panel == null);
-
             // A reconnect during the fight keeps the fight.
             Main.monoTool.NetReconnect();
             Assert.True(run.RunUntilLog("PVE reconnect complete"));
             Assert.Same(fight, Main.scene.fightPVE);
+
+            // Swaps until the computer's attack has cooled down and takes the last hp.
+            for (int turn = 0; turn < 20 && !run.Log.Contains("PVE end"); turn++)
+            {
+                Tap(run, fight, true);
+                Assert.True(PlayerTurn(run));
+            }
+            Assert.Contains("PVE end, win: False", run.Log);
+            Assert.True(run.RunUntil(() => Main.scene.ui != null && !Main.data.chapter.isFromPve));
+            Assert.Contains("pagePve/labStageName: 1.黄巾之乱", run.Show());
+            Assert.False(Main.data.chapter.GetBattleData(1001).isFinish);
+            Assert.Empty(Main.scene.ui.pagePve.GetComponentsInChildren<EffectFly>());
         }
     }
 
     [Fact]
-    public void OnItsTurnTheComputerCastsTheFirstCastableSkillOfItsGroupOnTheTargetRow()
+    public void OnALaterTurnTheComputerCastsTheFirstCastableSkillOfItsGroupOnTheTargetRow()
     {
         using (GameRun run = GameRun.Start())
         {
-            EnterGame(run);
-            Main.cmd.chapter.PlayerBattle(1002);
-            Assert.True(run.RunUntil(() => Main.scene.fightPVE != null && Main.scene.fightPVE.controller != null));
-            SceneFightPVE fight = Main.scene.fightPVE;
+            SceneFightPVE fight = Battle(run, 1002);
             Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
             Energy(fight, NPC, 0, 3, 0, 3, 0);
+            run.Run(0.05f);
             List<int> ids = fight.gem.GetGemList().Select(g => g.ID).ToList();
-            Assert.True(run.RunUntil(() => fight.player.GetCurrentPlayer() == PLAYER));
-            // Group "0,1" = skills 101 (blue 3, ClearRow) then 102: 101 is cast on a row and its cooldown started.
+            Assert.True(run.Click("Skill4"));
+            Assert.True(PlayerTurn(run));
+            // The normal attack is cooling down; group "0,1" = skills 101 (blue 3, ClearRow) then 102: 101 is cast on a row.
             Assert.Matches(@"PVE NPC skill 101 0,[0-7]\n", run.Log);
             Assert.Equal(3, fight.data.GetNpcSkillCd(101));
             int row = (int)fight.skill.GetSelectGemPos().y;
@@ -329,8 +420,8 @@ public class FightTests
             Assert.Same(Main.scene.fight, Main.scene.currentScene);
             string show = run.Show();
             Assert.Contains("enemyName: 张角", show);
-            Assert.Contains("enemyHp: 500", show);
-            Assert.Contains("selfHp: 1000", show);
+            Assert.Contains("enemyHp: 60", show);
+            Assert.Contains("selfHp: 120", show);
             Assert.Contains("first: " + Main.data.character.name, show);
 
             // An unanswered heartbeat shows the warning; the reconnect's next heartbeat closes it.

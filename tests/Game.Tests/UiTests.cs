@@ -153,35 +153,13 @@ public class UiTests
             run.Run(0.5f);
             Assert.Null(Main.scene.fightPVE);
             NoErrors(run);
-            Assert.True(run.Click("btnContinue"));
+            // The gear's look button opens the chapter scene on the stage where it drops, which enters as the stage page does.
+            Assert.True(run.Click("lookBtn"));
+            Assert.True(run.RunUntil(() => Ui is SceneChapter && run.Show().Contains("pagePve/labStageName: 1.黄巾之乱")));
+            Send(run, "pagePve", "_objClick", "btn_pve");
             Assert.True(run.RunUntil(() => Main.scene.fightPVE != null));
-        }
-    }
-
-    [Fact]
-    public void StarsFlyToTheBarUnlockPvpAndMatch()
-    {
-        using (GameRun run = Enter())
-        {
-            UiPagePve page = Ui.pagePve;
-            Main.data.chapter.SetData(new[] { new ProtocolClient.StageInfo { id = 1001, star = 3, isFinish = true }, new ProtocolClient.StageInfo { id = 1002, star = 2, isFinish = true },
-                new ProtocolClient.StageInfo { id = 1003 } }, 1003, 0, new[] { new VALBEZA.RewardStar { starCount = 6 } });
-            Assert.True(Ui.pagePvp.objLock.activeSelf);
-            Assert.Null(Ui.pagePvp.GetEnterPvp());
-            page.battleId = 1003;
-            Main.data.chapter.isFromPve = true;
-            Main.data.chapter.SetLastStageStarCount(2);
-            page.WaitTimeStartFly();
-            Assert.True(run.RunUntil(() => page.GetComponentsInChildren<EffectFly>().Length == 1, 2f));
-            Assert.True(run.RunUntil(() => !Main.data.chapter.isFromPve, 3f));
-            Assert.Empty(page.GetComponentsInChildren<EffectFly>());
-            Assert.False(Ui.pagePvp.objLock.activeSelf);
-            Assert.Equal("5/6", Ui.topBar.LabStarInfo.text);
-            Assert.Contains("pagePve/labStageName: 3.官渡", run.Show());
+            Assert.Equal(1001, Main.data.readyFight.GetBattleData().ID);
             NoErrors(run);
-            Assert.True(run.Click("btnPvp"));
-            Assert.True(run.RunUntil(() => Main.scene.fight != null));
-            Assert.Equal("pvp", Main.monoTool.GetComponents<AudioSource>()[1].clip.name);
         }
     }
 

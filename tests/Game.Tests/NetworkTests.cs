@@ -82,7 +82,6 @@ public class NetworkTests
         using (GameRun run = GameRun.Start())
         {
             Assert.True(run.RunUntilLog("效验 : True"));
-            Main.scene.login.listeners = new[] { UIEventListener.Get(new GameObject("btnLogin")) };
             Assert.Null(run.Send("Login", "_objClick", "btn_quicklogin"));
             Assert.True(_logged(run, "快速登陆成功 !", 1));
             string guest = Main.data.account.macAddress;

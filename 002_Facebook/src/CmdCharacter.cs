@@ -108,9 +108,10 @@ public class CmdCharacter
                 break;
             case CmdId.BAG:
                 Main.data.bag.SetItems(NetSocket.Read<Reward>(frame).items);
+                // 碎片数由抽卡碎片飞到顶栏后递增显示, 这里只刷新金币
                 if (ui != null)
                 {
-                    ui.topBar.SetBarBaseInfo();
+                    ui.topBar.SetBaseInfo(UiGoLocation.GoType.MONEY);
                 }
                 break;
             case CmdId.REWARD_MISSION_LIST:

@@ -14,6 +14,8 @@ public class GameServer
 {
     public const int START_GOLD = 1000, START_FREE_LOTTERY = 1, START_POWER = 20, POWER_TOTAL = 30, POWER_SECONDS = 300;
     public const int POWER_GOLD = 50, BATTLE_POWER = 1, VIP_DAILY_GOLD = 100, START_VIP_SECONDS = 2 * 86400, VIP_KEEP_DAYS = 3;
+    /// <summary>Bag items holding the equipment and skill segment totals (read by the top bar).</summary>
+    public const int EQUIP_SEGMENT_ID = 9000000, SKILL_SEGMENT_ID = 8000000;
     public const int LOTTERY_GOLD = 100, RENAME_GOLD_FIRST = 50, RENAME_GOLD = 100, MAX_INVITEE_STAGES = 10, MAX_INVITEES = 10;
     /// <summary>Every player's fight stats, the skill carried from the start and the normal attack that every side has.</summary>
     public const int PLAYER_ATK = 30, PLAYER_HP = 120, START_SKILL = 1, NORMAL_ATTACK = 4;
@@ -35,6 +37,8 @@ public class GameServer
     private readonly Dictionary<int, XmlElement> battles = new Dictionary<int, XmlElement>(), monsters = new Dictionary<int, XmlElement>(), drops = new Dictionary<int, XmlElement>();
     /// <summary>The special draw gives the equipment the monsters carry.</summary>
     private readonly List<int> lotteryPool = new List<int>();
+    /// <summary>Ids of goods.xml: a drawn goods item counts as a skill segment, anything else as an equipment segment.</summary>
+    private readonly HashSet<int> goods = new HashSet<int>();
     private readonly Random random = new Random();
     private int nextId = 10001, nextMailId = 1;
     private long nextInstance = 1;
@@ -48,6 +52,7 @@ public class GameServer
             battles[_int(e, "ID")] = e;
         }
         foreach (XmlElement e in _rows(Path.Combine(dataDir, "battle_drop.xml"))) drops[_int(e, "ID")] = e;
+        foreach (XmlElement e in _rows(Path.Combine(dataDir, "goods.xml"))) goods.Add(_int(e, "ID"));
         foreach (XmlElement e in _rows(Path.Combine(dataDir, "monster.xml")))
         {
             monsters[_int(e, "ID")] = e;
@@ -297,6 +302,7 @@ public class GameServer
                 {
                     draw[i] = new Item { id = lotteryPool.Count > 0 ? lotteryPool[random.Next(lotteryPool.Count)] : 0, count = 1 };
                     p.Add(draw[i].id, 1);
+                    p.Add(goods.Contains(draw[i].id) ? SKILL_SEGMENT_ID : EQUIP_SEGMENT_ID, 1);
                 }
                 s.Send(cmd, new Reward { items = draw });
                 s.Send(CmdId.BAG, p.Bag());
@@ -377,7 +383,7 @@ public class GameServer
             p.currentStage = battleIds[0];
             p.stages.Add(new StageInfo { id = battleIds[0] });
         }
-        for (int i = 1; i <= 3; i++) p.rewardStars.Add(new RewardStar { starCount = 6 * i });
+        for (int i = 1; i <= 3; i++) p.rewardStars.Add(new RewardStar { starCount = 3 * i });
         _mail(p, "欢迎", "欢迎来到游戏!", new Item[0]);
         _mail(p, "新手礼包", "送上100金币, 请查收附件。", new[] { new Item { id = DataBag.GOLD_ID, count = 100 } });
         accounts[account] = p;
@@ -503,6 +509,7 @@ public class GameServer
         });
         Cell[] board = new Cell[49];
         for (int i = 0; i < board.Length; i++) board[i] = new Cell { x = i % 7, y = i / 7, color = random.Next(5) };
+        p.pvpTotal++;
         s.Send(CmdId.PVP_GAME_START, new SC_GameStart { list = board, nextPlayer = p.id });
     }
 

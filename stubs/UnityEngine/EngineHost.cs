@@ -231,6 +231,9 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Fields the scenes leave empty, as "Class.field": the game sets them at run time and reads null as "not yet".</summary>
+        static readonly HashSet<string> unsetFields = new HashSet<string> { "UiTopBar.starReward" };
+
         /// <summary>Blank scene content: null public GameObject/Transform/component fields get a placeholder child named after the field;
         /// null arrays of them get three placeholder children named after the field and index, other null arrays become empty.</summary>
         static void Fill(Component c)
@@ -238,7 +241,8 @@ namespace UnityEngine
             GameObject go = c.gameObject;
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(c) != null) continue;
+                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(c) != null
+                    || unsetFields.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
                 Type t = f.FieldType;
                 object v = null;
                 if (t.IsArray)

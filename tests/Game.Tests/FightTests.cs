@@ -203,7 +203,8 @@ public class FightTests
             Assert.True(run.RunUntil(() => !Main.data.chapter.isFromPve, 3f));
             string show = run.Show();
             Assert.Contains("pagePve/labStageName: 2.虎牢关", show);
-            Assert.Contains("topBar/LabStarInfo: " + stars + "/6", show);
+            Assert.Contains("topBar/LabStarInfo: " + stars + "/3", show);
+            Assert.Equal(stars == 3, Main.scene.ui.topBar.starReward != null);     // the first reward wants 3 stars
             Assert.Contains("topBar/LabGold0: 1100", show);
             Assert.True(run.RunUntil(() => run.Show().Contains("taskInfo/sprIcon: task_" + stars), 2f));   // guide 2 wants 3 stars
             Assert.DoesNotContain("Exception", run.Log);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -188,12 +189,18 @@ public class UiTests
             Send(run, "alterHead", "_headClick", "2");
             Send(run, "alterHead", "_alterHead", "btnAlterHead");
             Assert.True(run.RunUntil(() => Main.data.character.headicon == "2"));
-            // Renaming needs a PvP game (the button stays hidden without one) and enough gold; short of gold
-            // the charge prompt tells how much is missing.
-            Main.data.character.pvpTotal = 1;
+            // Renaming needs a PvP game, which the server counts for the next login (the button stays hidden without one),
+            // and enough gold; short of gold the charge prompt tells how much is missing.
+            Reopen(Ui.PersonalInfo);
+            Assert.False(Ui.PersonalInfo.SprAlterName.gameObject.activeSelf);
+            Main.cmd.pvp.PvPMatch();
+            Assert.True(run.RunUntil(() => Main.scene.fight != null));
+            run.Restart();
+            SignIn(run, "alice");
+            WaitUi(run);
             AddGold(30 - Gold);
             Reopen(Ui.PersonalInfo);
-            Send(run, "PersonalInfo", "_alterName", "SprAlterName");
+            Assert.True(run.Click("SprAlterName"));
             Assert.Equal("20", Ui.GoCharge.labLackCount.text);
             AddGold(970);
             Reopen(Ui.PersonalInfo);
@@ -338,23 +345,25 @@ public class UiTests
             Assert.True(run.Click("lotteryAgain"));
             run.Run(1.2f);
             Assert.Equal(1000, Gold);
-            // Four cards with the drawn equipment's names and the plain frame of qualities 1 and 2.
+            // Four cards with the drawn equipment's names and the frame of its quality: plain for 1 and 2, coloured with a glow for 3 and 4.
             Assert.Equal(4, items.boxItemList.Count);
+            Dictionary<string, string> frames = new Dictionary<string, string> { { "青铜剑", "kapai wenzi di" }, { "铁盾", "kapai wenzi di" },
+                { "青龙刀", "kapaiwenzilandi" }, { "方天戟", "kapai wenzi zidi" } };
             foreach (UiSpecialLotteryItem card in items.boxItemList.Select(box => box.card))
             {
-                Assert.Contains(card.labName[0].text, new[] { "青铜剑", "铁盾" });
                 Assert.Equal(card.labName[0].text, card.labName[1].text);
-                Assert.Equal("kapai wenzi di", card.spriWord.spriteName);
-                Assert.False(card.spriQuality.enabled || card.objEffect.activeSelf);
+                Assert.Equal(frames[card.labName[0].text], card.spriWord.spriteName);
+                Assert.Equal(card.spriWord.spriteName != "kapai wenzi di", card.spriQuality.enabled);
+                Assert.False(card.objEffect.activeSelf);
             }
             Assert.Equal(Main.data.bag.GetCount(601002), items.boxItemList.Count(box => box.card.labName[0].text == "铁盾"));
-            // Segment counts, then they fly to the bar, which counts up to the bag's (put there: the server gives equipment).
+            // Segment counts, then they fly to the bar, which counts up from 0 to the server's total.
             Assert.True(run.Click("backListener"));
             Assert.Contains("BoxItem/labSegment: x1", run.Show());
-            Main.data.bag.AddCount(9000000, 20);
             run.Run(2.6f);
+            Assert.Equal(new[] { 4, 0 }, new[] { Main.data.bag.GetCount(9000000), int.Parse(Ui.topBar.LabEquipSegment[0].text) });
             Assert.True(run.Click("backListener"));
-            Assert.True(run.RunUntil(() => Ui.topBar.LabEquipSegment[0].text == "20", 3));
+            Assert.True(run.RunUntil(() => Ui.topBar.LabEquipSegment[0].text == "4", 3));
             Assert.True(run.Click("card"));
             Assert.Contains("EquipInfoTip/labLevel: Lv.1", run.Show());
             // With gold a draw, then "again" comes back and draws; short of gold the charge prompt opens.
@@ -379,7 +388,7 @@ public class UiTests
             DataCharacter me = Main.data.character;
             string show = run.Show();
             foreach (string shown in new[] { "LabGold1: 1000", "LabEquipSegment1: 0", "LabSkillSegment0: 0", "LabPlayerName1: " + me.name,
-                "LabPvpScore0: " + me.pvpPoint, "SprFrame1: " + me.pvpScoreInfo.headFrame, "LabStarInfo: 0/6" })
+                "LabPvpScore0: " + me.pvpPoint, "SprFrame1: " + me.pvpScoreInfo.headFrame, "LabStarInfo: 0/3" })
             {
                 Assert.True(show.Contains("topBar/" + shown + "\n"), show);
             }
@@ -399,11 +408,12 @@ public class UiTests
             Assert.Equal("1100", bar.LabGold[1].text);
             Assert.True(run.RunUntil(() => bar.LabGold[1].text == "1300", 2));
             Assert.Equal("1300", bar.LabGold[0].text);
+            Send(run, "topBar", "ClickEvent", "BtnStar");
+            Assert.Contains("pagePve/StarReward/labStar", run.Show());
+            run.Run(0.1f);
             Assert.True(run.Click("btnCloseStar"));
             run.Run(0.1f);
             Assert.True(bar.starReward == null);
-            Send(run, "topBar", "ClickEvent", "BtnStar");
-            Assert.Contains("pagePve/StarReward/labStar", run.Show());
             Send(run, "topBar", "ClickEvent", "BtnPlayer");
             Assert.True(Ui.PersonalInfo.gameObject.activeSelf);
             Send(run, "topBar", "ClickEvent", "BtnCharge");
@@ -418,8 +428,6 @@ public class UiTests
         using (GameRun run = Enter())
         {
             UiTopBar bar = Ui.topBar;
-            UnityEngine.Object.Destroy(bar.starReward.gameObject);
-            run.Run(0.1f);
             Main.data.chapter.SetData(new[] { new ProtocolClient.StageInfo { id = 1001, star = 3, isFinish = true }, new ProtocolClient.StageInfo { id = 1002, star = 3 } },
                 1002, 0, new[] { new VALBEZA.RewardStar { starCount = 6 } });
             bar.SetStarInfo(true);

@@ -25,8 +25,8 @@ public class ConfigSkill
 
     public void Destroy()
     {
-        // Only the full list is cleared; playerSkillDataList keeps its rows.
         skillDataList.Clear();
+        playerSkillDataList.Clear();
     }
 
     #region 通用方法
@@ -45,9 +45,8 @@ public class ConfigSkill
     /// </summary>
     public void SetSkillData(XmlDocument _xmlDoc)
     {
-        // The full list is cleared before loading but playerSkillDataList is not, so a second load
-        // appends duplicate player skills.
         skillDataList.Clear();
+        playerSkillDataList.Clear();
         if (_xmlDoc != null)
         {
             int wordsID;

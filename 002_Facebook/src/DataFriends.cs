@@ -196,9 +196,9 @@ public class DataFriends
         {
             for (int i = 0, max = friendList.Count; i < max; ++i)
             {
-                // A friend counts as offline when type is not OFF_LINE or status is 0; only type 0
+                // A friend counts as offline when type is OFF_LINE or status is 0; only type ON_LINE
                 // with a nonzero status reaches the message buckets.
-                if (OFF_LINE != friendList[i].friendLink.type
+                if (OFF_LINE == friendList[i].friendLink.type
                     || 0 == friendList[i].friendLink.status)
                 {
                     offLineList.Add(friendList[i]);

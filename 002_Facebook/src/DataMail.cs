@@ -186,9 +186,9 @@ public class DataMail
                     {
                         newMailCount--;
                     }
-                    // Collecting items moves the mail from status 0 or other values to 1; an
-                    // unread one no longer counts as new.
-                    mailList[j].status = 1;
+                    // Collecting items moves the mail to status 2, fully handled; an unread one
+                    // no longer counts as new.
+                    mailList[j].status = 2;
                 }
             }
         }

@@ -181,6 +181,7 @@ public class DataReadyFight
     public void SetBattleData(VALBEZA.Instance _data, Role _roleData, PlayerInfo _player2Info, Cell[] _gemStartArray, int _firstActive)
     {
         instanceId = _data.id;
+        monsterData = new DefMonster.MonsterData();
         monsterData.ID =_roleData.id;
         monsterData.pvpPoint = _roleData.pvpPoint;
         monsterData.des = _roleData.name;

@@ -31,12 +31,7 @@ public class DataSign
     {
         signMonth = month;
         signDay = day;
-        // isSignToday only ever turns true here; a later call with another signType does not clear
-        // it.
-        if (signType == 1)
-        {
-            isSignToday = true;
-        }
+        isSignToday = signType == 1;
     }
 
     /// <summary>

@@ -65,13 +65,13 @@ public class PVEBirth
     {
         currentItem = null;
         var emptyCount = 0;
-        // Scans onward from the last used spawn point; on reaching the end it wraps to the start.
+        // Scans on from the point after the last used one; on reaching the end it wraps to the start.
         for (int i = index; i < itemList.Count; i++)
         {
             if (itemList[i].IsCanBirth())
             {
                 currentItem = itemList[i];
-                index++;
+                index = i + 1;
                 break;
             }
             else

@@ -33,7 +33,6 @@ public class PVETargetMagicAi
     {
         var aiFactorInfo = Main.data.readyFight.GetAI();
 
-        // A bad config makes these lists null, and later uses of them would throw.
         this.skillListHiger = this._convertStrToSkillList(aiFactorInfo.hpHigher);
         this.skillListLower = this._convertStrToSkillList(aiFactorInfo.hpLower);
 
@@ -226,12 +225,12 @@ public class PVETargetMagicAi
                     skillId = skillIndex;
                 }
 
-                // An id of 0 means the index is out of range; the whole config is rejected and
-                // null is returned.
+                // An id of 0 means the index is out of range; the error is logged and the entry
+                // skipped.
                 if (skillId.Equals(0))
                 {
                     Debug.LogError("AI逻辑表配置错误");
-                    return null;
+                    continue;
                 }
 
                 skillListOld.Add(skillId);
@@ -437,8 +436,7 @@ public class PVETargetMagicAi
     {
         var playerData = Main.scene.fightPVE.data.GetPlayerData(PVEDef.Controller.NPC);
 
-        // Green energy is not compared here, unlike the check in PVESkillEnableAi.
-        if (playerData.redEnergy >= targetMagic.redCount && playerData.blueEnergy >= targetMagic.blueCount && playerData.yellowEnergy >= targetMagic.yellowCount && playerData.purpleEnergy >= targetMagic.purpleCount)
+        if (playerData.redEnergy >= targetMagic.redCount && playerData.blueEnergy >= targetMagic.blueCount && playerData.yellowEnergy >= targetMagic.yellowCount && playerData.purpleEnergy >= targetMagic.purpleCount && playerData.greenEnergy >= targetMagic.greenCount)
         {
             return true;
         }

@@ -164,7 +164,11 @@ public class SceneLogin : SceneBase
 
             Debug.Log(json);
 
-            if (string.IsNullOrEmpty(json["host"].Str))
+            if (json == null)
+            {
+                Main.tips.AlertTip(ChineseConfig.Tips[(int)MonoTool.languageType][0]);
+            }
+            else if (string.IsNullOrEmpty(json["host"].Str))
             {
                 ObjVerUpdate.SetActive(true);
             }
@@ -359,7 +363,6 @@ public class SceneLogin : SceneBase
     }
 
     void _quickLogin(GameObject go) {
-        Main.sound.PlayBtnAudio();
 
         NGUITools.SetActive(go, false);
         NGUITools.SetActive(listeners[listeners.Length-1].gameObject, false);
@@ -372,7 +375,6 @@ public class SceneLogin : SceneBase
     }
 
     void _userLogin() {
-        Main.sound.PlayBtnAudio();
         if (loginInputArea[0].value == string.Empty) {
             Main.tips.AlertTip("账号不可为空");
              return;
@@ -446,7 +448,6 @@ public class SceneLogin : SceneBase
 
     void _wxLogin(GameObject go)
     {
-        Main.sound.PlayBtnAudio();
         NGUITools.SetActive(btn_quickLogin, false);
         NGUITools.SetActive(go, false);
 
@@ -465,7 +466,6 @@ public class SceneLogin : SceneBase
 
     void _FBLogin(GameObject obj)
     {
-        Main.sound.PlayBtnAudio();
         NGUITools.SetActive(btn_quickLogin, false);
         NGUITools.SetActive(obj, false);
 

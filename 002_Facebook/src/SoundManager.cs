@@ -45,16 +45,14 @@ public class SoundManager {
         AudioSource _audio = audioSo[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
-            // These effects go through NGUITools.PlaySound, not source 0, so turning source 0 off
-            // does not mute them.
-            NGUITools.PlaySound(clip);
+            _audio.PlayOneShot(clip);
         }
     }
     public float PlayAudioAndGetLength(string audioName) {
         AudioSource _audio = audioSo[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
-            NGUITools.PlaySound(clip);
+            _audio.PlayOneShot(clip);
             return clip.length;
         }
         return 0;
@@ -64,7 +62,7 @@ public class SoundManager {
         AudioSource _audio = audioSo[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
-            NGUITools.PlaySound(clip);
+            _audio.PlayOneShot(clip);
         }
     }
     public void PlayGemDestory(int special = 0) {
@@ -79,7 +77,7 @@ public class SoundManager {
         AudioSource _audio = audioSo[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
-            // Only this effect goes through source 0, so a new cascade cuts off the previous one.
+            // Only this effect takes over source 0's clip, so a new cascade cuts off the previous one.
             _audio.clip = clip;
             _audio.Play();
         }

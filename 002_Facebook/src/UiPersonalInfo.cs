@@ -160,6 +160,8 @@ public class UiPersonalInfo : MonoBehaviour
                     break;
                 case "tabMail":
                     toggleContents[1].SetActive(true);
+                    togListeners[0].GetComponent<UISprite>().depth = 18;
+                    togListeners[2].GetComponent<UISprite>().depth = 18;
                     break;
             }
         }

@@ -82,12 +82,17 @@ public class UiVipInfo : BaseUiPanel
 			JSONObject json = JSONObject.Parse(web.text);
 			Main.monoTool.sdkCharge(json["server_order_id"].Str,pay_id);
 		}
+		else
+		{
+			Main.monoTool.DestoryAlertWait();
+			Main.tips.AlertTip(ChineseConfig.Tips[(int)MonoTool.languageType][0]);
+		}
 	}
 
 	private void _setBtnPvpGetGold()
 	{
 		// Claiming is allowed only if it hasn't been claimed today and membership time remains.
-		if(!Main.data.character.isGetDailyBonus && Main.data.character.vipReamainday != 0)
+		if(!Main.data.character.isGetDailyBonus && Main.data.character.vipReamainday > 0)
 		{
 			(SprVipGetGold.GetComponent<BoxCollider>()).enabled = true;
 			SprVipGetGold.spriteName = "xiaobut";

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's NGUITools and NGUIMath: adding cloned children, destroying, activating; sound plays nowhere; no rotation or projection.
+// Stand-in for NGUI's NGUITools and NGUIMath: adding cloned children, destroying, activating; no rotation or projection.
 using UnityEngine;
 
 public static class NGUITools
@@ -43,9 +43,6 @@ public static class NGUITools
     {
         if (go != null) go.SetActive(state);
     }
-
-    /// <summary>There is no sound output: nothing plays.</summary>
-    public static AudioSource PlaySound(AudioClip clip) { return null; }
 
     /// <summary>Sizes the object's BoxCollider to its widget.</summary>
     public static void UpdateWidgetCollider(GameObject go)

@@ -464,7 +464,7 @@ public class GameServer
     private FriendLink _link(GamePlayer p)
     {
         bool online = sessions.Exists(s => s.player == p);
-        return new FriendLink { playerid = p.id, name = p.name, iconId = _icon(p), status = (sbyte)(online ? 1 : 0), type = DataFriends.OFF_LINE, pvppoint = p.pvpPoint, lastLoginTime = p.powerTime };
+        return new FriendLink { playerid = p.id, name = p.name, iconId = _icon(p), status = (sbyte)(online ? 1 : 0), type = (sbyte)(online ? DataFriends.ON_LINE : DataFriends.OFF_LINE), pvppoint = p.pvpPoint, lastLoginTime = p.powerTime };
     }
 
     private void _invite(GameSession s, GamePlayer p, Invitation r)

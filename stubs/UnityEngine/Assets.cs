@@ -55,6 +55,8 @@ namespace UnityEngine
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+        /// <summary>A disabled source plays nothing.</summary>
+        public void PlayOneShot(AudioClip clip) { if (enabled) isPlaying = true; }
     }
 
     public class Collider : Component

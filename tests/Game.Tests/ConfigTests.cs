@@ -164,10 +164,12 @@ public class ConfigTests
         Assert.Equal("ClearRow", nine.skillProcessList[0].function);
         Assert.Empty(nine.allowConditionList);
 
-        // A second load replaces the full list but appends to the player skills.
+        // A second load replaces both lists; Destroy empties both.
         skill.SetSkillData(doc);
         Assert.Equal(5, skill.GetSkillList().Count);
-        Assert.Equal(2, skill.GetPlayerSkillList(1).Count);
+        Assert.Single(skill.GetPlayerSkillList(1));
+        skill.Destroy();
+        Assert.Equal(0, skill.GetSkillDataById(7).skillID);
     }
 
     [Fact]

@@ -44,13 +44,13 @@ public class DataTests
     {
         DataFriends friends = new DataFriends();
         Assert.Null(friends.GetFriendList());
-        friends.SetFriendList(new[] { Friend(1, 0, 1, 10), Friend(2, 0, 1, 30), Friend(3, 0, 0, 90, 100), Friend(4, 1, 1, 90, 200), Friend(5, 0, 1, 20) });
+        friends.SetFriendList(new[] { Friend(1, 1, 1, 10), Friend(2, 1, 1, 30), Friend(3, 1, 0, 90, 100), Friend(4, 0, 1, 90, 200), Friend(5, 1, 1, 20) });
         friends.SetNewMsg(1);
-        // Messaged first, then the rest by PvP points, then offline (status 0 or type not OFF_LINE) by last login.
+        // Messaged first, then the rest by PvP points, then offline (status 0 or type OFF_LINE) by last login.
         Assert.Equal(new[] { 1, 2, 5, 4, 3 }, Ids(friends));
 
         // A refresh keeps the message counts of those still there and drops the others.
-        friends.SetFriendList(new[] { Friend(2, 0, 1, 30), Friend(1, 0, 1, 10) });
+        friends.SetFriendList(new[] { Friend(2, 1, 1, 30), Friend(1, 1, 1, 10) });
         Assert.Equal(new[] { 1, 2 }, Ids(friends));
         Assert.Null(friends.GetFriend(3));
         friends.ClearMsg(1);
@@ -94,10 +94,11 @@ public class DataTests
         mail.GetAward(new[] { 1, 4, 2 });
         Assert.Equal(1, mail.newMailCount);
         Assert.True(mail.IsMailReadAll());
-        // Collected items leave status 1, which still counts as not all taken until status 2.
-        Assert.False(mail.IsGetAllAttachment());
-        mail.SetMailHeadStatus(1, 2);
+        // Collected mails are fully handled (status 2): nothing is left to collect.
         Assert.True(mail.IsGetAllAttachment());
+        Assert.Empty(mail.GetAllAttachment());
+        mail.SetMailHeadStatus(1, 1);
+        Assert.False(mail.IsGetAllAttachment());
 
         mail.MailRead(Mail(3, 2, 7));
         Assert.Equal(7, mail.GetAllMail()[3].itemList[0].count);
@@ -157,16 +158,17 @@ public class DataTests
     }
 
     [Fact]
-    public void MonthlySignKeepsTodayFlag()
+    public void MonthlySignCountAndTodayFlag()
     {
         DataSign sign = new DataSign();
         sign.SaveSignData(3, 5, 0);
         Assert.False(sign.IsTodaySign());
         sign.SaveSignData(3, 5, 1);
+        Assert.True(sign.IsTodaySign());
         sign.AddSignCount();
         Assert.Equal(6, sign.GetCurSignCount());
         sign.SaveSignData(4, 1, 0);
         Assert.Equal(new[] { 4, 1 }, new[] { sign.GetCurSignMonth(), sign.GetCurSignCount() });
-        Assert.True(sign.IsTodaySign());
+        Assert.False(sign.IsTodaySign());           // a later day's login, not signed yet
     }
 }

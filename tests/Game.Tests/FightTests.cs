@@ -319,6 +319,18 @@ public class FightTests
     }
 
     [Fact]
+    public void RefillsTakeTheFreeSpawnPointsInPriorityOrderAndGoOnFromTheLastOne()
+    {
+        SceneFightPVE fight = Scene(1001);
+        Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        fight.gem.GetGemList().RemoveAll(g => g.row == 7 && (g.col == 1 || g.col == 2));
+        PVEBirth birth = new PVEBirth();
+        birth.InitBirth();
+        birth.Start();
+        Assert.Equal(new[] { 1, 2, 1 }, Enumerable.Range(0, 3).Select(i => birth.Birth().GetData().x));
+    }
+
+    [Fact]
     public void SkillConditionsCheckCooldownThenEnergyThenTheBoardAndPickTheTarget()
     {
         SceneFightPVE fight = Scene();
@@ -350,9 +362,13 @@ public class FightTests
     [Fact]
     public void TheSkillGroupFollowsTheComputersHpAndGoesInOrder()
     {
-        SceneFightPVE fight = Scene(1002, "0,1", "2,3");
+        SceneFightPVE fight = Scene(1002, "0,9,1", "2,3");     // index 9 is past the computer's skills: logged and skipped
         Board(fight, "22222888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888", "88888888");
+        PVETargetMagicAi target = new PVETargetMagicAi();
+        Energy(fight, NPC, 3, 3, 3, 0, 3);
+        Assert.False(target.IsHighTarget(new PVETargetMagicAi.TargetMagicValue { greenCount = 1 }));
         Energy(fight, NPC, 0, 3, 3, 3, 3, 399);
+        Assert.True(target.IsHighTarget(new PVETargetMagicAi.TargetMagicValue { greenCount = 1, blueCount = 3 }));
         Assert.Equal(103, fight.ai.GetSkillId());           // below half of 800: hpLower
         Assert.Equal(104, fight.ai.GetSkillId());
         Energy(fight, NPC, 0, 3, 3, 3, 3, 400);
@@ -418,6 +434,7 @@ public class FightTests
             Assert.DoesNotContain("Exception", run.Log.Substring(from));
             Assert.Contains("/xml/301.xml", run.Log.Substring(from));
             Assert.True(Main.data.readyFight.IsPVP());
+            Assert.Null(Main.data.readyFight.GetMonsterData().equipArray);     // nothing of the PvE boss is kept
             Assert.Same(Main.scene.fight, Main.scene.currentScene);
             string show = run.Show();
             Assert.Contains("enemyName: 张角", show);

@@ -17,13 +17,17 @@ public class StartTests
     }
 
     [Fact]
-    public void MaintenanceStatusShowsServerTipAndLoadsNothing()
+    public void MaintenanceStatusOrNoPortalShowsTipAndLoadsNothing()
     {
         using (GameRun run = GameRun.Start(2))
         {
             Assert.True(run.RunUntil(() => run.Show().Contains(ChineseConfig.ServerTips[0][2])));
             run.Run(1f);
             Assert.DoesNotContain("/xml/resources.xml", run.Log);
+            run.http.Stop();
+            run.Restart();
+            Assert.True(run.RunUntil(() => run.Show().Contains(ChineseConfig.Tips[0][0])));
+            Assert.DoesNotContain("Exception", run.Log);
         }
     }
 

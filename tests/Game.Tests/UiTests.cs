@@ -80,9 +80,14 @@ public class UiTests
         {
             AudioSource[] sources = Main.monoTool.GetComponents<AudioSource>();
             Assert.Equal("ui", sources[1].clip.name);
+            Main.sound.PlayBtnAudio();
+            Assert.True(sources[0].isPlaying);              // effects play through source 0
             Send(run, "uiSetting", "ClickEvent", "Music");
             Send(run, "uiSetting", "ClickEvent", "SoundEffect");
             Assert.False(sources[1].enabled || sources[0].enabled);
+            sources[0].Stop();
+            Main.sound.PlayBtnAudio();
+            Assert.False(sources[0].isPlaying);
             Send(run, "pagePve", "EnterPveStage");
             Assert.True(run.RunUntil(() => Main.scene.fightPVE != null));
             Assert.Equal("pve", sources[1].clip.name);
@@ -269,6 +274,11 @@ public class UiTests
             Send(run, "Main", "sdkChargeCallback", "order-1");
             Assert.True(run.RunUntilLog("/google/callback.php"));
             Assert.Equal(1100, Gold);
+            // No order from the charge server: the wait panel closes and the failure is shown.
+            run.http.Stop();
+            Send(run, "vipInfo", "ClickEvent", "BtnBuy");
+            Assert.True(run.RunUntil(() => run.Show().Contains(ChineseConfig.Tips[0][0])));
+            Assert.Null(GameObject.Find("AlertWaitPanel"));
             NoErrors(run);
         }
     }
@@ -283,6 +293,9 @@ public class UiTests
             Reopen(vip);
             Assert.Equal("goumai", vip.sprBuyFont.spriteName);
             Assert.Equal("[b]" + Lang(30117) + "[-]", vip.labRemainTime.text);
+            Assert.Equal("xiaobuthui", vip.SprVipGetGold.spriteName);
+            Main.data.character.vipReamainday = -5;                 // expired: no daily gold either
+            Reopen(vip);
             Assert.Equal("xiaobuthui", vip.SprVipGetGold.spriteName);
             Main.data.character.vipReamainday = 10 * 86400;
             Reopen(vip);

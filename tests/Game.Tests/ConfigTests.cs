@@ -102,14 +102,11 @@ public class ConfigTests
     {
         SortedSet<int> ids = new SortedSet<int>();
         string root = Path.GetFullPath(Path.Combine(GameRun.DataDir, "..", ".."));
-        foreach (string dir in new[] { "001_part", "002_Facebook" })
+        foreach (string f in Directory.GetFiles(Path.Combine(root, "src"), "*.cs", SearchOption.AllDirectories))
         {
-            foreach (string f in Directory.GetFiles(Path.Combine(root, dir), "*.cs", SearchOption.AllDirectories))
+            foreach (Match m in Regex.Matches(System.IO.File.ReadAllText(f), @"(?<!chineseWords\.)GetInfoByIndex\s*\((\d+)\)"))
             {
-                foreach (Match m in Regex.Matches(System.IO.File.ReadAllText(f), @"(?<!chineseWords\.)GetInfoByIndex\s*\((\d+)\)"))
-                {
-                    ids.Add(int.Parse(m.Groups[1].Value));
-                }
+                ids.Add(int.Parse(m.Groups[1].Value));
             }
         }
         Assert.True(ids.Count > 30);

@@ -74,7 +74,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job13_ScenesPlayTheirTrackAndSoundSwitchesSurviveRestart()
+    public void ScenesPlayTheirTrackAndSoundSwitchesSurviveRestart()
     {
         using (GameRun run = Enter())
         {
@@ -99,7 +99,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job14_StagePageListDetailStaminaAndEnter()
+    public void StagePageListDetailStaminaAndEnter()
     {
         using (GameRun run = Enter())
         {
@@ -170,7 +170,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job19_PersonalInfoTabsMailAvatarRenameAndAnotherPlayer()
+    public void PersonalInfoTabsMailAvatarRenameAndAnotherPlayer()
     {
         using (GameRun run = Enter())
         {
@@ -229,7 +229,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job20_SettingsRedeemCodeBindingNoticeAndLanguage()
+    public void SettingsRedeemCodeBindingNoticeAndLanguage()
     {
         using (GameRun run = Enter())
         {
@@ -255,7 +255,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job22_VipDaysClaimAndBuyAnsweredUnpaid()
+    public void VipDaysClaimAndBuyAnsweredUnpaid()
     {
         using (GameRun run = Enter())
         {
@@ -306,7 +306,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job23_InviteCodeLengthServerErrorsAndConfirm()
+    public void InviteCodeLengthServerErrorsAndConfirm()
     {
         using (GameRun run = Enter())
         {
@@ -342,7 +342,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job24_SpecialDrawCardsFreeThenGoldThenShort()
+    public void SpecialDrawCardsFreeThenGoldThenShort()
     {
         using (GameRun run = Enter())
         {
@@ -393,7 +393,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job21_TopBarInfoCountsStarsAndButtons()
+    public void TopBarInfoCountsStarsAndButtons()
     {
         using (GameRun run = Enter())
         {
@@ -464,7 +464,7 @@ public class UiTests
     }
 
     [Fact]
-    public void Job25_DialogsAlertsMaskAndWidgets()
+    public void DialogsAlertsMaskAndWidgets()
     {
         using (GameRun run = Enter())
         {

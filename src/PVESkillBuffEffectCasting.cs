@@ -78,14 +78,14 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 技能開始特效 共同
-	public void SkillStartNormal(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _praList)
+	public void SkillStartNormal(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _parList)
 	{
 		string effectName = _config.myStartEffect;
 		GameObject effectPrefab = Main.netResource.GetPrefab(effectName);
-		// _praList[0] is the effect's lifetime. An empty list spawns nothing.
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		// _parList[0] is the effect's lifetime. An empty list spawns nothing.
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			effectObj.transform.localPosition = Vector3.zero;
@@ -101,7 +101,7 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 技能開始特效 我方頭像
-	public void SkillStartMyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _praList)
+	public void SkillStartMyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _parList)
 	{
 		// If player is neither PLAYER nor NPC, the name stays empty and the prefab lookup decides
 		// whether anything appears.
@@ -115,9 +115,9 @@ public class PVESkillBuffEffectCasting
 			effectName = _config.enemyStartEffect;
 		}
 		GameObject effectPrefab = Main.netResource.GetPrefab(effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			effectObj.transform.localPosition = Vector3.zero;
@@ -132,7 +132,7 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 技能開始特效 敵方頭像
-	public void SkillStartEnemyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _praList)
+	public void SkillStartEnemyIco(DefEffect.EffectData _config, DefEffect.SkillBuffEffectData _effectData, List<float> _parList)
 	{
 		// This is the mirror of SkillStartMyIco: for an NPC caster, the "enemy" portrait uses
 		// myStartEffect.
@@ -146,9 +146,9 @@ public class PVESkillBuffEffectCasting
 			effectName = _config.myStartEffect;
 		}
 		GameObject effectPrefab = Main.netResource.GetPrefab(effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			effectObj.transform.localPosition = Vector3.zero;
@@ -163,12 +163,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 共同的特效生成
-	public void Normal(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void Normal(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			effectObj.transform.localPosition = Vector3.zero;
@@ -183,15 +183,15 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 共同的消除特效生成 直的
-	public void DelCol(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void DelCol(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		// DelCol draws one effect per column, at that column's x and the fixed height DEL_COL_Y.
 		// GetGrid(col, 0) is used only for its x position, so row 0 must exist in every listed
 		// column.
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			for(int i = 0; i < _effectData.colList.Count; i++)
 			{
 				PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(_effectData.colList[i], 0);
@@ -210,12 +210,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 共同的消除特效生成 橫的
-	public void DelRow(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void DelRow(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			for(int i = 0; i < _effectData.rowList.Count; i++)
 			{
 				// DelRow draws one effect per row, at x = DEL_ROW_X and the y of the grid cell in
@@ -236,12 +236,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 共同的消除特效生成 珠子
-	public void DelGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void DelGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			for(int i = 0; i < _effectData.gemList.Count; i++)
 			{
 				PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(_effectData.gemList[i].col, _effectData.gemList[i].row);
@@ -260,12 +260,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 共同的替換特效生成
-	public void ChangeGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void ChangeGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			for(int i = 0; i < _effectData.gemList.Count; i++)
 			{
 				PVEGridItem grid = Main.scene.fightPVE.grid.GetGrid(_effectData.gemList[i].col, _effectData.gemList[i].row);
@@ -284,12 +284,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 頭像特效生成
-	public void MyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void MyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			// Converts the portrait's world position into local space under uiRoot. This assumes
@@ -309,12 +309,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 對方頭像特效生成
-	public void EnemyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void EnemyIco(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			GameObject effectObj = Main.monoTool.InstantiateObj(effectPrefab);
 			effectObj.transform.parent = effectLayer.transform;
 			effectObj.transform.localPosition = NGUIMath.WorldToLocalPoint(GetEnemyIcoPos(_effectData.player), 
@@ -332,12 +332,12 @@ public class PVESkillBuffEffectCasting
 	}
 	
 	// 取得技能選中的珠子特效生成
-	public void SelectGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _praList)
+	public void SelectGem(DefEffect.SkillBuffEffectData _effectData, string _effectName, List<float> _parList)
 	{
 		GameObject effectPrefab = Main.netResource.GetPrefab(_effectName);
-		if(effectPrefab != null && effectLayer != null && _praList.Count >= 1)
+		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
-			float life_time = _praList[0];
+			float life_time = _parList[0];
 			Vector2 vec = Main.scene.fightPVE.skill.GetSelectGemPos();
 			int col = (int)vec.x;
 			int row = (int)vec.y;

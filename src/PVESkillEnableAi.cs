@@ -120,7 +120,7 @@ public class PVESkillEnableAi
         skillCastingList = skillData.skillProcessList;
         if (skillCastingList != null && skillCastingList.Count > 0)
         {
-            Vector2 relustPos;
+            Vector2 resultPos;
             bool isFind = false;
             int i = 0;
 
@@ -134,14 +134,14 @@ public class PVESkillEnableAi
                         skillCastingList[i].parList
                     };
 
-                    relustPos = (Vector2)methodFun.Invoke(this, parameters);
+                    resultPos = (Vector2)methodFun.Invoke(this, parameters);
 
                     // Despite its name, isFind is true when nothing was found.
-                    isFind = relustPos.Equals(Vector2.one * -1);
+                    isFind = resultPos.Equals(Vector2.one * -1);
 
                     if (!isFind)
                     {
-                        Main.scene.fightPVE.ai.SetSkillGemPos(relustPos);
+                        Main.scene.fightPVE.ai.SetSkillGemPos(resultPos);
                         break;
                     }
                 }
@@ -249,9 +249,9 @@ public class PVESkillEnableAi
     /// <summary>
     /// N行都为M（随机一种，不重复）
     /// </summary>
-    public Vector2 AlterTypeClearMore(List<int> praList)
+    public Vector2 AlterTypeClearMore(List<int> parList)
     {
-        return this._getAlterGemPos(true, praList[0]);
+        return this._getAlterGemPos(true, parList[0]);
     }
 
     private Vector2 _getAlterGemPos(bool isFourClear, int gemType)
@@ -286,19 +286,19 @@ public class PVESkillEnableAi
     /// <summary>
     /// 在现有基础上，换LV的颜色能消除四个
     /// </summary>
-    public Vector2 AlterTypeClearThree(List<int> praList)
+    public Vector2 AlterTypeClearThree(List<int> parList)
     {
-        return this._getAlterGemPos(false, praList[0]);
+        return this._getAlterGemPos(false, parList[0]);
     }
 
     /// <summary>
     /// [X1,Y1] -[X2,Y2]范围内的宝石
     /// </summary>
-    public Vector2 GetRandomPos(List<int> praList)
+    public Vector2 GetRandomPos(List<int> parList)
     {
         // Expects [x1, y1, x2, y2]; Random.Range with ints excludes the upper bound, so x2 and y2
         // are never chosen.
-        if (praList.Count < 4)
+        if (parList.Count < 4)
         {
             return Vector2.one * -1;
         }
@@ -306,8 +306,8 @@ public class PVESkillEnableAi
         // Keeps drawing until a position holds a gem, so a range with no gems never returns.
         while (true)
         {
-            var x = UnityEngine.Random.Range(praList[0], praList[2]);
-            var y = UnityEngine.Random.Range(praList[1], praList[3]);
+            var x = UnityEngine.Random.Range(parList[0], parList[2]);
+            var y = UnityEngine.Random.Range(parList[1], parList[3]);
             if (Main.scene.fightPVE.ai.moveGemAi.IsContainGemByPos(gemSimpleList, new Vector2(x, y)))
             {
                 return new Vector2(x, y);
@@ -318,7 +318,7 @@ public class PVESkillEnableAi
     /// <summary>
     /// 消除一个后,能消除最多,最新的消除方式
     /// </summary>
-    public Vector2 ClearMore(List<int> praList)
+    public Vector2 ClearMore(List<int> parList)
     {
         var moveGem = Main.scene.fightPVE.ai.moveGemAi;
         // Walks 64 slots, which assumes the ordered gem list always has at least 64 entries.
@@ -339,10 +339,10 @@ public class PVESkillEnableAi
             var oldPos = orderGemList[i];
             orderGemList.RemoveAt(i);
             moveGem.ArrangeGem(orderGemList, oldPos);
-            var relust = moveGem.isProduceMoreClear(orderGemList);
-            if (!relust.Equals(Vector2.one * -1))
+            var result = moveGem.isProduceMoreClear(orderGemList);
+            if (!result.Equals(Vector2.one * -1))
             {
-                return relust;
+                return result;
             }
         }
 
@@ -352,9 +352,9 @@ public class PVESkillEnableAi
     /// <summary>
     /// 消除一个后,能消除某种最多,最新的消除方式
     /// </summary>
-    public Vector2 ClearThreeByType(List<int> praList)
+    public Vector2 ClearThreeByType(List<int> parList)
     {
-        if (praList == null || praList.Count.Equals(0))
+        if (parList == null || parList.Count.Equals(0))
         {
             return Vector2.one * -1;
         }
@@ -374,7 +374,7 @@ public class PVESkillEnableAi
             orderGemList.RemoveAt(i);
             moveGem.ArrangeGem(orderGemList, oldPos);
 
-            if (moveGem.IsClearByType(orderGemList, praList[0]))
+            if (moveGem.IsClearByType(orderGemList, parList[0]))
             {
                 return new Vector2(oldPos.col, oldPos.row);
             }
@@ -386,7 +386,7 @@ public class PVESkillEnableAi
     /// <summary>
     /// 消除某一行
     /// </summary>
-    public Vector2 ClearRow(List<int> praList)
+    public Vector2 ClearRow(List<int> parList)
     {
         // Range(0, 8) yields rows 0 to 7; the row is returned in y with x fixed at 0.
         var x = UnityEngine.Random.Range(0, 8);
@@ -396,7 +396,7 @@ public class PVESkillEnableAi
     /// <summary>
     /// 消除某一
     /// </summary>
-    public Vector2 ClearCol(List<int> praList)
+    public Vector2 ClearCol(List<int> parList)
     {
         // Range(0, 8) yields columns 0 to 7; the column is returned in x with y fixed at 0.
         var x = UnityEngine.Random.Range(0, 8);

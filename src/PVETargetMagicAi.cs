@@ -26,17 +26,17 @@ public class PVETargetMagicAi
 
     // 技能列表按照技能使用率从大到小排列
     private List<int> skillRateList = new List<int>();
-    private List<int[]> skillListHiger = new List<int[]>();
+    private List<int[]> skillListHigher = new List<int[]>();
     private List<int[]> skillListLower = new List<int[]>();
     private List<int[]> highScoreGroupSkill = new List<int[]>();
     public PVETargetMagicAi()
     {
         var aiFactorInfo = Main.data.readyFight.GetAI();
 
-        this.skillListHiger = this._convertStrToSkillList(aiFactorInfo.hpHigher);
+        this.skillListHigher = this._convertStrToSkillList(aiFactorInfo.hpHigher);
         this.skillListLower = this._convertStrToSkillList(aiFactorInfo.hpLower);
 
-        this.skillRateList = this._orderSkillByRate(this.skillListHiger);
+        this.skillRateList = this._orderSkillByRate(this.skillListHigher);
         this.highScoreGroupSkill = this._getSkillByMaxScore(this.skillListLower);
     }
 
@@ -56,12 +56,12 @@ public class PVETargetMagicAi
         Debug.Log(info);
 
         info = "高于百分比的技能列表：";
-        for (int i = 0; i < this.skillListHiger.Count; i++)
+        for (int i = 0; i < this.skillListHigher.Count; i++)
         {
             info += "组合：";
-            for (int j = 0; j < this.skillListHiger[i].Length; j++)
+            for (int j = 0; j < this.skillListHigher[i].Length; j++)
             {
-                info = info + this.skillListHiger[i][j].ToString() + ",";
+                info = info + this.skillListHigher[i][j].ToString() + ",";
             }
         }
         Debug.Log(info);
@@ -87,11 +87,11 @@ public class PVETargetMagicAi
 
         if (isHighHp)
         {
-            for (int i = 0; i < this.skillListHiger.Count; i++)
+            for (int i = 0; i < this.skillListHigher.Count; i++)
             {
-                if (this._isSkillRelease(this.skillListHiger[i]))
+                if (this._isSkillRelease(this.skillListHigher[i]))
                 {
-                    useableList.Add(this.skillListHiger[i]);
+                    useableList.Add(this.skillListHigher[i]);
                 }
             }
         }
@@ -392,7 +392,7 @@ public class PVETargetMagicAi
     /// <returns></returns>
     public TargetMagicValue GetTargetMagicValue(int maxType)
     {
-        TargetMagicValue retultMagic;
+        TargetMagicValue resultMagic;
         var targetMagic = new TargetMagicValue();
         // Sums the costs of the maxType+1 most-used skills; for example maxType 1 adds the top
         // two.
@@ -403,12 +403,12 @@ public class PVETargetMagicAi
                 break;
             }
 
-            retultMagic = this.GetMagicValue(this.skillRateList[i]);
-            targetMagic.blueCount += retultMagic.blueCount;
-            targetMagic.greenCount += retultMagic.greenCount;
-            targetMagic.purpleCount += retultMagic.purpleCount;
-            targetMagic.redCount += retultMagic.redCount;
-            targetMagic.yellowCount += retultMagic.yellowCount;
+            resultMagic = this.GetMagicValue(this.skillRateList[i]);
+            targetMagic.blueCount += resultMagic.blueCount;
+            targetMagic.greenCount += resultMagic.greenCount;
+            targetMagic.purpleCount += resultMagic.purpleCount;
+            targetMagic.redCount += resultMagic.redCount;
+            targetMagic.yellowCount += resultMagic.yellowCount;
         }
         return targetMagic;
     }
@@ -419,15 +419,15 @@ public class PVETargetMagicAi
     private TargetMagicValue _getGroupMagicValue(int[] skillArray)
     {
         var targetMagic = new TargetMagicValue();
-        TargetMagicValue retultMagic;
+        TargetMagicValue resultMagic;
         for (int i = 0; i < skillArray.Length; i++)
         {
-            retultMagic = this.GetMagicValue(skillArray[i]);
-            targetMagic.blueCount += retultMagic.blueCount;
-            targetMagic.greenCount += retultMagic.greenCount;
-            targetMagic.purpleCount += retultMagic.purpleCount;
-            targetMagic.redCount += retultMagic.redCount;
-            targetMagic.yellowCount += retultMagic.yellowCount;
+            resultMagic = this.GetMagicValue(skillArray[i]);
+            targetMagic.blueCount += resultMagic.blueCount;
+            targetMagic.greenCount += resultMagic.greenCount;
+            targetMagic.purpleCount += resultMagic.purpleCount;
+            targetMagic.redCount += resultMagic.redCount;
+            targetMagic.yellowCount += resultMagic.yellowCount;
         }
         return targetMagic;
     }
@@ -451,7 +451,7 @@ public class PVETargetMagicAi
     public TargetMagicValue GetTargetMagicByHighScore()
     {
         var targetMagic = new TargetMagicValue();
-        TargetMagicValue retultMagic;
+        TargetMagicValue resultMagic;
 
         // Throws when there are no high-score groups; the chosen group is kept for
         // GetUsableSkillArray.
@@ -459,13 +459,13 @@ public class PVETargetMagicAi
         this.skillArray = this.highScoreGroupSkill[skillIndex];
         for (int i = 0; i < this.skillArray.Length; i++)
         {
-            retultMagic = this.GetMagicValue(this.skillArray[i]);
+            resultMagic = this.GetMagicValue(this.skillArray[i]);
 
-            targetMagic.blueCount += retultMagic.blueCount;
-            targetMagic.greenCount += retultMagic.greenCount;
-            targetMagic.purpleCount += retultMagic.purpleCount;
-            targetMagic.redCount += retultMagic.redCount;
-            targetMagic.yellowCount += retultMagic.yellowCount;
+            targetMagic.blueCount += resultMagic.blueCount;
+            targetMagic.greenCount += resultMagic.greenCount;
+            targetMagic.purpleCount += resultMagic.purpleCount;
+            targetMagic.redCount += resultMagic.redCount;
+            targetMagic.yellowCount += resultMagic.yellowCount;
         }
 
         return targetMagic;

@@ -46,9 +46,9 @@ public class PVEBirth
         // Sorts ascending, so lower priority values are tried first.
         itemList.Sort((_item0, _item1) =>
         {
-            var priori0 = _item0.GetData().priority;
-            var priori1 = _item1.GetData().priority;
-            return priori0.CompareTo(priori1);
+            var priority0 = _item0.GetData().priority;
+            var priority1 = _item1.GetData().priority;
+            return priority0.CompareTo(priority1);
         });
     }
 

@@ -338,9 +338,9 @@ public class PVESkillBuffEffectCasting
 		if(effectPrefab != null && effectLayer != null && _parList.Count >= 1)
 		{
 			float life_time = _parList[0];
-			Vector2 vec = Main.scene.fightPVE.skill.GetSelectGemPos();
-			int col = (int)vec.x;
-			int row = (int)vec.y;
+			Vector2 selectGemPos = Main.scene.fightPVE.skill.GetSelectGemPos();
+			int col = (int)selectGemPos.x;
+			int row = (int)selectGemPos.y;
 			// -1 in either coordinate means no gem is selected, and no effect is spawned.
 			if(col != -1 && row != -1)
 			{

@@ -121,7 +121,7 @@ public class PVESkillEnableAi
         if (skillCastingList != null && skillCastingList.Count > 0)
         {
             Vector2 resultPos;
-            bool isFind = false;
+            bool isNotFound = false;
             int i = 0;
 
             for (; i < skillCastingList.Count; i++)
@@ -136,10 +136,9 @@ public class PVESkillEnableAi
 
                     resultPos = (Vector2)methodFun.Invoke(this, parameters);
 
-                    // Despite its name, isFind is true when nothing was found.
-                    isFind = resultPos.Equals(Vector2.one * -1);
+                    isNotFound = resultPos.Equals(Vector2.one * -1);
 
-                    if (!isFind)
+                    if (!isNotFound)
                     {
                         Main.scene.fightPVE.ai.SetSkillGemPos(resultPos);
                         break;
@@ -179,30 +178,30 @@ public class PVESkillEnableAi
 
         var magicType = paraList[0];
         var n = paraList[1];
-        var energyCountGet = 0;
+        var energyCount = 0;
         var playerData = Main.scene.fightPVE.data.GetPlayerData(PVEDef.Controller.NPC);
         // Type codes map 0 red, 1 blue, 2 yellow, 3 green, 9 purple; any other code counts as zero
         // energy, so it passes only when the amount is zero or less.
         switch (magicType)
         {
             case 1:
-                energyCountGet = playerData.blueEnergy;
+                energyCount = playerData.blueEnergy;
                 break;
             case 0:
-                energyCountGet = playerData.redEnergy;
+                energyCount = playerData.redEnergy;
                 break;
             case 3:
-                energyCountGet = playerData.greenEnergy;
+                energyCount = playerData.greenEnergy;
                 break;
             case 2:
-                energyCountGet = playerData.yellowEnergy;
+                energyCount = playerData.yellowEnergy;
                 break;
             case 9:
-                energyCountGet = playerData.purpleEnergy;
+                energyCount = playerData.purpleEnergy;
                 break;
         }
 
-        if (energyCountGet >= n)
+        if (energyCount >= n)
         {
             return true;
         }
@@ -336,9 +335,9 @@ public class PVESkillEnableAi
 
 
             // 每次都把要消除的宝石去除-避免举例太近判断形成了新的消除
-            var oldPos = orderGemList[i];
+            var removedGem = orderGemList[i];
             orderGemList.RemoveAt(i);
-            moveGem.ArrangeGem(orderGemList, oldPos);
+            moveGem.ArrangeGem(orderGemList, removedGem);
             var result = moveGem.isProduceMoreClear(orderGemList);
             if (!result.Equals(Vector2.one * -1))
             {
@@ -370,13 +369,13 @@ public class PVESkillEnableAi
             }
 
             // 每次都把要消除的宝石去除-避免举例太近判断形成了新的消除
-            var oldPos = orderGemList[i];
+            var removedGem = orderGemList[i];
             orderGemList.RemoveAt(i);
-            moveGem.ArrangeGem(orderGemList, oldPos);
+            moveGem.ArrangeGem(orderGemList, removedGem);
 
             if (moveGem.IsClearByType(orderGemList, parList[0]))
             {
-                return new Vector2(oldPos.col, oldPos.row);
+                return new Vector2(removedGem.col, removedGem.row);
             }
         }
 
@@ -389,8 +388,8 @@ public class PVESkillEnableAi
     public Vector2 ClearRow(List<int> parList)
     {
         // Range(0, 8) yields rows 0 to 7; the row is returned in y with x fixed at 0.
-        var x = UnityEngine.Random.Range(0, 8);
-        return new Vector2(0, x);
+        var row = UnityEngine.Random.Range(0, 8);
+        return new Vector2(0, row);
     }
 
     /// <summary>

@@ -201,19 +201,19 @@ public class PVETargetMagicAi
         int skillIndex;
         int skillId;
         List<int[]> skillList = new List<int[]>();
-        List<int> skillListOld = new List<int>();
-        var strArray = skillStr.Split('-');
-        for (int i = 0; i < strArray.Length; i++)
+        List<int> groupIdList = new List<int>();
+        var groupStrArray = skillStr.Split('-');
+        for (int i = 0; i < groupStrArray.Length; i++)
         {
-            var strArrayArray = strArray[i].Split(',');
-            for (int j = 0; j < strArrayArray.Length; j++)
+            var indexStrArray = groupStrArray[i].Split(',');
+            for (int j = 0; j < indexStrArray.Length; j++)
             {
-                if (strArrayArray[j].Equals(string.Empty))
+                if (indexStrArray[j].Equals(string.Empty))
                 {
                     continue;
                 }
 
-                skillIndex = int.Parse(strArrayArray[j]);
+                skillIndex = int.Parse(indexStrArray[j]);
                 // Index 4 is kept as id 4; other indexes are slots in the computer player's skill
                 // list.
                 if (skillIndex != 4)// 普通攻击不需要转换
@@ -233,13 +233,13 @@ public class PVETargetMagicAi
                     continue;
                 }
 
-                skillListOld.Add(skillId);
+                groupIdList.Add(skillId);
             }
 
-            if (skillListOld.Count > 0)
+            if (groupIdList.Count > 0)
             {
-                skillList.Add(skillListOld.ToArray());
-                skillListOld.Clear();
+                skillList.Add(groupIdList.ToArray());
+                groupIdList.Clear();
             }
         }
 

@@ -11,14 +11,14 @@ public static class PVEAiTools
       int index = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.LEFT);
       if(index != -1)
       {
-         int index2 = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.RIGHT);
-         if(index2 != -1)
+         int oppositeIndex = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.RIGHT);
+         if(oppositeIndex != -1)
          {
-            List<PVEDef.GemSimpleData> gemList2 = new  List<PVEDef.GemSimpleData>();
-            gemList2.Add(gemList[index]);
-            gemList2.Add(gemList[index2]);
+            List<PVEDef.GemSimpleData> pairList = new  List<PVEDef.GemSimpleData>();
+            pairList.Add(gemList[index]);
+            pairList.Add(gemList[oppositeIndex]);
 
-            if(PVEAiTools.IsGemTypeSame(gemList2) && PVEAiTools.IsAllColorGem(gemList2))
+            if(PVEAiTools.IsGemTypeSame(pairList) && PVEAiTools.IsAllColorGem(pairList))
             {
                return true;      
             }
@@ -29,14 +29,14 @@ public static class PVEAiTools
       index = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.UP);
       if(index != -1)
       {
-         int index2 = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.DOWN);
-         if(index2 != -1)
+         int oppositeIndex = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.DOWN);
+         if(oppositeIndex != -1)
          {
-            List<PVEDef.GemSimpleData> gemList2 = new  List<PVEDef.GemSimpleData>();
-            gemList2.Add(gemList[index]);
-            gemList2.Add(gemList[index2]);
+            List<PVEDef.GemSimpleData> pairList = new  List<PVEDef.GemSimpleData>();
+            pairList.Add(gemList[index]);
+            pairList.Add(gemList[oppositeIndex]);
 
-            if(PVEAiTools.IsGemTypeSame(gemList2) && PVEAiTools.IsAllColorGem(gemList2))
+            if(PVEAiTools.IsGemTypeSame(pairList) && PVEAiTools.IsAllColorGem(pairList))
             {
                return true;      
             }
@@ -100,11 +100,11 @@ public static class PVEAiTools
       return true;
    }
 
-   public static bool IsContainGem(List<PVEDef.GemSimpleData> gemList,int gemtype)
+   public static bool IsContainGem(List<PVEDef.GemSimpleData> gemList,int gemType)
    {
       for(int i = 0; i < gemList.Count; i++)
       { 
-         if(gemList[i].type == gemtype)
+         if(gemList[i].type == gemType)
          {
             return true;
          }
@@ -145,7 +145,7 @@ public static class PVEAiTools
    /// </summary>
    public static List<PVEDef.GemSimpleData> GetMapGemList(List<PVEDef.GemSimpleData> gemList,PVEDef.GemSimpleData gem , PVEMoveGemAi.MoveDirection dir,int getCount = 2)
    {
-      List<PVEDef.GemSimpleData> gemLList = new List<PVEDef.GemSimpleData>();
+      List<PVEDef.GemSimpleData> mapGemList = new List<PVEDef.GemSimpleData>();
       PVEDef.GemSimpleData lastGem = gem;
 
 
@@ -154,12 +154,12 @@ public static class PVEAiTools
          int index = GetMapGem(gemList,lastGem,dir);
          if(index != -1)
          {
-            gemLList.Add(gemList[index]);
+            mapGemList.Add(gemList[index]);
             lastGem = gemList[index];      
          }
 
       }
-      return gemLList;
+      return mapGemList;
 
    }
 

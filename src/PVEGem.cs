@@ -47,15 +47,15 @@ public class PVEGem
 	public void InitGem()
 	{
 		// The stage's gem-start cells are kept (stored as type + 1); other cells get random colours that make no line of three.
-		int[,] typeArray = new int[8, 8];
+		int[,] typeArray = new int[PVEGrid.COUNT, PVEGrid.COUNT];
 		List<DefGem.GemStartData> startList = Main.config.gem.GetStartData(Main.data.readyFight.GetBattleData().gemStart);
 		for(int i = 0; startList != null && i < startList.Count; i++)
 		{
 			typeArray[startList[i].col, startList[i].row] = startList[i].type + 1;
 		}
-		for(int row = 0; row < 8; row++)
+		for(int row = 0; row < PVEGrid.COUNT; row++)
 		{
-			for(int col = 0; col < 8; col++)
+			for(int col = 0; col < PVEGrid.COUNT; col++)
 			{
 				int type = typeArray[col, row];
 				while(type == 0 || (typeArray[col, row] == 0 && IsLineThree(typeArray, col, row, type)))
@@ -77,7 +77,7 @@ public class PVEGem
 			for(int sign = -1; sign <= 1; sign += 2)
 			{
 				int c = _col + sign * (1 - dir), r = _row + sign * dir;
-				for(; c >= 0 && c < 8 && r >= 0 && r < 8 && _typeArray[c, r] == _type; c += sign * (1 - dir), r += sign * dir)
+				for(; c >= 0 && c < PVEGrid.COUNT && r >= 0 && r < PVEGrid.COUNT && _typeArray[c, r] == _type; c += sign * (1 - dir), r += sign * dir)
 				{
 					count++;
 				}

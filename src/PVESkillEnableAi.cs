@@ -387,8 +387,8 @@ public class PVESkillEnableAi
     /// </summary>
     public Vector2 ClearRow(List<int> parList)
     {
-        // Range(0, 8) yields rows 0 to 7; the row is returned in y with x fixed at 0.
-        var row = UnityEngine.Random.Range(0, 8);
+        // Range(0, PVEGrid.COUNT) yields rows 0 to 7; the row is returned in y with x fixed at 0.
+        var row = UnityEngine.Random.Range(0, PVEGrid.COUNT);
         return new Vector2(0, row);
     }
 
@@ -397,8 +397,8 @@ public class PVESkillEnableAi
     /// </summary>
     public Vector2 ClearCol(List<int> parList)
     {
-        // Range(0, 8) yields columns 0 to 7; the column is returned in x with y fixed at 0.
-        var x = UnityEngine.Random.Range(0, 8);
+        // Range(0, PVEGrid.COUNT) yields columns 0 to 7; the column is returned in x with y fixed at 0.
+        var x = UnityEngine.Random.Range(0, PVEGrid.COUNT);
         return new Vector2(x, 0);
     }
 }

@@ -200,12 +200,12 @@ public static class PVEAiTools
    {
       int gemIndex = -1;
       // The board is 8x8, so columns and rows run 0 to 7.
-      if(col < 0 || col >= 8)
+      if(col < 0 || col >= PVEGrid.COUNT)
       {
          return gemIndex;
       }
       
-      if(row < 0 || row >= 8)
+      if(row < 0 || row >= PVEGrid.COUNT)
       {
          return gemIndex;
       }
@@ -237,12 +237,12 @@ public static class PVEAiTools
       // On a miss the caller gets a fresh gem with ID -1, so check ID before using the result.
       PVEDef.GemSimpleData findGem = new PVEDef.GemSimpleData();
       findGem.ID = -1;
-      if(col < 0 || col >= 8)
+      if(col < 0 || col >= PVEGrid.COUNT)
       {
          return findGem;
       }
       
-      if(row < 0 || row >= 8)
+      if(row < 0 || row >= PVEGrid.COUNT)
       {
          return findGem;
       }
@@ -272,9 +272,9 @@ public static class PVEAiTools
    {
       List<PVEDef.GemSimpleData> gemDataList = Main.scene.fightPVE.gem.GetGemSimpleDataList();;
       List<PVEDef.GemSimpleData> orderGemList = new List<PVEDef.GemSimpleData>();
-      for(int row = 0 ; row < 8; row++)
+      for(int row = 0 ; row < PVEGrid.COUNT; row++)
       {
-         for(int col = 0; col < 8; col++)
+         for(int col = 0; col < PVEGrid.COUNT; col++)
          {
             var gem = PVEAiTools.GetGemByPos(gemDataList,col,row);
             if(gem.ID != -1)
@@ -295,7 +295,7 @@ public static class PVEAiTools
       // as "*".
       for(int row = 7; row >= 0; row--)
       {
-         for(int col = 0; col < 8; col++)
+         for(int col = 0; col < PVEGrid.COUNT; col++)
          {
             gemData = PVEAiTools.GetGemByPos(dataList,col,row);
 

@@ -189,8 +189,7 @@ public class PVEGem
 			bool check = false;
 			for(int i = 0; i < gemList.Count; i++)
 			{
-				bool _check = gemList[i].IsFindPathSkip();
-				if(_check)
+				if(gemList[i].IsFindPathSkip())
 				{
 					check = true;
 				}
@@ -300,11 +299,9 @@ public class PVEGem
 	// 取得一隨機一般珠子類型
 	public int GetRandomColorGemType()
 	{
-		int type = -1;
 		List<int> typeList = GetColorGemTypeList();
 		// The int overload of Random.Range excludes the maximum, so every index is valid.
-		type = typeList[Random.Range(0, typeList.Count)];
-		return type;
+		return typeList[Random.Range(0, typeList.Count)];
 	}
 	
 	// 取得某種元素珠子個數
@@ -383,8 +380,7 @@ public class PVEGem
 		
 		if(findList.Count > 0)
 		{
-			PVEGemItem item = findList[Random.Range(0, findList.Count)];
-			return item;
+			return findList[Random.Range(0, findList.Count)];
 		}
 		return null;
 	}

@@ -258,8 +258,7 @@ public class PVETargetMagicAi
 
                 if (skillIdCountDic.ContainsKey(skillId))
                 {
-                    var dic = skillIdCountDic;
-                    dic[skillId] = dic[skillId] + 1;
+                    skillIdCountDic[skillId] = skillIdCountDic[skillId] + 1;
                 }
                 else
                 {
@@ -363,8 +362,7 @@ public class PVETargetMagicAi
     private int _getMagicCount(int skillId)
     {
         var skillData = Main.config.skill.GetSkillData(skillId);
-        int magicCount = skillData.red + skillData.yellow + skillData.blue + skillData.green + skillData.purple;
-        return magicCount;
+        return skillData.red + skillData.yellow + skillData.blue + skillData.green + skillData.purple;
     }
 
     /// <summary>

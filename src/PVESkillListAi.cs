@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class PVESkillListAi
 {
-    private System.Collections.Generic.List<int> skillAllIdList = new List<int>();
-    private System.Collections.Generic.List<int> skillReleaseIdList = new List<int>();
+    private List<int> skillAllIdList = new List<int>();
+    private List<int> skillReleaseIdList = new List<int>();
     private bool isInSkillList;
 
     public PVESkillListAi()
@@ -59,13 +59,13 @@ public class PVESkillListAi
         return notReleaseIdList;
     }
 
-    public void SetSkillAllIdList(System.Collections.Generic.List<int> skillAllIdList)
+    public void SetSkillAllIdList(List<int> skillAllIdList)
     {
         // Keeps the caller's list, not a copy, so later Clear calls also empty the caller's list.
         this.skillAllIdList = skillAllIdList;
     }
 
-    public void SetSkillReleaseidList(System.Collections.Generic.List<int> skillReleaseIdList)
+    public void SetSkillReleaseidList(List<int> skillReleaseIdList)
     {
         this.skillReleaseIdList = skillReleaseIdList;
     }

@@ -270,7 +270,7 @@ public static class PVEAiTools
    /// </summary>
    public static List<PVEDef.GemSimpleData> GetOrderGemList()
    {
-      List<PVEDef.GemSimpleData> gemDataList = Main.scene.fightPVE.gem.GetGemSimpleDataList();;
+      List<PVEDef.GemSimpleData> gemDataList = Main.scene.fightPVE.gem.GetGemSimpleDataList();
       List<PVEDef.GemSimpleData> orderGemList = new List<PVEDef.GemSimpleData>();
       for(int row = 0 ; row < PVEGrid.COUNT; row++)
       {

@@ -186,16 +186,16 @@ public class PVEGem
 		
 		while(true)
 		{
-			bool check = false;
+			bool isAnyMoved = false;
 			for(int i = 0; i < gemList.Count; i++)
 			{
 				if(gemList[i].IsFindPathSkip())
 				{
-					check = true;
+					isAnyMoved = true;
 				}
 			}
 			
-			if(check == false)
+			if(isAnyMoved == false)
 			{
 				break;
 			}

@@ -65,7 +65,7 @@ public class PVESkillListAi
         this.skillAllIdList = skillAllIdList;
     }
 
-    public void SetSkillReleaseidList(List<int> skillReleaseIdList)
+    public void SetSkillReleaseIdList(List<int> skillReleaseIdList)
     {
         this.skillReleaseIdList = skillReleaseIdList;
     }

@@ -18,9 +18,9 @@ public class PVEData
     private void Init()
     {
         DataCharacter character = Main.data.character;
-        dataArray[0] = Create(PVEDef.Controller.PLAYER, character.hp, character.skillArray, character.equipArray, character.equipLevelArray);
+        dataArray[(int)PVEDef.Controller.PLAYER] = Create(PVEDef.Controller.PLAYER, character.hp, character.skillArray, character.equipArray, character.equipLevelArray);
         DefMonster.MonsterData monster = Main.data.readyFight.GetMonsterData();
-        dataArray[1] = Create(PVEDef.Controller.NPC, (int)monster.hp, monster.skillArray, monster.equipArray, null);
+        dataArray[(int)PVEDef.Controller.NPC] = Create(PVEDef.Controller.NPC, (int)monster.hp, monster.skillArray, monster.equipArray, null);
     }
 
     private PVEDef.PlayerData Create(PVEDef.Controller _side, int _hp, int[] _skillArray, int[] _equipArray, int[] _equipLevelArray)

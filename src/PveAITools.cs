@@ -290,7 +290,7 @@ public static class PVEAiTools
    {
       Debug.Log("=============================================");
       PVEDef.GemSimpleData gemData = new PVEDef.GemSimpleData();
-      string str = string.Empty;
+      string rowText = string.Empty;
       // Prints row 7 first so the top of the board appears at the top of the log; empty cells show
       // as "*".
       for(int row = 7; row >= 0; row--)
@@ -301,16 +301,16 @@ public static class PVEAiTools
 
             if(gemData.ID == -1)
             {
-               str += "*   ";   
+               rowText += "*   ";   
                continue;
             }
-            str += gemData.type.ToString() + "   ";   
+            rowText += gemData.type.ToString() + "   ";   
 
          }
-         if(str != string.Empty)
+         if(rowText != string.Empty)
          {
-            Debug.Log(str);
-            str = string.Empty;
+            Debug.Log(rowText);
+            rowText = string.Empty;
          }
       }
       Debug.Log("=============================================");

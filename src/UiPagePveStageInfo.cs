@@ -94,7 +94,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 		// Only the first drop entry is shown, so the list must not be empty.
 		int dropItemId = dropData.dropDetailList[0].dropItemId;
 		// For this item id the count is shown with the gold sprite; other items show a name.
-		if (dropItemId == 210002)
+		if (dropItemId == DataBag.GOLD_ID)
 		{
 			this.labMaxReward.text = dropData.dropDetailList[0].dropCount.ToString();
 			this.labName.text = string.Empty;

@@ -51,7 +51,7 @@ public class UiPlayerInfo : BaseUiPanel
             else
             {
                 // Action code 3 sends a friend request; the local list is not changed here.
-                Main.cmd.friendChat.ManageFriend(3, playerId, string.Empty);
+                Main.cmd.friendChat.ManageFriend(CmdFriendChat.FRIEND_REQUEST, playerId, string.Empty);
                 Main.tips.AlertTip(language.GetInfoByIndex(39024));
             }
         }
@@ -67,7 +67,7 @@ public class UiPlayerInfo : BaseUiPanel
                 DataFriends data = Main.data.friends;
                 // Sends removal (action 6), then drops the friend locally and rebuilds the friend
                 // page so it matches before any server reply.
-                Main.cmd.friendChat.ManageFriend(6, playerId, string.Empty);
+                Main.cmd.friendChat.ManageFriend(CmdFriendChat.FRIEND_REMOVE, playerId, string.Empty);
                 data.RemoveFriendList(playerId);
                 List<DataFriends.FriendInfo> lstFriend = data.GetFriendList();
                 Main.scene.ui.pageFriends.friendList.SetFriendList(lstFriend.ToArray());

@@ -90,7 +90,7 @@ public class UiSpecialLotteryItems : UiLottery
         // check below so the button reflects what remains.
         if (Main.data.bag.IsFreeSpecialLottery())
         {
-			Main.data.bag.AddCount(210012, -1);
+			Main.data.bag.AddCount(DataBag.FREE_SPECIAL_LOTTERY_ID, -1);
         }
 
         Main.scene.ui.pageShop.specialLottery.SetIsFree();

@@ -66,7 +66,7 @@ public class UiVipInfo : BaseUiPanel
 			_setBtnPvpGetGold();
 			Main.scene.ui.topBar.SetVipInfo();
 			int getCount = (int)SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0];
-			Main.scene.ui.GetItem.SetInfo(210002,getCount);
+			Main.scene.ui.GetItem.SetInfo(DataBag.GOLD_ID,getCount);
 		}
 	}
 	

@@ -141,11 +141,11 @@ public class UiPagePveStageInfo : BaseUiPanel
 				GameObject gameObject = NGUITools.AddChild(this.ObjSkill.transform.parent.gameObject, this.ObjSkill);
 				this.m_SkillList.Add(gameObject.GetComponent<IcoSkill>());
 				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3((float)(-192 + 128 * i), 0f, 0f);
+				gameObject.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
 				gameObject = NGUITools.AddChild(this.ObjEquip.transform.parent.gameObject, this.ObjEquip);
 				this.m_EquipList.Add(gameObject.GetComponent<IcoEquip>());
 				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3((float)(-192 + 128 * i), 0f, 0f);
+				gameObject.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
 			}
 		}
 	}

@@ -67,11 +67,11 @@ public class UiPagePveStageList : MonoBehaviour
 					// doesn't go past the end.
 					if (i != this.itemLength - 1)
 					{
-						springPanel.target = new Vector3(0f, (float)(760 * i), 0f);
+						springPanel.target = new Vector3(0f, 760 * i, 0f);
 					}
 					else
 					{
-						springPanel.target = new Vector3(0f, (float)(760 * i - 264), 0f);
+						springPanel.target = new Vector3(0f, 760 * i - 264, 0f);
 					}
 					springPanel.enabled = true;
 				}
@@ -103,7 +103,7 @@ public class UiPagePveStageList : MonoBehaviour
 					gameObject.GetComponent<UiStageItem>().SetInfo(battleDataList[k], this);
 					gameObject.transform.localScale = Vector3.one;
 					// Clones are placed at y = 100 - 760k; for example k = 2 gives -1420.
-					gameObject.transform.localPosition = new Vector3(0f, (float)(-760 * k + 100), 0f);
+					gameObject.transform.localPosition = new Vector3(0f, -760 * k + 100, 0f);
 				}
 				if (battleDataList[k].ID == battleId)
 				{
@@ -112,7 +112,7 @@ public class UiPagePveStageList : MonoBehaviour
 					{
 						springPanel2 = this.itemParent.gameObject.AddComponent<SpringPanel>();
 					}
-					springPanel2.target = new Vector3(0f, (float)(760 * k), 0f);
+					springPanel2.target = new Vector3(0f, 760 * k, 0f);
 					springPanel2.enabled = true;
 				}
 			}

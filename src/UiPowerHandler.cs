@@ -76,8 +76,8 @@ public class UiPowerHandler : MonoBehaviour
 
 	public void InitPowerItemSpr(short totalPower, short powerCount)
 	{
-		this.totalPowerCount = (int)totalPower;
-		this.CurPowerCount = (int)powerCount;
+		this.totalPowerCount = totalPower;
+		this.CurPowerCount = powerCount;
 		if (powerCount == 0)
 		{
 			this.btnBuyPower.SetActive(true);
@@ -100,7 +100,7 @@ public class UiPowerHandler : MonoBehaviour
 		if (powerRemainTime != 0L)
 		{
 			// The remaining time is cast to short, so values above 32767 seconds wrap around.
-			this.labRemainTime.text = string.Format("[b]{0}[-]", SystemTools.FormatTime((int)((short)powerRemainTime)));
+			this.labRemainTime.text = string.Format("[b]{0}[-]", SystemTools.FormatTime((short)powerRemainTime));
 			base.Invoke("_remainTimeCountDown", 1f);
 		}
 		else
@@ -130,7 +130,7 @@ public class UiPowerHandler : MonoBehaviour
 		}
 		else
 		{
-			this.labRemainTime.text = SystemTools.FormatTime((int)((short)this.powerRemainTime));
+			this.labRemainTime.text = SystemTools.FormatTime((short)this.powerRemainTime);
 			base.Invoke("_remainTimeCountDown", 1f);
 		}
 	}

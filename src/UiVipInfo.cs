@@ -65,7 +65,7 @@ public class UiVipInfo : BaseUiPanel
 			Main.data.character.isGetDailyBonus = true;
 			_setBtnPvpGetGold();
 			Main.scene.ui.topBar.SetVipInfo();
-			int getCount = (int)SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0];
+			int getCount = SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0];
 			Main.scene.ui.GetItem.SetInfo(DataBag.GOLD_ID,getCount);
 		}
 	}

@@ -126,7 +126,7 @@ public class UiPagePve : UiPageBase
 		while (i < count)
 		{
 			Main.monoTool.AddBtnSound(this.clickListeners[i].gameObject, "Sound/ButtonDown");
-			this.clickListeners[i].onClick = new UIEventListener.VoidDelegate(this._objClick);
+			this.clickListeners[i].onClick = this._objClick;
 			i++;
 		}
 		DataChapter chapter = Main.data.chapter;
@@ -162,7 +162,7 @@ public class UiPagePve : UiPageBase
 
 	public void BindBtnClick()
 	{
-		UIEventListener.Get(this.btnShowStage).onClick = new UIEventListener.VoidDelegate(this._objClick);
+		UIEventListener.Get(this.btnShowStage).onClick = this._objClick;
 	}
 
 	public void WaitTimeStartFly()
@@ -255,10 +255,7 @@ public class UiPagePve : UiPageBase
 		this.StageImgEffectTexture.MakePixelPerfect();
 		// iconID must contain an underscore, and the part after the first one must be a key of
 		// NpcPosDic; otherwise indexing throws.
-		string[] array = battlePreData.iconID.Split(new char[]
-		{
-			'_'
-		});
+		string[] array = battlePreData.iconID.Split('_');
 		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
 		this.StageEffect.SetActive(true);
 		this.ChangeStageAnimationStart();
@@ -314,10 +311,7 @@ public class UiPagePve : UiPageBase
 		this._setStageBaseInfo(this.battleId);
 		this.StageImgEffectTexture.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
 		this.StageImgEffectTexture.MakePixelPerfect();
-		string[] array = battleData.iconID.Split(new char[]
-		{
-			'_'
-		});
+		string[] array = battleData.iconID.Split('_');
 		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
 		// The button art is kept at 0.02 alpha, not 0, so it is nearly invisible while the effect
 		// texture draws the picture.
@@ -344,10 +338,7 @@ public class UiPagePve : UiPageBase
 		component.MakePixelPerfect();
 		this.Stand.mainTexture = Main.netResource.GetImageFromAB(battleData.standRes);
 		this._setStandEffect(battleData.standRes);
-		string[] array = battleData.iconID.Split(new char[]
-		{
-			'_'
-		});
+		string[] array = battleData.iconID.Split('_');
 		this.btnShowStage.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
 		this._setStageInfo(battleData.addInfo);
 	}
@@ -378,7 +369,7 @@ public class UiPagePve : UiPageBase
 	{
 		if (UIEventListener.Get(this.btnPve).onClick != null)
 		{
-			return new TaskInfo.ClickInfoDelegate(this.EnterStage);
+			return this.EnterStage;
 		}
 		return null;
 	}
@@ -439,7 +430,7 @@ public class UiPagePve : UiPageBase
 	{
 		if (isEnable)
 		{
-			UIEventListener.Get(this.btnPve).onClick = new UIEventListener.VoidDelegate(this._objClick);
+			UIEventListener.Get(this.btnPve).onClick = this._objClick;
 		}
 		else
 		{
@@ -554,7 +545,7 @@ public class UiPagePve : UiPageBase
 			}
 			if (taskGuidById.ConditionId == 1)
 			{
-				onClickCall = new TaskInfo.ClickInfoDelegate(this._enterPve);
+				onClickCall = this._enterPve;
 			}
 			else if (taskGuidById.ConditionId == 2)
 			{

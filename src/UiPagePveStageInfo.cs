@@ -171,7 +171,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 					this._addItemTween(this.m_SkillList[i].gameObject);
 					this.m_SkillList[i].gameObject.SetActive(true);
 					this.m_SkillList[i].SetInfo(Main.config.skill.GetSkillDataById(monsterData.skillArray[i], 1));
-					this.m_SkillList[i].clickFun = new IcoSkill.Click(this._itemCellClick);
+					this.m_SkillList[i].clickFun = this._itemCellClick;
 					Main.monoTool.AddBtnSound(this.m_SkillList[i].gameObject, "Sound/ButtonDown");
 				}
 				else
@@ -194,7 +194,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 					this._addItemTween(this.m_EquipList[j].gameObject);
 					this.m_EquipList[j].gameObject.SetActive(true);
 					this.m_EquipList[j].SetInfo(Main.config.equip.GetEquipData(monsterData.equipArray[j], 1));
-					this.m_EquipList[j].clickFun = new IcoEquip.Click(this._itemCellClick);
+					this.m_EquipList[j].clickFun = this._itemCellClick;
 					Main.monoTool.AddBtnSound(this.m_EquipList[j].gameObject, "Sound/ButtonDown");
 				}
 				else

@@ -34,7 +34,7 @@ public class UiPagePveStageList : MonoBehaviour
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btnClose).onClick = new UIEventListener.VoidDelegate(this._close);
+		UIEventListener.Get(this.btnClose).onClick = this._close;
 		Main.monoTool.AddBtnSound(this.btnClose, "Sound/ButtonDown");
 	}
 

@@ -35,7 +35,7 @@ public class UiPowerHandler : MonoBehaviour
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btnBuyPower).onClick = new UIEventListener.VoidDelegate(this.BuyPower);
+		UIEventListener.Get(this.btnBuyPower).onClick = this.BuyPower;
 		Main.monoTool.AddBtnSound(this.btnBuyPower, "Sound/ButtonDown");
 	}
 
@@ -49,7 +49,7 @@ public class UiPowerHandler : MonoBehaviour
 	{
 		string info = Main.config.chineseWords.GetInfoByIndex(1).info;
 		info = string.Format("[b]{0}[-]", info);
-		Main.tips.ShowGoldDialog(info, Main.config.global.powerGold, new UiDialog.DialogDelegate(this._confirmBuyPower));
+		Main.tips.ShowGoldDialog(info, Main.config.global.powerGold, this._confirmBuyPower);
 	}
 
 	private void _confirmBuyPower(GameObject obj)

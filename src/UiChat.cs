@@ -8,7 +8,7 @@ public class UiChat : MonoBehaviour {
         if (Screen.height <= 960) {
             UIWidget uiw = transform.GetComponent<UIWidget>();
             if (uiw != null) {
-                uiw.bottomAnchor.absolute += 36; ;
+                uiw.bottomAnchor.absolute += 36;
                 uiw.topAnchor.absolute += 36;
             }
         }

@@ -181,8 +181,7 @@ public class UiPagePve : UiPageBase
 		if (Input.touchCount < 2)
 		{
 			Main.sound.PlayBtnAudio();
-			string name = obj.name;
-			switch (name)
+			switch (obj.name)
 			{
 			case "btn_pve":
 				this._enterPve();

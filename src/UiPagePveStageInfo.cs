@@ -37,8 +37,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 		if (Input.touchCount < 2)
 		{
 			Main.sound.PlayBtnAudio();
-			string name = obj.name;
-			switch (name)
+			switch (obj.name)
 			{
 			case "BtnClose":
 				this.Close();

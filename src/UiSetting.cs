@@ -123,7 +123,6 @@ public class UiSetting : BaseUiPanel
                         labFacebookManage.text = string.Format("[b]{0}[-]", Main.config.language.GetInfoByIndex (30156));
                     }
                     else {
-                        DataCharacter data = Main.data.character;
                         Main.monoTool.BindWithFB ();
                 }
                     break;

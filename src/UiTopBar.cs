@@ -188,7 +188,7 @@ public class UiTopBar : BaseUiPanel {
         }
     }
     public void SetMailFlag() {
-        bool isHave = Main.data.mail.newMailCount > 0 ? true : false;
+        bool isHave = Main.data.mail.newMailCount > 0;
         for (int i = 0; i < ObjNewMail.Length; i++) {
             ObjNewMail[i].SetActive(isHave);
         }

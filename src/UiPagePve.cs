@@ -254,8 +254,8 @@ public class UiPagePve : UiPageBase
 		this.StageImgEffectTexture.MakePixelPerfect();
 		// iconID must contain an underscore, and the part after the first one must be a key of
 		// NpcPosDic; otherwise indexing throws.
-		string[] array = battlePreData.iconID.Split('_');
-		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battlePreData.iconID.Split('_');
+		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		this.StageEffect.SetActive(true);
 		this.ChangeStageAnimationStart();
 		this._setStageInfo(battlePreData.addInfo);
@@ -310,8 +310,8 @@ public class UiPagePve : UiPageBase
 		this._setStageBaseInfo(this.battleId);
 		this.StageImgEffectTexture.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
 		this.StageImgEffectTexture.MakePixelPerfect();
-		string[] array = battleData.iconID.Split('_');
-		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battleData.iconID.Split('_');
+		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		// The button art is kept at 0.02 alpha, not 0, so it is nearly invisible while the effect
 		// texture draws the picture.
 		this.btnShowStage.GetComponent<UITexture>().alpha = 0.02f;
@@ -332,13 +332,13 @@ public class UiPagePve : UiPageBase
 		int battleIndex = chapter.GetBattleIndex(battleId);
 		// Produces a label like "3.Name" from the index in the list and the stage name.
 		this.labStageName.text = string.Format("{0}.{1}", battleIndex, battleData.name);
-		UITexture component = this.btnShowStage.GetComponent<UITexture>();
-		component.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
-		component.MakePixelPerfect();
+		UITexture stageTexture = this.btnShowStage.GetComponent<UITexture>();
+		stageTexture.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
+		stageTexture.MakePixelPerfect();
 		this.Stand.mainTexture = Main.netResource.GetImageFromAB(battleData.standRes);
 		this._setStandEffect(battleData.standRes);
-		string[] array = battleData.iconID.Split('_');
-		this.btnShowStage.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battleData.iconID.Split('_');
+		this.btnShowStage.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		this._setStageInfo(battleData.addInfo);
 	}
 

@@ -137,14 +137,14 @@ public class UiPagePveStageInfo : BaseUiPanel
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject gameObject = NGUITools.AddChild(this.ObjSkill.transform.parent.gameObject, this.ObjSkill);
-				this.m_SkillList.Add(gameObject.GetComponent<IcoSkill>());
-				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
-				gameObject = NGUITools.AddChild(this.ObjEquip.transform.parent.gameObject, this.ObjEquip);
-				this.m_EquipList.Add(gameObject.GetComponent<IcoEquip>());
-				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
+				GameObject item = NGUITools.AddChild(this.ObjSkill.transform.parent.gameObject, this.ObjSkill);
+				this.m_SkillList.Add(item.GetComponent<IcoSkill>());
+				item.transform.localScale = Vector3.one * 0.9f;
+				item.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
+				item = NGUITools.AddChild(this.ObjEquip.transform.parent.gameObject, this.ObjEquip);
+				this.m_EquipList.Add(item.GetComponent<IcoEquip>());
+				item.transform.localScale = Vector3.one * 0.9f;
+				item.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
 			}
 		}
 	}

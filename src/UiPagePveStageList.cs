@@ -54,9 +54,9 @@ public class UiPagePveStageList : MonoBehaviour
 		{
 			for (int i = 0; i < this.itemLength; i++)
 			{
-				UiStageItem component = this.itemParent.GetChild(i).GetComponent<UiStageItem>();
-				component.SetStarInfo();
-				if (component.battleInfo.ID == battleId)
+				UiStageItem stageItem = this.itemParent.GetChild(i).GetComponent<UiStageItem>();
+				stageItem.SetStarInfo();
+				if (stageItem.battleInfo.ID == battleId)
 				{
 					SpringPanel springPanel = this.itemParent.gameObject.GetComponent<SpringPanel>();
 					if (springPanel == null)
@@ -98,22 +98,22 @@ public class UiPagePveStageList : MonoBehaviour
 				}
 				else
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.itemStage.gameObject);
-					gameObject.transform.parent = this.itemParent;
-					gameObject.GetComponent<UiStageItem>().SetInfo(battleDataList[k], this);
-					gameObject.transform.localScale = Vector3.one;
+					GameObject item = UnityEngine.Object.Instantiate<GameObject>(this.itemStage.gameObject);
+					item.transform.parent = this.itemParent;
+					item.GetComponent<UiStageItem>().SetInfo(battleDataList[k], this);
+					item.transform.localScale = Vector3.one;
 					// Clones are placed at y = 100 - 760k; for example k = 2 gives -1420.
-					gameObject.transform.localPosition = new Vector3(0f, -760 * k + 100, 0f);
+					item.transform.localPosition = new Vector3(0f, -760 * k + 100, 0f);
 				}
 				if (battleDataList[k].ID == battleId)
 				{
-					SpringPanel springPanel2 = this.itemParent.gameObject.GetComponent<SpringPanel>();
-					if (springPanel2 == null)
+					SpringPanel springPanel = this.itemParent.gameObject.GetComponent<SpringPanel>();
+					if (springPanel == null)
 					{
-						springPanel2 = this.itemParent.gameObject.AddComponent<SpringPanel>();
+						springPanel = this.itemParent.gameObject.AddComponent<SpringPanel>();
 					}
-					springPanel2.target = new Vector3(0f, 760 * k, 0f);
-					springPanel2.enabled = true;
+					springPanel.target = new Vector3(0f, 760 * k, 0f);
+					springPanel.enabled = true;
 				}
 			}
 		}

@@ -42,8 +42,8 @@ public class UiPlayerInfo : BaseUiPanel
         {
             Main.sound.PlayBtnAudio();
             ConfigLanguage language = Main.config.language;
-            FriendLink isFriend = Main.data.friends.GetFriend(playerId);
-            if (isFriend != null)
+            FriendLink friend = Main.data.friends.GetFriend(playerId);
+            if (friend != null)
             {
                 // Already a friend: removing asks for confirmation first; adding is sent at once.
                 Main.tips.ShowDialogTwoBtn(language.GetInfoByIndex(39099), _deleteFriendConfirm);
@@ -109,13 +109,13 @@ public class UiPlayerInfo : BaseUiPanel
 			else
 			{
 				ObjFriendManage.SetActive(true);
-				var isFriend = Main.data.friends.GetFriend(playerId);
+				var friend = Main.data.friends.GetFriend(playerId);
 				// Sprite, text and outline colour all switch on the same friend check, so add and
 				// remove looks stay consistent.
-				ObjFriendManage.GetComponent<UISprite>().spriteName = isFriend == null ? "xiaobut" : "quxiaobut";
+				ObjFriendManage.GetComponent<UISprite>().spriteName = friend == null ? "xiaobut" : "quxiaobut";
                 lblFriend = ObjFriendManage.transform.GetChild(0).GetComponent<UILabel>();
-                lblFriend.text = isFriend == null ? l.GetInfoByIndex(39026) : l.GetInfoByIndex(39025);
-                lblFriend.effectColor =  isFriend == null ? new Color(0.286f, 0.184f, 0.0118f) : new Color(0.557f, 0.066f, 0.066f);
+                lblFriend.text = friend == null ? l.GetInfoByIndex(39026) : l.GetInfoByIndex(39025);
+                lblFriend.effectColor =  friend == null ? new Color(0.286f, 0.184f, 0.0118f) : new Color(0.557f, 0.066f, 0.066f);
 			}
 		}
 	}

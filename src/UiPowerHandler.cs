@@ -61,8 +61,8 @@ public class UiPowerHandler : MonoBehaviour
 			int lackGold = Main.config.global.powerGold - Main.data.bag.GetGoldCount();
 			if (lackGold > 0)
 			{
-				GameObject self = obj.transform.parent.parent.gameObject;
-				Main.scene.ui.GoCharge.ShowGoCharge(self.GetComponent<UIPanel>(), UiGoLocation.GoType.MONEY, lackGold);
+				GameObject dialog = obj.transform.parent.parent.gameObject;
+				Main.scene.ui.GoCharge.ShowGoCharge(dialog.GetComponent<UIPanel>(), UiGoLocation.GoType.MONEY, lackGold);
 			}
 			else
 			{

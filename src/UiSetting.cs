@@ -41,10 +41,10 @@ public class UiSetting : BaseUiPanel
 			ObjBindWechat.SetActive(false);
 			ObjBindFacebook.SetActive(true);
 		}
-		int temp = PlayerPrefs.GetInt("NOTICE_COUNT", 0);
+		int noticeCount = PlayerPrefs.GetInt("NOTICE_COUNT", 0);
 		// The notice button shows only when a stored count is nonzero; 0 is also the default when
 		// nothing was stored.
-		ObjShowNotice.SetActive(temp != 0);
+		ObjShowNotice.SetActive(noticeCount != 0);
 	}
 
     public void SetInviteFlag(bool isNewInvite)
@@ -127,9 +127,9 @@ public class UiSetting : BaseUiPanel
                 }
                     break;
                 case "BtnNotice":
-                    GameObject obj1 = Main.netResource.GetPrefab("UINotice");
-                    obj1 = NGUITools.AddChild(GameObject.FindGameObjectWithTag("UIRoot"),obj1);
-                    obj1.GetComponent<UiNotice>().ShowNotice(true);
+                    GameObject objNotice = Main.netResource.GetPrefab("UINotice");
+                    objNotice = NGUITools.AddChild(GameObject.FindGameObjectWithTag("UIRoot"),objNotice);
+                    objNotice.GetComponent<UiNotice>().ShowNotice(true);
                     break;
             }
         }
@@ -201,15 +201,15 @@ public class UiSetting : BaseUiPanel
 
 	private void _soundManage(GameObject obj, bool isPlay = true)
 	{
-		var outOpen = Main.sound.GetIsOpen(false);
+		var isOpen = Main.sound.GetIsOpen(false);
 		if (isPlay)
 		{
-			Main.sound.SetSoundEnable(!outOpen, false);
-			_setBtnStatus(!outOpen, obj);
+			Main.sound.SetSoundEnable(!isOpen, false);
+			_setBtnStatus(!isOpen, obj);
 		}
 		else
 		{
-			_setBtnStatus(outOpen, obj);
+			_setBtnStatus(isOpen, obj);
 		}
 	}
 

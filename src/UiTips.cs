@@ -89,11 +89,11 @@ public class UiTips : MonoBehaviour
             return AlertObj;
         }
         AlertObj = NGUITools.AddChild(GameObject.FindWithTag("UIRoot"), Main.netResource.GetPrefab("TipsNetError"));
-        UiAlert alertObj = AlertObj.GetComponent<UiAlert>();
-        UIEventListener.Get(alertObj.CloseBtn).onClick = Close;
-        UIEventListener.Get(alertObj.ConfirmBtn).onClick = NetReconnect;
-        alertObj.DescLabel.text = _desc;
-        alertObj.labBtn.text = btnStr;
+        UiAlert alert = AlertObj.GetComponent<UiAlert>();
+        UIEventListener.Get(alert.CloseBtn).onClick = Close;
+        UIEventListener.Get(alert.ConfirmBtn).onClick = NetReconnect;
+        alert.DescLabel.text = _desc;
+        alert.labBtn.text = btnStr;
         return AlertObj;
     }
     public void Close(GameObject go)
@@ -114,8 +114,8 @@ public class UiTips : MonoBehaviour
         UiAlert alert = obj.GetComponent<UiAlert>();
         alert.DescLabel.text = _message;
         // Floats the notice 50 units up over waitTime, then destroys it when the tween ends.
-        Vector3 speed = new Vector3(alert.transform.localPosition.x, alert.transform.localPosition.y+50, 0);
-        TweenPosition tp = TweenPosition.Begin(obj, waitTime, speed);
+        Vector3 targetPos = new Vector3(alert.transform.localPosition.x, alert.transform.localPosition.y+50, 0);
+        TweenPosition tp = TweenPosition.Begin(obj, waitTime, targetPos);
         EventDelegate eventDelegate = new EventDelegate(this, "_destroySelf");
         eventDelegate.parameters[0] = new EventDelegate.Parameter(obj);
         tp.SetOnFinished(eventDelegate);

@@ -119,18 +119,18 @@ public class UiTopBar : BaseUiPanel {
     public void UpdateBaseInfo(UiGoLocation.GoType typeInfo,int index) {
         switch (typeInfo) {
             case UiGoLocation.GoType.EQUIP_SEGMENT:
-                int num = Main.data.bag.GetCount(9000000);
+                int count = Main.data.bag.GetCount(9000000);
                 // Counts the label up from its current value over about 10 steps. The index picks
                 // which copy of the bar is animated.
-                StartCoroutine(_setSegmentValue(LabEquipSegment[index], num));
+                StartCoroutine(_setSegmentValue(LabEquipSegment[index], count));
                 break;
             case UiGoLocation.GoType.SKILL_SEGMENT:
-                num = Main.data.bag.GetCount(8000000);
-                StartCoroutine(_setSegmentValue(LabSkillSegment[index], num));
+                count = Main.data.bag.GetCount(8000000);
+                StartCoroutine(_setSegmentValue(LabSkillSegment[index], count));
                 break;
             case UiGoLocation.GoType.MONEY:
-                num = Main.data.bag.GetGoldCount();
-                StartCoroutine(_setSegmentValue(LabGold[index], num));
+                count = Main.data.bag.GetGoldCount();
+                StartCoroutine(_setSegmentValue(LabGold[index], count));
                 break;
             default:
                 break;
@@ -199,18 +199,18 @@ public class UiTopBar : BaseUiPanel {
     public void SetStarInfo(bool isClick = true) {
         DataChapter dc = Main.data.chapter;
         int nowStarCount = dc.GetBattleStarCount();
-        VALBEZA.RewardStar rs = dc.GetNextRewardInfo(nowStarCount);
+        VALBEZA.RewardStar nextReward = dc.GetNextRewardInfo(nowStarCount);
         // The label shows stars earned before the most recent stage against the next reward
         // threshold. Example: 12 stars now, 3 from the last stage, and a threshold of 15 gives
         // "9/15".
         int starNumber = Main.data.chapter.GetLastStageStarCount();
-        if (rs != null) {
-            LabStarInfo.text = string.Format("{0}/{1}",(nowStarCount - starNumber),rs.starCount);
+        if (nextReward != null) {
+            LabStarInfo.text = string.Format("{0}/{1}",(nowStarCount - starNumber),nextReward.starCount);
         }
         // Reward prompts only change when the last stage added no stars. If no next reward exists,
         // the label and star state are left as they were.
-        if (rs != null && starNumber == 0) {
-            if (nowStarCount >= rs.starCount) {
+        if (nextReward != null && starNumber == 0) {
+            if (nowStarCount >= nextReward.starCount) {
                 // Coming from PVE, the popup opens once, guarded by starReward being unset.
                 // Elsewhere the icon beats in place of the static star.
                 if (dc.isFromPve) {//pve show pop

@@ -29,15 +29,15 @@ public class UiVipInfo : BaseUiPanel
 	
 	private void _addItem()
 	{
-		GameObject temp;
-		var tempList = Main.config.shop.GetVipItemList();
-		for ( int i=0;i<tempList.Count;i++)
+		GameObject item;
+		var vipItems = Main.config.shop.GetVipItemList();
+		for ( int i=0;i<vipItems.Count;i++)
 		{
-			temp = NGUITools.AddChild( objItem.transform.parent.gameObject, objItem );
-			temp.GetComponent<UiVipItem>().SetInfo( tempList[i] );
+			item = NGUITools.AddChild( objItem.transform.parent.gameObject, objItem );
+			item.GetComponent<UiVipItem>().SetInfo( vipItems[i] );
 			// Rows are spaced 45 apart starting at 120: row 2 sits at 30.
-			temp.transform.localPosition = new Vector3( 0, -45 * i + 120, 0 );
-			temp.SetActive(true);
+			item.transform.localPosition = new Vector3( 0, -45 * i + 120, 0 );
+			item.SetActive(true);
 		}
 	}
 	

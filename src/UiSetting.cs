@@ -181,13 +181,13 @@ public class UiSetting : BaseUiPanel
 	}
 
 	/// <summary>
-	/// With isPlay false only redraws the button from the current state; with true it flips music
+	/// With isToggle false only redraws the button from the current state; with true it flips music
 	/// and redraws.
 	/// </summary>
-	private void _musicManage(GameObject obj, bool isPlay = true)
+	private void _musicManage(GameObject obj, bool isToggle = true)
 	{
 		var isOpen = Main.sound.GetIsOpen(true);
-		if (isPlay)
+		if (isToggle)
 		{
 			// true selects music and false sound effects in both GetIsOpen and SetSoundEnable.
 			Main.sound.SetSoundEnable(!isOpen, true);
@@ -199,10 +199,10 @@ public class UiSetting : BaseUiPanel
 		}
 	}
 
-	private void _soundManage(GameObject obj, bool isPlay = true)
+	private void _soundManage(GameObject obj, bool isToggle = true)
 	{
 		var isOpen = Main.sound.GetIsOpen(false);
-		if (isPlay)
+		if (isToggle)
 		{
 			Main.sound.SetSoundEnable(!isOpen, false);
 			_setBtnStatus(!isOpen, obj);

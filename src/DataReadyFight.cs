@@ -152,17 +152,15 @@ public class DataReadyFight
         // checks and only the last step changes the scene to PVE.
         if (IsLoadConfig())
         {
-            // The 12 passed here matches the value used for gem-start configs elsewhere in this
-            // class.
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.gemStart.ToString() + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 12, "SetGemStartData"), LoadComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.gemStart.ToString() + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.GEM, "SetGemStartData"), LoadComplete);
         }
         else if (IsLoadMapPathConfig())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.path + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 5, "SetBattlePathData"), LoadMapPathComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.path + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.CHAPTER, "SetBattlePathData"), LoadMapPathComplete);
         }
         else if (IsLoadPVEPlayModel())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 18, "SetModelData"), LoadPVEPlayModelComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.PLAY_MODEL, "SetModelData"), LoadPVEPlayModelComplete);
         }
         else
         {
@@ -226,7 +224,7 @@ public class DataReadyFight
         // PvP loads only missing gem-start data; LoadComplete then enters FIGHT.
         if (IsLoadConfig())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.gemStart.ToString() + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 12, "SetGemStartData"), LoadComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.gemStart.ToString() + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.GEM, "SetGemStartData"), LoadComplete);
         }
         else
         {
@@ -404,11 +402,11 @@ public class DataReadyFight
         }
         if (IsLoadMapPathConfig())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.path + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 5, "SetBattlePathData"), LoadMapPathComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, battleData.path + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.CHAPTER, "SetBattlePathData"), LoadMapPathComplete);
         }
         else if (IsLoadPVEPlayModel())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 18, "SetModelData"), LoadPVEPlayModelComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.PLAY_MODEL, "SetModelData"), LoadPVEPlayModelComplete);
         }
         else
         {
@@ -422,7 +420,7 @@ public class DataReadyFight
         birthData = Main.config.chapter.GetBattleBirthData(battleData.path);
         if (IsLoadPVEPlayModel())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 18, "SetModelData"), LoadPVEPlayModelComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.PLAY_MODEL, "SetModelData"), LoadPVEPlayModelComplete);
         }
         else
         {
@@ -434,7 +432,7 @@ public class DataReadyFight
     {
         if (IsLoadPVEPlayModel())
         {
-            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, 18, "SetModelData"), LoadPVEPlayModelComplete);
+            Main.monoTool.LoadingConfig(Main.loading.CreateConfigRes(DefLoading.WEB_XML_ADDRESS, "pm_" + playModelIDList[0] + ".xml", DefLoading.LoadingType.WEB, DefLoading.ReadType.XML, ConfigManager.PLAY_MODEL, "SetModelData"), LoadPVEPlayModelComplete);
         }
         else
         {

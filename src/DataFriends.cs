@@ -141,7 +141,7 @@ public class DataFriends
     {
         // Replaces the whole invite list, discarding any invites added earlier through
         // AddInviteItem.
-        friendInviteList = new List<FriendLink>((FriendLink[])friends);
+        friendInviteList = new List<FriendLink>(friends);
         return friendInviteList;
     }
 

@@ -479,7 +479,7 @@ public class DataReadyFight
             player2BasicData = _data.target.role;
             player2Properties = _data.target;
             pvpSelfData = new DefFight.FightPlayerData();
-            pvpSelfData.hp = (int)(_data.self.properties.hp);
+            pvpSelfData.hp = _data.self.properties.hp;
         }
     }
 

@@ -104,10 +104,10 @@ public class ConfigPVEPlayModel
                 for (int i = 0; i < cutStrList.Count; i++)
                 {
                     List<int> cutIntList = Main.monoTool.CutStringToInt(cutStrList[i], ',');
-                    Vector2 grid2 = new Vector2();
-                    grid2.x = cutIntList[0];
-                    grid2.y = cutIntList[1];
-                    info.posList.Add(grid2);
+                    Vector2 pos = new Vector2();
+                    pos.x = cutIntList[0];
+                    pos.y = cutIntList[1];
+                    info.posList.Add(pos);
                 }
                 pzdata.infoList.Add(info);
             }
@@ -174,12 +174,12 @@ public class ConfigPVEPlayModel
                             // character. For "hit(1,2)", index is 3, giving "hit" and "1,2". An
                             // entry without '(' makes IndexOf return -1 and Substring throw.
                             int index = cutStrList[i].IndexOf('(');
-                            string str = cutStrList[i].Substring(0, index);
-                            string str2 = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
+                            string funcName = cutStrList[i].Substring(0, index);
+                            string funcData = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
 
                             DefPVEPlayModel.LDCasting casting = new DefPVEPlayModel.LDCasting();
-                            casting.function = str;
-                            casting.parList = Main.monoTool.CutStringToInt(str2, ',');
+                            casting.function = funcName;
+                            casting.parList = Main.monoTool.CutStringToInt(funcData, ',');
                             info.castingList.Add(casting);
                         }
                     }
@@ -194,12 +194,12 @@ public class ConfigPVEPlayModel
                         for (int i = 0; i < cutStrList.Count; i++)
                         {
                             int index = cutStrList[i].IndexOf('(');
-                            string str = cutStrList[i].Substring(0, index);
-                            string str2 = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
+                            string funcName = cutStrList[i].Substring(0, index);
+                            string funcData = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
 
                             DefPVEPlayModel.LDCondition condition = new DefPVEPlayModel.LDCondition();
-                            condition.function = str;
-                            condition.parList = Main.monoTool.CutStringToInt(str2, ',');
+                            condition.function = funcName;
+                            condition.parList = Main.monoTool.CutStringToInt(funcData, ',');
                             info.conditionList.Add(condition);
                         }
                     }

@@ -141,11 +141,11 @@ public class ConfigSkill
                         for (int i = 0; i < cutStrList.Count; i++)
                         {
                             int index = cutStrList[i].IndexOf('(');
-                            string str = cutStrList[i].Substring(0, index);
-                            string str2 = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
+                            string funcName = cutStrList[i].Substring(0, index);
+                            string funcData = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
                             DefSkill.SkillCasting casting = new DefSkill.SkillCasting();
-                            casting.function = str;
-                            casting.parList = Main.monoTool.CutStringToInt(str2, ',');
+                            casting.function = funcName;
+                            casting.parList = Main.monoTool.CutStringToInt(funcData, ',');
                             skillData.castingList.Add(casting);
                         }
                     }
@@ -190,10 +190,10 @@ public class ConfigSkill
                             string funcName = cutStrList[i].Substring(0, index);
                             string reqCondition = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
 
-                            DefSkill.SkillCasting invalid = new DefSkill.SkillCasting();
-                            invalid.function = funcName;
-                            invalid.parList = Main.monoTool.CutStringToInt(reqCondition, ',');
-                            skillData.allowConditionList.Add(invalid);
+                            DefSkill.SkillCasting casting = new DefSkill.SkillCasting();
+                            casting.function = funcName;
+                            casting.parList = Main.monoTool.CutStringToInt(reqCondition, ',');
+                            skillData.allowConditionList.Add(casting);
                         }
                     }
                 }
@@ -208,11 +208,11 @@ public class ConfigSkill
                         {
                             int index = cutStrList[i].IndexOf("(");
                             string funcName = cutStrList[i].Substring(0, index);
-                            string reqCondition = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
-                            DefSkill.SkillCasting invalid = new DefSkill.SkillCasting();
-                            invalid.function = funcName;
-                            invalid.parList = Main.monoTool.CutStringToInt(reqCondition, ',');
-                            skillData.skillProcessList.Add(invalid);
+                            string funcData = cutStrList[i].Substring(index + 1, cutStrList[i].Length - 2 - index);
+                            DefSkill.SkillCasting casting = new DefSkill.SkillCasting();
+                            casting.function = funcName;
+                            casting.parList = Main.monoTool.CutStringToInt(funcData, ',');
+                            skillData.skillProcessList.Add(casting);
                         }
                     }
                 }

@@ -56,11 +56,11 @@ public class DataMail
         newMailCount++;
     }
 
-    public void DeleteMail(int[] mailId)
+    public void DeleteMail(int[] mailIds)
     {
-        for (int i = 0; i < mailId.Length;i++)
+        for (int i = 0; i < mailIds.Length;i++)
         {
-            DeleteMail(mailId[i]);
+            DeleteMail(mailIds[i]);
         }
     }
 
@@ -87,12 +87,12 @@ public class DataMail
             // nonzero still has attachments to collect.
             if (mailList[i].status != 2)
             {
-                int j = 0;
+                int itemCount = 0;
                 for (int k = 0; k < mailList[i].itemList.Length; k++)
                 {
-                    j += mailList[i].itemList[k].count;
+                    itemCount += mailList[i].itemList[k].count;
                 }
-                if (j != 0)
+                if (itemCount != 0)
                 {
                     return false;
                 }
@@ -174,13 +174,13 @@ public class DataMail
         }
     }
 
-    public void GetAward(int[] mailId)
+    public void GetAward(int[] mailIds)
     {
-        for (int i = 0; i < mailId.Length; i++)
+        for (int i = 0; i < mailIds.Length; i++)
         {
             for (int j = 0; j < mailList.Count; j++)
             {
-                if (mailList[j].mailId == mailId[i] && mailList[j].status != 2 && mailList[j].itemList.Length>0)
+                if (mailList[j].mailId == mailIds[i] && mailList[j].status != 2 && mailList[j].itemList.Length>0)
                 {
                     if(mailList[j].status == 0)
                     {

@@ -23,10 +23,10 @@ public class DataNewHandSign
     /// Result -1 or type 1 marks the new-player rewards as over; the reward array is stored before
     /// that check either way.
     /// </summary>
-    public void SaveData(SC_FreshPersonMissionList buff)
+    public void SaveData(SC_FreshPersonMissionList data)
     {
-        MissionRewardArray = buff.FreshPersonMissionLists;
-        if (buff.result == -1 || buff.type == 1)
+        MissionRewardArray = data.FreshPersonMissionLists;
+        if (data.result == -1 || data.type == 1)
         {
             m_IsFinishMission = true;
             return;

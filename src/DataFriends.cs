@@ -251,7 +251,7 @@ public class DataFriends
     /// <summary>
     /// 根据传过来的ID删除之前保存的好友邀请信息
     /// </summary>
-    /// <param name="id"></param>
+    /// <param name="playerId"></param>
     public void RemoveInviteList(int playerId)
     {
         for (int i = 0, max = friendInviteList.Count; i < max; i++)
@@ -267,7 +267,7 @@ public class DataFriends
     /// <summary>
     /// 根据传过来的ID获取好友的基本信息
     /// </summary>
-    /// <param name="id"></param>
+    /// <param name="playerId"></param>
     /// <returns></returns>
     public FriendLink GetFriend(int playerId)
     {
@@ -284,7 +284,7 @@ public class DataFriends
     /// <summary>
     /// 根据传过来的ID重置好友的状态
     /// </summary>
-    /// <param name="id"></param>
+    /// <param name="friendId"></param>
     public void ResetFriendInfo(int friendId, int status, int type)
     {
         if (null != friendList)
@@ -340,7 +340,7 @@ public class DataFriends
     /// 在跟好友聊天界面点击清楚button
     /// 清空跟该ID玩家聊天消息的数量
     /// </summary>
-    /// <param name="now"></param>
+    /// <param name="targetId"></param>
     public void ClearMsg(int targetId)
     {
         if (null != friendList)

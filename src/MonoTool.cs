@@ -75,10 +75,10 @@ public class MonoTool : MonoBehaviour
 
     private void _initLanuageType()
     {
-        int _local = CheckIPV.GetLocalLanguage();
-        if (_local < 4)
+        int _localLanguage = CheckIPV.GetLocalLanguage();
+        if (_localLanguage < 4)
         {
-            languageType = languageInfoDic[_local];
+            languageType = languageInfoDic[_localLanguage];
         }
         else
         {
@@ -119,14 +119,14 @@ public class MonoTool : MonoBehaviour
         return false;
     }
 
-    public List<string> CutString(string _str, char _cutFlay = ',')
+    public List<string> CutString(string _str, char _separator = ',')
     {
         if (!string.IsNullOrEmpty(_str))
         {
             List<string> _strList = new List<string>();
             while (true)
             {
-                int _start = _str.IndexOf(_cutFlay);
+                int _start = _str.IndexOf(_separator);
                 if (_start == -1)
                 {
                     _strList.Add(_str);
@@ -143,50 +143,50 @@ public class MonoTool : MonoBehaviour
         return null;
     }
 
-    public List<int> CutStringToInt(string _str, char _cutFlay = ',')
+    public List<int> CutStringToInt(string _str, char _separator = ',')
     {
         if (!string.IsNullOrEmpty(_str))
         {
-            List<int> _strList = new List<int>();
+            List<int> _intList = new List<int>();
             while (true)
             {
-                int _start = _str.IndexOf(_cutFlay);
+                int _start = _str.IndexOf(_separator);
                 if (_start == -1)
                 {
-                    _strList.Add(int.Parse(_str));
+                    _intList.Add(int.Parse(_str));
                     break;
                 }
                 else
                 {
-                    _strList.Add(int.Parse(_str.Substring(0, _start)));
+                    _intList.Add(int.Parse(_str.Substring(0, _start)));
                     _str = _str.Substring(_start + 1, _str.Length - _start - 1);
                 }
             }
-            return _strList;
+            return _intList;
         }
         return null;
     }
 
-    public List<float> CutStringToFloat(string _str, char _cutFlay = ',')
+    public List<float> CutStringToFloat(string _str, char _separator = ',')
     {
         if (!string.IsNullOrEmpty(_str))
         {
-            List<float> _strList = new List<float>();
+            List<float> _floatList = new List<float>();
             while (true)
             {
-                int _start = _str.IndexOf(_cutFlay);
+                int _start = _str.IndexOf(_separator);
                 if (_start == -1)
                 {
-                    _strList.Add(float.Parse(_str));
+                    _floatList.Add(float.Parse(_str));
                     break;
                 }
                 else
                 {
-                    _strList.Add(float.Parse(_str.Substring(0, _start)));
+                    _floatList.Add(float.Parse(_str.Substring(0, _start)));
                     _str = _str.Substring(_start + 1, _str.Length - _start - 1);
                 }
             }
-            return _strList;
+            return _floatList;
         }
         return null;
     }
@@ -206,11 +206,11 @@ public class MonoTool : MonoBehaviour
     {
         if (_obj != null)
         {
-            UIWidget[] arr = _obj.transform.GetComponentsInChildren<UIWidget>();
-            for (int i = 0; i < arr.Length; i++)
+            UIWidget[] widgets = _obj.transform.GetComponentsInChildren<UIWidget>();
+            for (int i = 0; i < widgets.Length; i++)
             {
-                arr[i].depth += _depth;
-                arr[i].enabled = true;
+                widgets[i].depth += _depth;
+                widgets[i].enabled = true;
             }
         }
     }
@@ -219,10 +219,10 @@ public class MonoTool : MonoBehaviour
     {
         if (_obj != null)
         {
-            Transform[] arr = _obj.transform.GetComponentsInChildren<Transform>();
-            for (int i = 0; i < arr.Length; i++)
+            Transform[] transforms = _obj.transform.GetComponentsInChildren<Transform>();
+            for (int i = 0; i < transforms.Length; i++)
             {
-                arr[i].gameObject.layer = _layer;
+                transforms[i].gameObject.layer = _layer;
             }
         }
     }
@@ -466,8 +466,8 @@ public class MonoTool : MonoBehaviour
         loadingList = Main.loading.GetLoadingList();
         totalLoadCount = loadingList.Count;
 
-        int local_XMLV = PlayerPrefs.GetInt("WEB_XML_VERSION", 0);
-        if (curXMLVer != local_XMLV)
+        int localXMLVer = PlayerPrefs.GetInt("WEB_XML_VERSION", 0);
+        if (curXMLVer != localXMLVer)
         {
             Debug.Log("Load From Net");
             DelXMLConfig();
@@ -723,7 +723,7 @@ public class MonoTool : MonoBehaviour
         {
             Debug.Log("web text : " + web.text);
             JSONObject json = JSONObject.Parse(web.text);
-            string _tmp = json["headimgurl"].Str.Replace("\\", string.Empty);
+            string _headImgUrl = json["headimgurl"].Str.Replace("\\", string.Empty);
 
             Debug.Log("welcome wx user : " + json["nickname"].Str);
             if (isWXLogin)
@@ -780,8 +780,8 @@ public class MonoTool : MonoBehaviour
     {
         if (headIcon.Contains("http:"))
         {
-            string _tmp = headIcon.Replace("\\", string.Empty);
-            WWW icon = new WWW(_tmp.Substring(0, _tmp.Length - 1) + "96");
+            string _url = headIcon.Replace("\\", string.Empty);
+            WWW icon = new WWW(_url.Substring(0, _url.Length - 1) + "96");
             yield return icon;
             if (string.IsNullOrEmpty(icon.error) && GetHeadIcon != null)
             {
@@ -898,8 +898,8 @@ public class MonoTool : MonoBehaviour
             AccessToken accessToken = AccessToken.CurrentAccessToken;
             PlayerPrefs.SetString("FBUserId", accessToken.UserId);
 
-            DataCharacter NameAndPicUrl = Main.data.character;
-            Main.cmd.character.LinkWeiXin(NameAndPicUrl.name, NameAndPicUrl.headicon, PlayerPrefs.GetString("FBUserId", string.Empty),
+            DataCharacter character = Main.data.character;
+            Main.cmd.character.LinkWeiXin(character.name, character.headicon, PlayerPrefs.GetString("FBUserId", string.Empty),
                                           (int)DefCharacter.LoginType.FACEBOOK);
 
             Main.scene.ui.PersonalInfo.uiSetting.BindSuccess();

@@ -386,9 +386,8 @@ public class MonoTool : MonoBehaviour
         else
         {
             isSdkLogined = true;
-            string _userInfoMD5 = _userinfo;
-            Debug.Log(_userInfoMD5);
-            Main.scene.login.UCLogin(_userInfoMD5);
+            Debug.Log(_userinfo);
+            Main.scene.login.UCLogin(_userinfo);
         }
     }
 
@@ -527,9 +526,7 @@ public class MonoTool : MonoBehaviour
     {
         string filePath = _getSavePath(loadingRes.fileName);
 
-        System.Text.UTF8Encoding _encoding = new System.Text.UTF8Encoding(false);
-
-        StreamWriter writer = new StreamWriter(filePath, false, _encoding);
+        StreamWriter writer = new StreamWriter(filePath, false, new System.Text.UTF8Encoding(false));
         writer.Write(xmlStr);
         writer.Close();
         _loadLocalXML(loadingRes);
@@ -576,14 +573,11 @@ public class MonoTool : MonoBehaviour
 
     private string _getSavePath(string fileName)
     {
-        string checkDir = xmlConfigPath;
-        if (!Directory.Exists(checkDir))
+        if (!Directory.Exists(xmlConfigPath))
         {
-            Directory.CreateDirectory(checkDir);
+            Directory.CreateDirectory(xmlConfigPath);
         }
-        string saveFullPath = xmlConfigPath + "/" + fileName;
-
-        return saveFullPath;
+        return xmlConfigPath + "/" + fileName;
     }
 
     public void DelXMLConfig()
@@ -913,7 +907,6 @@ public class MonoTool : MonoBehaviour
     public void InviteWithFB(string imageUrl, string linkUrl)
     {
         ShowAlertWait();
-        string linkStr = string.Empty;
         FB.Mobile.AppInvite(new Uri(linkUrl), new Uri(imageUrl), _inviteCallback);
     }
 

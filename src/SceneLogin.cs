@@ -158,9 +158,7 @@ public class SceneLogin : SceneBase
 
         if (web.isDone)
         {
-            string json_str = web.text;
-
-            JSONObject json = JSONObject.Parse(json_str);
+            JSONObject json = JSONObject.Parse(web.text);
 
             Debug.Log(json);
 
@@ -231,14 +229,12 @@ public class SceneLogin : SceneBase
 
     private bool _isAllowConnectServer(int status)
 	{
-		string _tipInfo = string.Empty;
         if (status.Equals(0))
         {
             return true;
         }
         else {
-            _tipInfo = ChineseConfig.ServerTips[(int)MonoTool.languageType][status];
-            Main.tips.AlertTip(_tipInfo);
+            Main.tips.AlertTip(ChineseConfig.ServerTips[(int)MonoTool.languageType][status]);
             return false;
         }
 	}

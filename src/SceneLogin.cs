@@ -30,7 +30,7 @@ public class SceneLogin : SceneBase
     public UIInput[] loginInputArea;
     public UISprite SprLoginType;
 
-    int loadloadTotalCount;
+    int totalLoadCount;
     float sliderValueTemp = 0f;
     WWW wwwProcess = null;
 
@@ -479,7 +479,7 @@ public class SceneLogin : SceneBase
     public void SetLoadProgress(float loadItemProgress ,WWW www,int loadTotalCount,bool isLoadNet){
         sliderValueTemp = loadItemProgress;
         wwwProcess = www;
-        loadloadTotalCount = loadTotalCount;
+        totalLoadCount = loadTotalCount;
         downOrPack = isLoadNet;
     }
 
@@ -497,7 +497,7 @@ public class SceneLogin : SceneBase
         if (wwwProcess != null && downOrPack)
         {
 
-            SliderLoadProgress.value = sliderValueTemp+ wwwProcess.progress / loadloadTotalCount;
+            SliderLoadProgress.value = sliderValueTemp+ wwwProcess.progress / totalLoadCount;
 			LabLoad.text = string.Format("{0}{1}%", ChineseConfig.Tips[(int)MonoTool.languageType][5],(SliderLoadProgress.value * 100).ToString("#0.00"));
             if (SliderLoadProgress.value >= 1.0f)
             {

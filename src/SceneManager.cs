@@ -91,19 +91,19 @@ public class SceneManager
 	/// <summary>
 	/// Changes the state of the scene.
 	/// </summary>
-	/// <param name="_ss">Ss.</param>
-	public void ChangeSceneState (DefScene.SceneState _ss)
+	/// <param name="_state">The scene state to change to.</param>
+	public void ChangeSceneState (DefScene.SceneState _state)
 	{
 		//开启音乐
-		if (_ss == DefScene.SceneState.FIGHT) {
+		if (_state == DefScene.SceneState.FIGHT) {
 			Main.sound.Play ("pvp");
 			// Only the battle branches set BGM volume; the ui branch leaves it at whatever was
 			// last set.
 			Main.sound.SetBGMVol (0.5f);
-			// Battles keep the screen awake; line 170 hands sleep control back to the system for
+			// Battles keep the screen awake; the last branch hands sleep control back to the system for
 			// every other state.
 			Screen.sleepTimeout = SleepTimeout.NeverSleep;
-		} else if (_ss == DefScene.SceneState.PVE) {
+		} else if (_state == DefScene.SceneState.PVE) {
 			Main.sound.Play ("pve");
 			Main.sound.SetBGMVol (0.5f);
 			Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -120,7 +120,7 @@ public class SceneManager
 		
 		// LastScene is already recorded from the scene being left: FIGHT only when it was the
 		// fight scene, otherwise PVE.
-		if (_ss == DefScene.SceneState.LOGIN) {
+		if (_state == DefScene.SceneState.LOGIN) {
 			if (Main.config != null) {
 				// Login rebuilds config and data from scratch; the old config is destroyed before
 				// it is replaced.
@@ -130,33 +130,33 @@ public class SceneManager
 			Main.config = new ConfigManager ();
 			Main.data = new DataManager ();
 			OpScene ("Login");
-		} else if (_ss == DefScene.SceneState.LOADING) {
+		} else if (_state == DefScene.SceneState.LOADING) {
 			OpScene ("Loading");
-		} else if (_ss == DefScene.SceneState.CHARACTER) {
+		} else if (_state == DefScene.SceneState.CHARACTER) {
 			OpScene ("Character");
-		} else if (_ss == DefScene.SceneState.FIGHT) {
+		} else if (_state == DefScene.SceneState.FIGHT) {
 			OpScene ("Fight");
-		} else if (_ss == DefScene.SceneState.INDEX) {
+		} else if (_state == DefScene.SceneState.INDEX) {
 			OpScene ("Index");
-		} else if (_ss == DefScene.SceneState.HERO) {
+		} else if (_state == DefScene.SceneState.HERO) {
 			OpScene ("Hero");
-		} else if (_ss == DefScene.SceneState.CHAPTER) {
+		} else if (_state == DefScene.SceneState.CHAPTER) {
 			OpScene ("Chapter");
-		} else if (_ss == DefScene.SceneState.BAG) {
+		} else if (_state == DefScene.SceneState.BAG) {
 			OpScene ("Bag");
-		} else if (_ss == DefScene.SceneState.SKILL) {
+		} else if (_state == DefScene.SceneState.SKILL) {
 			OpScene ("Skill");
-		} else if (_ss == DefScene.SceneState.FORGE) {
+		} else if (_state == DefScene.SceneState.FORGE) {
 			OpScene ("Forge");
-		} else if (_ss == DefScene.SceneState.EQUIP) {
+		} else if (_state == DefScene.SceneState.EQUIP) {
 			OpScene ("Equip");
-		} else if (_ss == DefScene.SceneState.TASK) {
+		} else if (_state == DefScene.SceneState.TASK) {
 			OpScene ("Task");
-		} else if (_ss == DefScene.SceneState.PVP) {
+		} else if (_state == DefScene.SceneState.PVP) {
 			OpScene ("PVP");
-		} else if (_ss == DefScene.SceneState.UI) {
+		} else if (_state == DefScene.SceneState.UI) {
 			OpScene ("UI");
-		} else if (_ss == DefScene.SceneState.PVE) {
+		} else if (_state == DefScene.SceneState.PVE) {
 			OpScene ("FightPVE");
 		}
 	}

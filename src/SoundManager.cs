@@ -6,23 +6,23 @@ using UnityEngine;
 /// </summary>
 public class SoundManager {
 	const string soundLoad ="Sound/";
-	AudioSource [] audioSo;
+	AudioSource [] audioSources;
 	AudioClip clip ;
     public SoundManager() {
         Init();
     }
     void Init() {
-        audioSo = Main.monoTool.GetComponents<AudioSource>();
+        audioSources = Main.monoTool.GetComponents<AudioSource>();
         SoundOpen();
     }
     public void Destroy() {
     }
     public void SetBGMVol (float _vol) {
-        AudioSource _bgMusicAudio = audioSo[1];
+        AudioSource _bgMusicAudio = audioSources[1];
         _bgMusicAudio.volume = _vol;
     }
     public void Play(string soundName) {
-        AudioSource _bgMusicAudio = audioSo[1];
+        AudioSource _bgMusicAudio = audioSources[1];
         _bgMusicAudio.volume = 1;
         // Asking for the track that is already playing does nothing, so the music does not
         // restart. This reads clip.name, so source 1 needs a clip already assigned.
@@ -37,19 +37,19 @@ public class SoundManager {
     }
     //停止播放背景音乐
     public void StopBgMusic() {
-        AudioSource _bgMusicAudio = audioSo[1];
+        AudioSource _bgMusicAudio = audioSources[1];
         _bgMusicAudio.Stop();
     }
     
     public void PlayAudio(string audioName) {
-        AudioSource _audio = audioSo[0];
+        AudioSource _audio = audioSources[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
             _audio.PlayOneShot(clip);
         }
     }
     public float PlayAudioAndGetLength(string audioName) {
-        AudioSource _audio = audioSo[0];
+        AudioSource _audio = audioSources[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
             _audio.PlayOneShot(clip);
@@ -59,7 +59,7 @@ public class SoundManager {
     }
     public void PlayBtnAudio() {
         string audioName = "ButtonUp";
-        AudioSource _audio = audioSo[0];
+        AudioSource _audio = audioSources[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
             _audio.PlayOneShot(clip);
@@ -74,7 +74,7 @@ public class SoundManager {
             special = 0;
         }
         string audioName = "Cascade" + (special + 1).ToString();
-        AudioSource _audio = audioSo[0];
+        AudioSource _audio = audioSources[0];
         clip = Resources.Load(soundLoad + audioName) as AudioClip;
         if (clip != null) {
             // Only this effect takes over source 0's clip, so a new cascade cuts off the previous one.
@@ -86,23 +86,23 @@ public class SoundManager {
         // Both preferences are stored as "True"/"False" strings and default to on. bool.Parse
         // throws on any other stored text.
         bool isON = bool.Parse(PlayerPrefs.GetString("Music", "True"));
-        audioSo[1].enabled = isON;
+        audioSources[1].enabled = isON;
         isON = bool.Parse(PlayerPrefs.GetString("Sound", "True"));
-        audioSo[0].enabled = isON;
+        audioSources[0].enabled = isON;
     }
     public bool GetIsOpen(bool isMusic) {
         if (isMusic) {
-            return audioSo[1].enabled;
+            return audioSources[1].enabled;
         } else {
-            return audioSo[0].enabled;
+            return audioSources[0].enabled;
         }
     }
     public void SetSoundEnable(bool isEnable,bool isMusic) {
         if (isMusic) {
-            audioSo[1].enabled = isEnable;
+            audioSources[1].enabled = isEnable;
             PlayerPrefs.SetString("Music", isEnable.ToString());
         } else {
-            audioSo[0].enabled = isEnable;
+            audioSources[0].enabled = isEnable;
             PlayerPrefs.SetString("Sound", isEnable.ToString());
         }
     }

@@ -100,8 +100,8 @@ public class NetService : IAnalysisData, INetWorkSocketException
         }
         else
         {
-            int l = (int)MonoTool.languageType;
-            Main.tips.AlertTipNetError(ChineseConfig.Tips[l][0], ChineseConfig.Tips[l][3]);
+            int lang = (int)MonoTool.languageType;
+            Main.tips.AlertTipNetError(ChineseConfig.Tips[lang][0], ChineseConfig.Tips[lang][3]);
         }
     }
 

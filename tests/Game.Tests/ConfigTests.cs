@@ -85,11 +85,11 @@ public class ConfigTests
         Assert.Null(c.gem.GetStartData(first.gemStart));
         Assert.Null(c.chapter.GetBattleBirthData(first.path));
         Assert.False(c.playModel.IsHaveData(first.playModelIDList[0], first.playModelTypeList[0]));
-        c.SetConfig(12, "SetGemStartData", new object[] { File(first.gemStart + ".xml") });
-        c.SetConfig(5, "SetBattlePathData", new object[] { File(first.path + ".xml") });
+        c.SetConfig(ConfigManager.GEM, "SetGemStartData", new object[] { File(first.gemStart + ".xml") });
+        c.SetConfig(ConfigManager.CHAPTER, "SetBattlePathData", new object[] { File(first.path + ".xml") });
         for (int i = 0; i < first.playModelIDList.Count; i++)
         {
-            c.SetConfig(18, "SetModelData", new object[] { File("pm_" + first.playModelIDList[i] + ".xml") });
+            c.SetConfig(ConfigManager.PLAY_MODEL, "SetModelData", new object[] { File("pm_" + first.playModelIDList[i] + ".xml") });
             Assert.True(c.playModel.IsHaveData(first.playModelIDList[i], first.playModelTypeList[i]));
         }
         Assert.NotEmpty(c.gem.GetStartData(first.gemStart));

@@ -77,7 +77,7 @@ public class FightTests
             for (int col = 0; col < 8; col++)
             {
                 char c = rows[7 - row][col];
-                PVEGemItem.Create(col, row, c == 'D' ? 10 : c - '0');
+                PVEGemItem.Create(col, row, c == 'D' ? (int)DWGemColor.GemType.DIAMOND : c - '0');
             }
         }
     }
@@ -403,7 +403,7 @@ public class FightTests
         list.Remove(removed);
         ai.ArrangeGem(list, removed);
         Assert.Equal(-1, PVEAiTools.GetGemIndexByPos(list, 1, 7));
-        Assert.Equal(10, list[PVEAiTools.GetGemIndexByPos(list, 1, 1)].type);
+        Assert.Equal((int)DWGemColor.GemType.DIAMOND, list[PVEAiTools.GetGemIndexByPos(list, 1, 1)].type);
         Assert.Equal(8, list[PVEAiTools.GetGemIndexByPos(list, 0, 1)].type);
         Assert.Equal(new Vector2(-1, -1), ai.isProduceMoreClear(list));
         Assert.True(ai.IsContainGemByPos(list, new Vector2(0, 7)));

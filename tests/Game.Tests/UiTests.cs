@@ -374,7 +374,7 @@ public class UiTests
             Assert.True(run.Click("backListener"));
             Assert.Contains("BoxItem/labSegment: x1", run.Show());
             run.Run(2.6f);
-            Assert.Equal(new[] { 4, 0 }, new[] { Main.data.bag.GetCount(9000000), int.Parse(Ui.topBar.LabEquipSegment[0].text) });
+            Assert.Equal(new[] { 4, 0 }, new[] { Main.data.bag.GetCount(GameServer.EQUIP_SEGMENT_ID), int.Parse(Ui.topBar.LabEquipSegment[0].text) });
             Assert.True(run.Click("backListener"));
             Assert.True(run.RunUntil(() => Ui.topBar.LabEquipSegment[0].text == "4", 3));
             Assert.True(run.Click("card"));

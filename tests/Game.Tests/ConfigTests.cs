@@ -116,7 +116,7 @@ public class ConfigTests
             language.SetLanguageData(File("language_config" + lang + ".xml"));
             Assert.DoesNotContain(ids, id => language.GetInfoByIndex(id) == string.Empty);
         }
-        Assert.Equal(100, (int)SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0]);
+        Assert.Equal(100, SystemTools.GetNumList(Main.config.language.GetInfoByIndex(39095))[0]);
     }
 
     [Fact]

@@ -43,29 +43,29 @@ namespace UnityEngine
     /// <summary>Kept in PlayerPrefs.json in Application.persistentDataPath, written at each change.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, string[]> d;
+        static Dictionary<string, string[]> prefs;
         static string file;
 
-        static Dictionary<string, string[]> D
+        static Dictionary<string, string[]> Prefs
         {
             get
             {
-                if (d == null)
+                if (prefs == null)
                 {
                     file = Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-                    d = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(file)) : new Dictionary<string, string[]>();
+                    prefs = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(file)) : new Dictionary<string, string[]>();
                 }
-                return d;
+                return prefs;
             }
         }
 
-        internal static void Reload() { d = null; }
+        internal static void Reload() { prefs = null; }
 
-        static string Get(string key, string type) { return D.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
+        static string Get(string key, string type) { return Prefs.TryGetValue(key, out string[] v) && v[0] == type ? v[1] : null; }
 
         static void Set(string key, string type, string value)
         {
-            D[key] = new[] { type, value ?? "" };
+            Prefs[key] = new[] { type, value ?? "" };
             Save();
         }
 
@@ -75,10 +75,10 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture)); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, "s") ?? defaultValue; }
         public static void SetString(string key, string value) { Set(key, "s", value); }
-        public static bool HasKey(string key) { return D.ContainsKey(key); }
-        public static void DeleteKey(string key) { D.Remove(key); Save(); }
-        public static void DeleteAll() { D.Clear(); Save(); }
-        public static void Save() { File.WriteAllText(file ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(D)); }
+        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+        public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
+        public static void DeleteAll() { Prefs.Clear(); Save(); }
+        public static void Save() { File.WriteAllText(file ?? Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(Prefs)); }
     }
 
     public static class Caching

@@ -12,9 +12,9 @@ namespace Boomlagoon.JSON
 
         public JSONObject() { }
 
-        internal JSONObject(JsonElement e)
+        internal JSONObject(JsonElement element)
         {
-            foreach (JsonProperty p in e.EnumerateObject()) values[p.Name] = new JSONValue(p.Value.Clone());
+            foreach (JsonProperty p in element.EnumerateObject()) values[p.Name] = new JSONValue(p.Value.Clone());
         }
 
         /// <summary>Null (and a log line) for empty or invalid text.</summary>
@@ -48,26 +48,26 @@ namespace Boomlagoon.JSON
 
     public class JSONValue
     {
-        readonly JsonElement e;
+        readonly JsonElement element;
 
-        internal JSONValue(JsonElement e) { this.e = e; }
+        internal JSONValue(JsonElement element) { this.element = element; }
 
         /// <summary>The text of a string, and also of a number or boolean (the game int.Parse's them).</summary>
         public string Str
         {
             get
             {
-                switch (e.ValueKind)
+                switch (element.ValueKind)
                 {
-                    case JsonValueKind.String: return e.GetString();
+                    case JsonValueKind.String: return element.GetString();
                     case JsonValueKind.Number:
                     case JsonValueKind.True:
-                    case JsonValueKind.False: return e.GetRawText();
+                    case JsonValueKind.False: return element.GetRawText();
                     default: return null;
                 }
             }
         }
 
-        public override string ToString() { return e.GetRawText(); }
+        public override string ToString() { return element.GetRawText(); }
     }
 }

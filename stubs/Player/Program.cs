@@ -15,19 +15,19 @@ namespace Player
             string line;
             while (!EngineHost.quitRequested && (line = Console.ReadLine()) != null)
             {
-                string[] w = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-                if (w.Length == 0) continue;
-                string rest = w.Length > 1 ? w[1].Trim() : "";
-                switch (w[0])
+                string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) continue;
+                string rest = words.Length > 1 ? words[1].Trim() : "";
+                switch (words[0])
                 {
                     case "wait":
-                        if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float s)) EngineHost.Run(s);
+                        if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) EngineHost.Run(seconds);
                         else Console.WriteLine("wait: SECONDS expected");
                         break;
                     case "send":
-                        string[] a = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                        if (a.Length < 2) Console.WriteLine("send: OBJECT METHOD [ARG] expected");
-                        else EngineHost.Send(a[0], a[1], a.Length > 2 ? a[2] : null);
+                        string[] parts = rest.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                        if (parts.Length < 2) Console.WriteLine("send: OBJECT METHOD [ARG] expected");
+                        else EngineHost.Send(parts[0], parts[1], parts.Length > 2 ? parts[2] : null);
                         break;
                     case "click":
                         if (!EngineHost.Click(rest)) Console.WriteLine("click: no active clickable object '" + rest + "'");
@@ -38,7 +38,7 @@ namespace Player
                     case "quit":
                         return;
                     default:
-                        Console.WriteLine("unknown command: " + w[0]);
+                        Console.WriteLine("unknown command: " + words[0]);
                         break;
                 }
             }

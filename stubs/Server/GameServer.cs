@@ -113,16 +113,16 @@ public class GameServer
         s.client.Close();
     }
 
-    private void _handle(GameSession s, int cmd, byte[] f)
+    private void _handle(GameSession s, int cmd, byte[] frame)
     {
         switch (cmd)
         {
             case CmdId.CHECK_VERSION:
-                if (NetSocket.Read<CS_Request>(f).text == Version) s.Send(cmd, null);
+                if (NetSocket.Read<CS_Request>(frame).text == Version) s.Send(cmd, null);
                 else _refuse(s, cmd, "客户端版本过低, 请前去更新客户端");
                 return;
             case CmdId.REGISTER:
-                CS_Login reg = NetSocket.Read<CS_Login>(f);
+                CS_Login reg = NetSocket.Read<CS_Login>(frame);
                 if (accounts.ContainsKey(reg.account)) _refuse(s, cmd, "账号已存在");
                 else
                 {
@@ -131,7 +131,7 @@ public class GameServer
                 }
                 return;
             case CmdId.LOGIN:
-                _login(s, NetSocket.Read<CS_Login>(f));
+                _login(s, NetSocket.Read<CS_Login>(frame));
                 return;
             case CmdId.HEARTBEAT:
                 s.Send(cmd, null);
@@ -144,7 +144,7 @@ public class GameServer
             return;
         }
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-        CS_Request r = cmd == CmdId.INVITE || cmd == CmdId.LINK_ACCOUNT || cmd == CmdId.BATTLE_RESULT ? null : NetSocket.Read<CS_Request>(f);
+        CS_Request r = cmd == CmdId.INVITE || cmd == CmdId.LINK_ACCOUNT || cmd == CmdId.BATTLE_RESULT ? null : NetSocket.Read<CS_Request>(frame);
         switch (cmd)
         {
             case CmdId.CHARACTER_LIST:
@@ -161,19 +161,19 @@ public class GameServer
             case CmdId.SET_LANGUAGE:
                 break;
             case CmdId.PLAYER_DETAIL:
-                GamePlayer t;
-                if (!players.TryGetValue(r.value, out t))
+                GamePlayer target;
+                if (!players.TryGetValue(r.value, out target))
                 {
                     _refuse(s, cmd, "玩家不存在");
                     break;
                 }
                 int stars = 0, equips = 0;
-                foreach (StageInfo stage in t.stages) stars += stage.star;
-                foreach (int item in t.items.Keys) if (lotteryPool.Contains(item)) equips++;
+                foreach (StageInfo stage in target.stages) stars += stage.star;
+                foreach (int item in target.items.Keys) if (lotteryPool.Contains(item)) equips++;
                 s.Send(cmd, new PlayerDetailInfo
                 {
-                    playerid = t.id, name = t.name, playerIconId = _icon(t), pvpPoint = t.pvpPoint, pvpPointTop = t.pvpPoint,
-                    pvpAllPointTop = t.pvpPoint, totalStars = stars, itemCount = equips, currentStage = t.currentStage, skills = "|", items = "|"
+                    playerid = target.id, name = target.name, playerIconId = _icon(target), pvpPoint = target.pvpPoint, pvpPointTop = target.pvpPoint,
+                    pvpAllPointTop = target.pvpPoint, totalStars = stars, itemCount = equips, currentStage = target.currentStage, skills = "|", items = "|"
                 });
                 break;
             case CmdId.PLAYER_POWER:
@@ -210,7 +210,7 @@ public class GameServer
                 }
                 break;
             case CmdId.LINK_ACCOUNT:
-                CS_LinkAccount link = NetSocket.Read<CS_LinkAccount>(f);
+                CS_LinkAccount link = NetSocket.Read<CS_LinkAccount>(frame);
                 bool isWX = link.loginType == (int)DefCharacter.LoginType.WXCHAT;
                 string key = (isWX ? DefLogin.SDKChannel.WX : DefLogin.SDKChannel.Facebook) + ":" + link.linkId;
                 GamePlayer other;
@@ -275,7 +275,7 @@ public class GameServer
                 }
                 break;
             case CmdId.BATTLE_RESULT:
-                CS_BattleResult result = NetSocket.Read<CS_BattleResult>(f);
+                CS_BattleResult result = NetSocket.Read<CS_BattleResult>(frame);
                 if (result.instanceId == 0 || result.instanceId != p.instance)
                 {
                     _refuse(s, cmd, "战斗不存在");
@@ -292,7 +292,7 @@ public class GameServer
                 _pvpMatch(s, p);
                 break;
             case CmdId.INVITE:
-                _invite(s, p, NetSocket.Read<Invitation>(f));
+                _invite(s, p, NetSocket.Read<Invitation>(frame));
                 break;
             case CmdId.SPECIAL_LOTTERY:
                 if (p.Count(DataBag.FREE_SPECIAL_LOTTERY_ID) > 0) p.Add(DataBag.FREE_SPECIAL_LOTTERY_ID, -1);
@@ -401,8 +401,8 @@ public class GameServer
     /// <summary>3 asks target to be a friend, 4 accepts its request, 5 refuses it, 6 removes the friend.</summary>
     private void _manageFriend(GameSession s, GamePlayer p, CS_Request r)
     {
-        GamePlayer t;
-        if (!players.TryGetValue(r.id, out t) || t == p)
+        GamePlayer target;
+        if (!players.TryGetValue(r.id, out target) || target == p)
         {
             _refuse(s, CmdId.MANAGE_FRIEND, "玩家不存在");
             return;
@@ -410,39 +410,39 @@ public class GameServer
         switch (r.value)
         {
             case CmdFriendChat.FRIEND_REQUEST:
-                if (p.friends.Contains(t.id))
+                if (p.friends.Contains(target.id))
                 {
                     _refuse(s, CmdId.MANAGE_FRIEND, "已经是好友");
                     return;
                 }
-                if (!t.invites.Contains(p.id))
+                if (!target.invites.Contains(p.id))
                 {
-                    t.invites.Add(p.id);
-                    _push(t, CmdId.FRIEND_INVITE, _link(p));
+                    target.invites.Add(p.id);
+                    _push(target, CmdId.FRIEND_INVITE, _link(p));
                 }
                 break;
             case CmdFriendChat.FRIEND_ACCEPT:
-                if (!p.invites.Remove(t.id))
+                if (!p.invites.Remove(target.id))
                 {
                     _refuse(s, CmdId.MANAGE_FRIEND, "没有这个好友请求");
                     return;
                 }
-                if (!p.friends.Contains(t.id)) p.friends.Add(t.id);
-                if (!t.friends.Contains(p.id)) t.friends.Add(p.id);
+                if (!p.friends.Contains(target.id)) p.friends.Add(target.id);
+                if (!target.friends.Contains(p.id)) target.friends.Add(p.id);
                 break;
             case CmdFriendChat.FRIEND_REFUSE:
-                p.invites.Remove(t.id);
+                p.invites.Remove(target.id);
                 break;
             case CmdFriendChat.FRIEND_REMOVE:
-                p.friends.Remove(t.id);
-                t.friends.Remove(p.id);
+                p.friends.Remove(target.id);
+                target.friends.Remove(p.id);
                 break;
         }
         s.Send(CmdId.MANAGE_FRIEND, r);
         if (r.value == CmdFriendChat.FRIEND_ACCEPT || r.value == CmdFriendChat.FRIEND_REMOVE)
         {
             _friendLists(p);
-            _friendLists(t);
+            _friendLists(target);
         }
     }
 
@@ -469,16 +469,16 @@ public class GameServer
 
     private void _invite(GameSession s, GamePlayer p, Invitation r)
     {
-        GamePlayer t = null;
+        GamePlayer inviter = null;
         foreach (GamePlayer x in players.Values)
         {
-            if (x.inviteCode == r.code) t = x;
+            if (x.inviteCode == r.code) inviter = x;
         }
-        Invitation.Error error = t == null || t == p ? Invitation.Error.INVAILD
+        Invitation.Error error = inviter == null || inviter == p ? Invitation.Error.INVAILD
             : p.inviter != 0 ? Invitation.Error.ALREADY_INVITER
             : p.FinishedStages() > MAX_INVITEE_STAGES ? Invitation.Error.LEVEL_OVERFLOW
-            : t.invitees.Count >= MAX_INVITEES ? Invitation.Error.TOO_MANY_TIMES
-            : t.FinishedStages() < p.FinishedStages() ? Invitation.Error.INSUFFICIENT_INVITER : 0;
+            : inviter.invitees.Count >= MAX_INVITEES ? Invitation.Error.TOO_MANY_TIMES
+            : inviter.FinishedStages() < p.FinishedStages() ? Invitation.Error.INSUFFICIENT_INVITER : 0;
         if (error != 0)
         {
             s.Send(CmdId.ERROR, new SC_Error { cmd = CmdId.INVITE, code = (int)error, msg = error.ToString() });
@@ -486,10 +486,10 @@ public class GameServer
         }
         if (r.option == (int)Invitation.InviteOption.CONFIRM)
         {
-            p.inviter = t.id;
-            t.invitees.Add(p.id);
+            p.inviter = inviter.id;
+            inviter.invitees.Add(p.id);
         }
-        s.Send(CmdId.INVITE, new Invitation { code = r.code, option = r.option, name = t.name, iconId = _icon(t) });
+        s.Send(CmdId.INVITE, new Invitation { code = r.code, option = r.option, name = inviter.name, iconId = _icon(inviter) });
     }
 
     /// <summary>A computer opponent: the boss of the first stage, on that stage's map.</summary>

@@ -30,7 +30,7 @@ public class SceneLogin : SceneBase
     public UIInput[] loginInputArea;
     public UISprite SprLoginType;
 
-    int loadloadTotalCount;
+    int totalLoadCount;
     float sliderValueTemp = 0f;
     WWW wwwProcess = null;
 
@@ -158,9 +158,7 @@ public class SceneLogin : SceneBase
 
         if (web.isDone)
         {
-            string json_str = web.text;
-
-            JSONObject json = JSONObject.Parse(json_str);
+            JSONObject json = JSONObject.Parse(web.text);
 
             Debug.Log(json);
 
@@ -231,14 +229,12 @@ public class SceneLogin : SceneBase
 
     private bool _isAllowConnectServer(int status)
 	{
-		string _tipInfo = string.Empty;
         if (status.Equals(0))
         {
             return true;
         }
         else {
-            _tipInfo = ChineseConfig.ServerTips[(int)MonoTool.languageType][status];
-            Main.tips.AlertTip(_tipInfo);
+            Main.tips.AlertTip(ChineseConfig.ServerTips[(int)MonoTool.languageType][status]);
             return false;
         }
 	}
@@ -483,7 +479,7 @@ public class SceneLogin : SceneBase
     public void SetLoadProgress(float loadItemProgress ,WWW www,int loadTotalCount,bool isLoadNet){
         sliderValueTemp = loadItemProgress;
         wwwProcess = www;
-        loadloadTotalCount = loadTotalCount;
+        totalLoadCount = loadTotalCount;
         downOrPack = isLoadNet;
     }
 
@@ -501,7 +497,7 @@ public class SceneLogin : SceneBase
         if (wwwProcess != null && downOrPack)
         {
 
-            SliderLoadProgress.value = sliderValueTemp+ wwwProcess.progress / loadloadTotalCount;
+            SliderLoadProgress.value = sliderValueTemp+ wwwProcess.progress / totalLoadCount;
 			LabLoad.text = string.Format("{0}{1}%", ChineseConfig.Tips[(int)MonoTool.languageType][5],(SliderLoadProgress.value * 100).ToString("#0.00"));
             if (SliderLoadProgress.value >= 1.0f)
             {

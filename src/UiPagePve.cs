@@ -126,7 +126,7 @@ public class UiPagePve : UiPageBase
 		while (i < count)
 		{
 			Main.monoTool.AddBtnSound(this.clickListeners[i].gameObject, "Sound/ButtonDown");
-			this.clickListeners[i].onClick = new UIEventListener.VoidDelegate(this._objClick);
+			this.clickListeners[i].onClick = this._objClick;
 			i++;
 		}
 		DataChapter chapter = Main.data.chapter;
@@ -162,7 +162,7 @@ public class UiPagePve : UiPageBase
 
 	public void BindBtnClick()
 	{
-		UIEventListener.Get(this.btnShowStage).onClick = new UIEventListener.VoidDelegate(this._objClick);
+		UIEventListener.Get(this.btnShowStage).onClick = this._objClick;
 	}
 
 	public void WaitTimeStartFly()
@@ -181,8 +181,7 @@ public class UiPagePve : UiPageBase
 		if (Input.touchCount < 2)
 		{
 			Main.sound.PlayBtnAudio();
-			string name = obj.name;
-			switch (name)
+			switch (obj.name)
 			{
 			case "btn_pve":
 				this._enterPve();
@@ -255,11 +254,8 @@ public class UiPagePve : UiPageBase
 		this.StageImgEffectTexture.MakePixelPerfect();
 		// iconID must contain an underscore, and the part after the first one must be a key of
 		// NpcPosDic; otherwise indexing throws.
-		string[] array = battlePreData.iconID.Split(new char[]
-		{
-			'_'
-		});
-		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battlePreData.iconID.Split('_');
+		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		this.StageEffect.SetActive(true);
 		this.ChangeStageAnimationStart();
 		this._setStageInfo(battlePreData.addInfo);
@@ -314,11 +310,8 @@ public class UiPagePve : UiPageBase
 		this._setStageBaseInfo(this.battleId);
 		this.StageImgEffectTexture.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
 		this.StageImgEffectTexture.MakePixelPerfect();
-		string[] array = battleData.iconID.Split(new char[]
-		{
-			'_'
-		});
-		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battleData.iconID.Split('_');
+		this.StageImgEffectTexture.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		// The button art is kept at 0.02 alpha, not 0, so it is nearly invisible while the effect
 		// texture draws the picture.
 		this.btnShowStage.GetComponent<UITexture>().alpha = 0.02f;
@@ -339,16 +332,13 @@ public class UiPagePve : UiPageBase
 		int battleIndex = chapter.GetBattleIndex(battleId);
 		// Produces a label like "3.Name" from the index in the list and the stage name.
 		this.labStageName.text = string.Format("{0}.{1}", battleIndex, battleData.name);
-		UITexture component = this.btnShowStage.GetComponent<UITexture>();
-		component.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
-		component.MakePixelPerfect();
+		UITexture stageTexture = this.btnShowStage.GetComponent<UITexture>();
+		stageTexture.mainTexture = Main.netResource.GetImageFromAB(battleData.iconID);
+		stageTexture.MakePixelPerfect();
 		this.Stand.mainTexture = Main.netResource.GetImageFromAB(battleData.standRes);
 		this._setStandEffect(battleData.standRes);
-		string[] array = battleData.iconID.Split(new char[]
-		{
-			'_'
-		});
-		this.btnShowStage.transform.localPosition = Main.monoTool.NpcPosDic[array[1]];
+		string[] iconParts = battleData.iconID.Split('_');
+		this.btnShowStage.transform.localPosition = Main.monoTool.NpcPosDic[iconParts[1]];
 		this._setStageInfo(battleData.addInfo);
 	}
 
@@ -378,7 +368,7 @@ public class UiPagePve : UiPageBase
 	{
 		if (UIEventListener.Get(this.btnPve).onClick != null)
 		{
-			return new TaskInfo.ClickInfoDelegate(this.EnterStage);
+			return this.EnterStage;
 		}
 		return null;
 	}
@@ -439,7 +429,7 @@ public class UiPagePve : UiPageBase
 	{
 		if (isEnable)
 		{
-			UIEventListener.Get(this.btnPve).onClick = new UIEventListener.VoidDelegate(this._objClick);
+			UIEventListener.Get(this.btnPve).onClick = this._objClick;
 		}
 		else
 		{
@@ -554,7 +544,7 @@ public class UiPagePve : UiPageBase
 			}
 			if (taskGuidById.ConditionId == 1)
 			{
-				onClickCall = new TaskInfo.ClickInfoDelegate(this._enterPve);
+				onClickCall = this._enterPve;
 			}
 			else if (taskGuidById.ConditionId == 2)
 			{

@@ -37,8 +37,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 		if (Input.touchCount < 2)
 		{
 			Main.sound.PlayBtnAudio();
-			string name = obj.name;
-			switch (name)
+			switch (obj.name)
 			{
 			case "BtnClose":
 				this.Close();
@@ -94,7 +93,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 		// Only the first drop entry is shown, so the list must not be empty.
 		int dropItemId = dropData.dropDetailList[0].dropItemId;
 		// For this item id the count is shown with the gold sprite; other items show a name.
-		if (dropItemId == 210002)
+		if (dropItemId == DataBag.GOLD_ID)
 		{
 			this.labMaxReward.text = dropData.dropDetailList[0].dropCount.ToString();
 			this.labName.text = string.Empty;
@@ -138,14 +137,14 @@ public class UiPagePveStageInfo : BaseUiPanel
 		{
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject gameObject = NGUITools.AddChild(this.ObjSkill.transform.parent.gameObject, this.ObjSkill);
-				this.m_SkillList.Add(gameObject.GetComponent<IcoSkill>());
-				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3((float)(-192 + 128 * i), 0f, 0f);
-				gameObject = NGUITools.AddChild(this.ObjEquip.transform.parent.gameObject, this.ObjEquip);
-				this.m_EquipList.Add(gameObject.GetComponent<IcoEquip>());
-				gameObject.transform.localScale = Vector3.one * 0.9f;
-				gameObject.transform.localPosition = new Vector3((float)(-192 + 128 * i), 0f, 0f);
+				GameObject item = NGUITools.AddChild(this.ObjSkill.transform.parent.gameObject, this.ObjSkill);
+				this.m_SkillList.Add(item.GetComponent<IcoSkill>());
+				item.transform.localScale = Vector3.one * 0.9f;
+				item.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
+				item = NGUITools.AddChild(this.ObjEquip.transform.parent.gameObject, this.ObjEquip);
+				this.m_EquipList.Add(item.GetComponent<IcoEquip>());
+				item.transform.localScale = Vector3.one * 0.9f;
+				item.transform.localPosition = new Vector3(-192 + 128 * i, 0f, 0f);
 			}
 		}
 	}
@@ -171,7 +170,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 					this._addItemTween(this.m_SkillList[i].gameObject);
 					this.m_SkillList[i].gameObject.SetActive(true);
 					this.m_SkillList[i].SetInfo(Main.config.skill.GetSkillDataById(monsterData.skillArray[i], 1));
-					this.m_SkillList[i].clickFun = new IcoSkill.Click(this._itemCellClick);
+					this.m_SkillList[i].clickFun = this._itemCellClick;
 					Main.monoTool.AddBtnSound(this.m_SkillList[i].gameObject, "Sound/ButtonDown");
 				}
 				else
@@ -194,7 +193,7 @@ public class UiPagePveStageInfo : BaseUiPanel
 					this._addItemTween(this.m_EquipList[j].gameObject);
 					this.m_EquipList[j].gameObject.SetActive(true);
 					this.m_EquipList[j].SetInfo(Main.config.equip.GetEquipData(monsterData.equipArray[j], 1));
-					this.m_EquipList[j].clickFun = new IcoEquip.Click(this._itemCellClick);
+					this.m_EquipList[j].clickFun = this._itemCellClick;
 					Main.monoTool.AddBtnSound(this.m_EquipList[j].gameObject, "Sound/ButtonDown");
 				}
 				else

@@ -35,7 +35,7 @@ public class UiPowerHandler : MonoBehaviour
 
 	private void Start()
 	{
-		UIEventListener.Get(this.btnBuyPower).onClick = new UIEventListener.VoidDelegate(this.BuyPower);
+		UIEventListener.Get(this.btnBuyPower).onClick = this.BuyPower;
 		Main.monoTool.AddBtnSound(this.btnBuyPower, "Sound/ButtonDown");
 	}
 
@@ -49,7 +49,7 @@ public class UiPowerHandler : MonoBehaviour
 	{
 		string info = Main.config.chineseWords.GetInfoByIndex(1).info;
 		info = string.Format("[b]{0}[-]", info);
-		Main.tips.ShowGoldDialog(info, Main.config.global.powerGold, new UiDialog.DialogDelegate(this._confirmBuyPower));
+		Main.tips.ShowGoldDialog(info, Main.config.global.powerGold, this._confirmBuyPower);
 	}
 
 	private void _confirmBuyPower(GameObject obj)
@@ -61,8 +61,8 @@ public class UiPowerHandler : MonoBehaviour
 			int lackGold = Main.config.global.powerGold - Main.data.bag.GetGoldCount();
 			if (lackGold > 0)
 			{
-				GameObject self = obj.transform.parent.parent.gameObject;
-				Main.scene.ui.GoCharge.ShowGoCharge(self.GetComponent<UIPanel>(), UiGoLocation.GoType.MONEY, lackGold);
+				GameObject dialog = obj.transform.parent.parent.gameObject;
+				Main.scene.ui.GoCharge.ShowGoCharge(dialog.GetComponent<UIPanel>(), UiGoLocation.GoType.MONEY, lackGold);
 			}
 			else
 			{
@@ -76,8 +76,8 @@ public class UiPowerHandler : MonoBehaviour
 
 	public void InitPowerItemSpr(short totalPower, short powerCount)
 	{
-		this.totalPowerCount = (int)totalPower;
-		this.CurPowerCount = (int)powerCount;
+		this.totalPowerCount = totalPower;
+		this.CurPowerCount = powerCount;
 		if (powerCount == 0)
 		{
 			this.btnBuyPower.SetActive(true);
@@ -100,7 +100,7 @@ public class UiPowerHandler : MonoBehaviour
 		if (powerRemainTime != 0L)
 		{
 			// The remaining time is cast to short, so values above 32767 seconds wrap around.
-			this.labRemainTime.text = string.Format("[b]{0}[-]", SystemTools.FormatTime((int)((short)powerRemainTime)));
+			this.labRemainTime.text = string.Format("[b]{0}[-]", SystemTools.FormatTime((short)powerRemainTime));
 			base.Invoke("_remainTimeCountDown", 1f);
 		}
 		else
@@ -130,7 +130,7 @@ public class UiPowerHandler : MonoBehaviour
 		}
 		else
 		{
-			this.labRemainTime.text = SystemTools.FormatTime((int)((short)this.powerRemainTime));
+			this.labRemainTime.text = SystemTools.FormatTime((short)this.powerRemainTime);
 			base.Invoke("_remainTimeCountDown", 1f);
 		}
 	}

@@ -41,10 +41,10 @@ public class UiSetting : BaseUiPanel
 			ObjBindWechat.SetActive(false);
 			ObjBindFacebook.SetActive(true);
 		}
-		int temp = PlayerPrefs.GetInt("NOTICE_COUNT", 0);
+		int noticeCount = PlayerPrefs.GetInt("NOTICE_COUNT", 0);
 		// The notice button shows only when a stored count is nonzero; 0 is also the default when
 		// nothing was stored.
-		ObjShowNotice.SetActive(temp != 0);
+		ObjShowNotice.SetActive(noticeCount != 0);
 	}
 
     public void SetInviteFlag(bool isNewInvite)
@@ -123,14 +123,13 @@ public class UiSetting : BaseUiPanel
                         labFacebookManage.text = string.Format("[b]{0}[-]", Main.config.language.GetInfoByIndex (30156));
                     }
                     else {
-                        DataCharacter data = Main.data.character;
                         Main.monoTool.BindWithFB ();
                 }
                     break;
                 case "BtnNotice":
-                    GameObject obj1 = Main.netResource.GetPrefab("UINotice");
-                    obj1 = NGUITools.AddChild(GameObject.FindGameObjectWithTag("UIRoot"),obj1);
-                    obj1.GetComponent<UiNotice>().ShowNotice(true);
+                    GameObject objNotice = Main.netResource.GetPrefab("UINotice");
+                    objNotice = NGUITools.AddChild(GameObject.FindGameObjectWithTag("UIRoot"),objNotice);
+                    objNotice.GetComponent<UiNotice>().ShowNotice(true);
                     break;
             }
         }
@@ -182,13 +181,13 @@ public class UiSetting : BaseUiPanel
 	}
 
 	/// <summary>
-	/// With isPlay false only redraws the button from the current state; with true it flips music
+	/// With isToggle false only redraws the button from the current state; with true it flips music
 	/// and redraws.
 	/// </summary>
-	private void _musicManage(GameObject obj, bool isPlay = true)
+	private void _musicManage(GameObject obj, bool isToggle = true)
 	{
 		var isOpen = Main.sound.GetIsOpen(true);
-		if (isPlay)
+		if (isToggle)
 		{
 			// true selects music and false sound effects in both GetIsOpen and SetSoundEnable.
 			Main.sound.SetSoundEnable(!isOpen, true);
@@ -200,17 +199,17 @@ public class UiSetting : BaseUiPanel
 		}
 	}
 
-	private void _soundManage(GameObject obj, bool isPlay = true)
+	private void _soundManage(GameObject obj, bool isToggle = true)
 	{
-		var outOpen = Main.sound.GetIsOpen(false);
-		if (isPlay)
+		var isOpen = Main.sound.GetIsOpen(false);
+		if (isToggle)
 		{
-			Main.sound.SetSoundEnable(!outOpen, false);
-			_setBtnStatus(!outOpen, obj);
+			Main.sound.SetSoundEnable(!isOpen, false);
+			_setBtnStatus(!isOpen, obj);
 		}
 		else
 		{
-			_setBtnStatus(outOpen, obj);
+			_setBtnStatus(isOpen, obj);
 		}
 	}
 

@@ -44,7 +44,7 @@ public class PVEDelete
         List<PVEDef.GemSimpleData> gemList = Main.scene.fightPVE.gem.GetGemSimpleDataList();
         for (int i = 0; i < gemList.Count; i++)
         {
-            if (Main.scene.fightPVE.ai.moveGemAi.IsNeiborClearFour(gemList, i, false))
+            if (Main.scene.fightPVE.ai.moveGemAi.IsNeighborClear(gemList, i, false))
             {
                 Add(gemList[i].col, gemList[i].row);
             }

@@ -20,7 +20,7 @@ public class PVEMoveGemAi
     /// <summary>
     /// index 的珠子横或竖连成一线的个数是否够 4 (isFourClear) 或 3
     /// </summary>
-    public bool IsNeiborClearFour(List<PVEDef.GemSimpleData> list, int index, bool isFourClear)
+    public bool IsNeighborClear(List<PVEDef.GemSimpleData> list, int index, bool isFourClear)
     {
         int count = isFourClear ? PVETargetMagicAi.CHECK_FOUR_CLEAR : 3;
         return GetLineCount(list, index, MoveDirection.LEFT, MoveDirection.RIGHT) >= count
@@ -76,11 +76,11 @@ public class PVEMoveGemAi
     /// <summary>
     /// 整理后的盘面有四连以上，就回上次 ArrangeGem 移除的珠子位置，否则 (-1,-1)
     /// </summary>
-    public Vector2 isProduceMoreClear(List<PVEDef.GemSimpleData> list)
+    public Vector2 GetProduceMoreClearPos(List<PVEDef.GemSimpleData> list)
     {
         for (int i = 0; i < list.Count; i++)
         {
-            if (IsNeiborClearFour(list, i, true))
+            if (IsNeighborClear(list, i, true))
             {
                 return new Vector2(removedGem.col, removedGem.row);
             }
@@ -95,7 +95,7 @@ public class PVEMoveGemAi
     {
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i].type == gemType && IsNeiborClearFour(list, i, false))
+            if (list[i].type == gemType && IsNeighborClear(list, i, false))
             {
                 return true;
             }
@@ -125,7 +125,7 @@ public class PVEMoveGemAi
                 gem0 = list[i];
                 gem1 = list[j];
                 SwapType(list, i, j);
-                bool isClear = IsNeiborClearFour(list, i, false) || IsNeiborClearFour(list, j, false);
+                bool isClear = IsNeighborClear(list, i, false) || IsNeighborClear(list, j, false);
                 SwapType(list, i, j);
                 if (isClear)
                 {

@@ -270,7 +270,7 @@ public class PVESkillEnableAi
             gemSimpleData.type = gemType;
             gemSimpleList[i] = gemSimpleData;
 
-            if (Main.scene.fightPVE.ai.moveGemAi.IsNeiborClearFour(gemSimpleList, i, isFourClear))
+            if (Main.scene.fightPVE.ai.moveGemAi.IsNeighborClear(gemSimpleList, i, isFourClear))
             {
                 return new Vector2(gemSimpleList[i].col, gemSimpleList[i].row);
             }
@@ -338,7 +338,7 @@ public class PVESkillEnableAi
             var removedGem = orderGemList[i];
             orderGemList.RemoveAt(i);
             moveGem.ArrangeGem(orderGemList, removedGem);
-            var result = moveGem.isProduceMoreClear(orderGemList);
+            var result = moveGem.GetProduceMoreClearPos(orderGemList);
             if (!result.Equals(Vector2.one * -1))
             {
                 return result;

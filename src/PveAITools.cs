@@ -6,7 +6,7 @@ public static class PVEAiTools
    /// True when the gem sits between two enabled colour gems of one type, either left and right or
    /// above and below. Diamond counts as any colour here, so a diamond next to a red still matches.
    /// </summary>
-   public static bool IsNeiborGemTypeSame(List<PVEDef.GemSimpleData> gemList ,PVEDef.GemSimpleData gem)
+   public static bool IsNeighborGemTypeSame(List<PVEDef.GemSimpleData> gemList ,PVEDef.GemSimpleData gem)
    {
       int index = GetMapGem(gemList,gem,PVEMoveGemAi.MoveDirection.LEFT);
       if(index != -1)

@@ -97,7 +97,7 @@ public class FightTests
     static bool HasLine(SceneFightPVE fight)
     {
         List<PVEDef.GemSimpleData> list = fight.gem.GetGemSimpleDataList();
-        return Enumerable.Range(0, list.Count).Any(i => fight.ai.moveGemAi.IsNeiborClearFour(list, i, false));
+        return Enumerable.Range(0, list.Count).Any(i => fight.ai.moveGemAi.IsNeighborClear(list, i, false));
     }
 
     static void Settled(SceneFightPVE fight)
@@ -143,7 +143,7 @@ public class FightTests
             (x.type, y.type) = (y.type, x.type);
             swapped[i] = x;
             swapped[j] = y;
-            if (!fight.ai.moveGemAi.IsNeiborClearFour(swapped, i, false) && !fight.ai.moveGemAi.IsNeiborClearFour(swapped, j, false))
+            if (!fight.ai.moveGemAi.IsNeighborClear(swapped, i, false) && !fight.ai.moveGemAi.IsNeighborClear(swapped, j, false))
             {
                 (a, b) = (list[i], list[j]);
             }
@@ -386,15 +386,15 @@ public class FightTests
         Board(fight, "88888888", "88888888", "88888888", "88888888", "88888888", "1D188888", "88888888", "11311811");
         List<PVEDef.GemSimpleData> list = PVEAiTools.GetOrderGemList();
         int at = PVEAiTools.GetGemIndexByPos(list, 2, 0);
-        Assert.False(ai.IsNeiborClearFour(list, at, false));
+        Assert.False(ai.IsNeighborClear(list, at, false));
         PVEDef.GemSimpleData gem = list[at];
         gem.type = 1;
         list[at] = gem;
-        Assert.True(ai.IsNeiborClearFour(list, at, true));   // 1 1 X 1 1: both sides count
-        Assert.True(ai.IsNeiborClearFour(list, PVEAiTools.GetGemIndexByPos(list, 1, 2), false));  // 1 D 1
+        Assert.True(ai.IsNeighborClear(list, at, true));   // 1 1 X 1 1: both sides count
+        Assert.True(ai.IsNeighborClear(list, PVEAiTools.GetGemIndexByPos(list, 1, 2), false));  // 1 D 1
         gem.state = 1;
         list[at] = gem;
-        Assert.False(ai.IsNeiborClearFour(list, at - 1, false)); // a gem not NORMAL breaks the line
+        Assert.False(ai.IsNeighborClear(list, at - 1, false)); // a gem not NORMAL breaks the line
         Assert.Equal(new Vector2(2, 0), fight.ai.skillAi.AlterTypeClearMore(new List<int> { 1 }));
 
         // Taking (1,1) out drops column 1: the diamond leaves the 1 D 1 row, and no line of four appears.
@@ -405,7 +405,7 @@ public class FightTests
         Assert.Equal(-1, PVEAiTools.GetGemIndexByPos(list, 1, 7));
         Assert.Equal((int)DWGemColor.GemType.DIAMOND, list[PVEAiTools.GetGemIndexByPos(list, 1, 1)].type);
         Assert.Equal(8, list[PVEAiTools.GetGemIndexByPos(list, 0, 1)].type);
-        Assert.Equal(new Vector2(-1, -1), ai.isProduceMoreClear(list));
+        Assert.Equal(new Vector2(-1, -1), ai.GetProduceMoreClearPos(list));
         Assert.True(ai.IsContainGemByPos(list, new Vector2(0, 7)));
         Assert.False(ai.IsContainGemByPos(list, new Vector2(1, 7)));
 

@@ -98,7 +98,7 @@ public class DataMission
    public bool IsCanFresh()
   {
       // Call SaveData first; until then m_RewardList is unset and reading Length fails.
-      return m_RewardList.Length != 0 ? true : false;
+      return m_RewardList.Length != 0;
   }
 
    /// <summary>

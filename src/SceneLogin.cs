@@ -185,7 +185,7 @@ public class SceneLogin : SceneBase
                          DefLoading.WEB_RES_VERSION = int.Parse(json["resVersion"].Str);
                         DefLogin.CHARGESERVER = json["xml1"].Str;
                         Debug.Log("配置表地址：" + DefLoading.WEB_XML_ADDRESS);
-                        isQuickLogin = (int.Parse(json["loginType"].Str) == 0) ? true : false;
+                        isQuickLogin = int.Parse(json["loginType"].Str) == 0;
                         Main.monoTool.SetCurrentXMLVer(int.Parse(json["xmlVersion"].Str));
                         Main.loading.Init();
                     }

@@ -11,6 +11,6 @@ namespace ProtocolClient
         public int value;
         public int id;
         public string text;
-        public int[] ids;
+        public int[] ids = new int[0];
     }
 }

@@ -190,6 +190,13 @@ public class UiTests
             WaitShown(run, "uiMail/labContent: 送上100金币");
             Assert.True(run.Click("btnGetAll"));
             Assert.True(run.RunUntil(() => Gold == 1100));
+            // Nothing left to collect, then no mail left to delete: the empty id lists go and come back, and the
+            // avatar's answer below shows the connection kept.
+            Assert.True(run.RunUntil(() => Main.data.mail.IsGetAllAttachment()));
+            Assert.True(run.Click("btnGetAll"));
+            Assert.True(run.Click("btnDeleteAll"));
+            Assert.True(run.RunUntil(() => Main.data.mail.GetMailLength() == 0));
+            Assert.True(run.Click("btnDeleteAll"));
             Send(run, "PersonalInfo", "_iconClick", "iconClick");
             Send(run, "alterHead", "_headClick", "2");
             Send(run, "alterHead", "_alterHead", "btnAlterHead");
